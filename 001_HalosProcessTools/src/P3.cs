@@ -39,7 +39,7 @@ namespace HalosProcessTools
     /// Shifts are unmasked, so the packed value is a 24-bit colour only when every component lies
     /// in 0..255.
     /// </summary>
-    public static explicit operator int(P3 p) { return (p.X << 16) | (p.Y << 8) | p.Z; }
+    public static implicit operator int(P3 p) { return (p.X << 16) | (p.Y << 8) | p.Z; }
     public static explicit operator P3(int rgb) { return new P3(rgb); }
   }
 }

@@ -144,7 +144,7 @@ namespace HalosProcessTools
 				{
 				if (int.TryParse (str, out int colVal))
 					{
-					P3 p = colVal;
+					P3 p = (P3)colVal;
 					if (!IsInside (p))
 						{
 						VertexRgb vtxRgb = new VertexRgb (this, colVal);
@@ -604,7 +604,7 @@ namespace HalosProcessTools
 
 			internal bool IsInDomain (int rgb, int maxDistSqr)
 				{
-				P3 p1 = rgb;
+				P3 p1 = (P3)rgb;
 				P3 p0 = rgb.Sub(vertex0);
 				long k = p0 * this;
 				return (p0.M2 * M2 - k * k < (maxDistSqr*M2)) &&
@@ -665,7 +665,7 @@ namespace HalosProcessTools
 
 			public bool IsInDomain (int rgb, ref PhRgbItem next)
 				{
-				P3 p = rgb;
+				P3 p = (P3)rgb;
 				if (p * vtx0Plane.normal < vtx0Plane.nProd)
 					{
 					next = vertex0;
@@ -842,7 +842,7 @@ namespace HalosProcessTools
 				}
 			public int ProjectionPoint (int rgb)
 				{
-				P3 p = rgb;
+				P3 p = (P3)rgb;
 				long k = normal * (EdgeVertex (0) - p);
 				return p + normal.Frac (k, normal.M2);
 				}
@@ -970,7 +970,7 @@ namespace HalosProcessTools
 
 			internal bool IsInDomain (int rgb, int maxDistSqr)
 				{
-				P3 p = rgb;
+				P3 p = (P3)rgb;
 				long d = (p - this).M2;
 				if (d > maxDistSqr)
 					{

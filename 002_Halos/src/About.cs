@@ -53,7 +53,7 @@ namespace Halos
             Process.Start(new ProcessStartInfo
             {
 
-                FileName = Halos.Properties.Settings.Default.DocumentsURL,
+                FileName = global::Halos.Properties.Settings.Default.DocumentsURL,
                 UseShellExecute = true
             });
 

@@ -7,7 +7,7 @@ namespace Halos
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
-    using Halos.Properties;
+    using global::Halos.Properties;
 
     /// <summary>
     /// Builds a row filter on one date column from up to two comparisons joined by AND or OR. The

@@ -14,7 +14,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Halos.Controls;
 using Halos.Data;
-using Halos.Process;
 using Halos.Properties;
 using HalosProcessTools;
 

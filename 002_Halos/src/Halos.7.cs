@@ -10,7 +10,7 @@
 using Halos.Data;
 using Halos.Threads;
 using Halos.UserControls;
-using IcTools.IcManager;
+using static IcTools.IcManager;
 using IcTools.ImageProcessEngine;
 using System;
 using System.Collections.Generic;

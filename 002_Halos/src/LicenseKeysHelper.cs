@@ -40,7 +40,7 @@ namespace Halos
             settings.Indent = true;
             settings.IndentChars = "  ";
             settings.NamespaceHandling = NamespaceHandling.Default;
-            settings.NewLineChars = Environment.NewLine;
+            settings.NewLineChars = System.Environment.NewLine;
             settings.NewLineHandling = NewLineHandling.Replace;
             settings.NewLineOnAttributes = true;
             // The output is UTF-8 with no XML declaration, one attribute per line.

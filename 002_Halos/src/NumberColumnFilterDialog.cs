@@ -59,7 +59,7 @@ namespace Halos
             // initialize combo boxes
             //
             // operator 1
-            this.bindingSourceOperator1.DataSource = Halos.NumberColumnFilterDialog.operators;
+            this.bindingSourceOperator1.DataSource = global::Halos.NumberColumnFilterDialog.operators;
             // 6 is the index of "=" in operators.
             this.bindingSourceOperator1.Position = 6; // equal
             // value 1
@@ -68,7 +68,7 @@ namespace Halos
             this.comboBoxValue1.FormatString = format;
             this.comboBoxValue1.FormatInfo = formatProvider;
             // operator 2
-            this.bindingSourceOperator2.DataSource = Halos.NumberColumnFilterDialog.operators;
+            this.bindingSourceOperator2.DataSource = global::Halos.NumberColumnFilterDialog.operators;
             // 0 is the empty entry, so the second condition is off by default.
             this.bindingSourceOperator2.Position = 0; // empty
             // value 2
@@ -179,7 +179,7 @@ namespace Halos
                 {
                     // This writes "[name] op value" with single spaces. The parsing in the setter
                     // below and in ColumnFilter relies on that spacing.
-                    return Halos.NumberColumnFilterDialog.EncloseName(this.propertyName) 
+                    return global::Halos.NumberColumnFilterDialog.EncloseName(this.propertyName) 
                         + ' ' + this.Operator1 + ' ' + EncloseValue(this.Value1, this.propertyType);
                 }
             }
@@ -277,7 +277,7 @@ namespace Halos
                 }
                 else
                 {
-                    return Halos.NumberColumnFilterDialog.EncloseName(this.propertyName) 
+                    return global::Halos.NumberColumnFilterDialog.EncloseName(this.propertyName) 
                         + ' ' + this.Operator2 + ' ' + EncloseValue(this.Value2, this.propertyType);
                 }
             }

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 /// Single owner of one UDP socket that both sends the discovery broadcast and receives reader
 /// replies on a background thread.
 /// </summary>
-public sealed class UDPDiscovery : IDisposable, IObserver<IDisposable>
+public sealed class UDPDiscovery : IDisposable, Halos.CommonTools.SubjectObserver.IObserver<IDisposable>
 {
 
     //==================//

@@ -86,7 +86,7 @@ namespace Halos
         {
             // The whole path is upper-cased so the placeholder matches in any case; the file
             // system ignores case, so the path still resolves.
-            path = path.ToUpper().Replace("%PROGRAMDATA%", Environment.ExpandEnvironmentVariables("%PROGRAMDATA%"));
+            path = path.ToUpper().Replace("%PROGRAMDATA%", System.Environment.ExpandEnvironmentVariables("%PROGRAMDATA%"));
 
             DataSet mySet = new DataSet("data");
             // DTDs are refused and no resolver is set, so the file cannot pull in outside

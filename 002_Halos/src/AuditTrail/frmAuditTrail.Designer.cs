@@ -4,7 +4,7 @@ namespace Halos.AuditTrail
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using Halos.Properties;
+    using global::Halos.Properties;
 
     partial class frmAuditTrail
     {

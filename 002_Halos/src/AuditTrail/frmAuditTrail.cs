@@ -237,7 +237,7 @@ namespace Halos.AuditTrail
             var saveFileDialog = new SaveFileDialog();
             saveFileDialog.FileName = "Export Selected Data";
             saveFileDialog.Filter = string.Join("|", FileTypes);
-            saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            saveFileDialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             saveFileDialog.OverwritePrompt = true;
             saveFileDialog.RestoreDirectory = true;
             saveFileDialog.Title = Resources.Export;
@@ -435,9 +435,9 @@ namespace Halos.AuditTrail
 
             // One context menu is shared by all grids. Its actions always work on the grid in the
             // selected tab.
-            this.contextMenuStrip.Items.Add(Resources.Export, Halos.Properties.Resources.SaveButton1, this.ExportDataMenuItem_Click);
-            this.contextMenuStrip.Items.Add(Resources.PrintTable, Halos.Properties.Resources.print0, this.PrintTableMenuItem_Click);
-            this.contextMenuStrip.Items.Add(Resources.CopyToClipboard, Halos.Properties.Resources.clipboard0, this.CopyToClipboardMenuItem_Click);
+            this.contextMenuStrip.Items.Add(Resources.Export, global::Halos.Properties.Resources.SaveButton1, this.ExportDataMenuItem_Click);
+            this.contextMenuStrip.Items.Add(Resources.PrintTable, global::Halos.Properties.Resources.print0, this.PrintTableMenuItem_Click);
+            this.contextMenuStrip.Items.Add(Resources.CopyToClipboard, global::Halos.Properties.Resources.clipboard0, this.CopyToClipboardMenuItem_Click);
 
             this.dgUsersAuditTrail.ContextMenuStrip = this.contextMenuStrip;
             this.dgRecipesAuditTrail.ContextMenuStrip = this.contextMenuStrip;

@@ -18,7 +18,7 @@ namespace Halos.Data
         /// exclusions and potencies. Returns true only if every step ran without throwing; rows
         /// written before a failure stay written.
         /// </summary>
-        public override bool Write(Halos.Pharmacopoeia.Pharmacopoeia test, IStorage storage)
+        public override bool Write(global::Halos.Pharmacopoeia.Pharmacopoeia test, IStorage storage)
         {
             bool returnValue = false;
             try

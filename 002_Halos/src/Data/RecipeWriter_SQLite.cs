@@ -141,7 +141,7 @@ namespace Halos.Data
             // The protected-name check runs before the storage type check and works through any
             // IStorage. The single & evaluates both sides, so the lookup always runs.
             if (NameIsProtected(recipe.Name, storage) & !overWriteProtectedRecipes)
-                throw new ApplicationException(Halos.Properties.Resources.NotAllowedToModifyThisRecipe + " " + recipe.Name);
+                throw new ApplicationException(global::Halos.Properties.Resources.NotAllowedToModifyThisRecipe + " " + recipe.Name);
 
             // An exact type match is required, so subclasses are rejected.
             if (storage.GetType() != typeof(StorageSQLite))
@@ -203,7 +203,7 @@ namespace Halos.Data
 
             // Protected names throw before any transaction is opened.
             if (NameIsProtected(name, _storage))
-                throw new ApplicationException(Halos.Properties.Resources.NotAllowedToDeleteThisRecipe + " " + name);
+                throw new ApplicationException(global::Halos.Properties.Resources.NotAllowedToDeleteThisRecipe + " " + name);
             else
             {
                 using (SQLiteTransaction _transaction = _conn.BeginTransaction())
@@ -228,7 +228,7 @@ namespace Halos.Data
                             // Zero updated rows means no active recipe has this name. The throw
                             // turns that into a rollback and a logged message.
                             if (command.ExecuteNonQuery() <= 0)
-                                throw new ApplicationException(Halos.Properties.Resources.NoRowsUpdated);
+                                throw new ApplicationException(global::Halos.Properties.Resources.NoRowsUpdated);
                         }
 
                         _transaction.Commit();
@@ -310,7 +310,7 @@ namespace Halos.Data
 
                 // Zero rows means the Id does not exist, and the whole version write aborts.
                 if (_command.ExecuteNonQuery() <= 0)
-                    throw new ApplicationException(Halos.Properties.Resources.NoRowsUpdated);
+                    throw new ApplicationException(global::Halos.Properties.Resources.NoRowsUpdated);
             }
 
             // The insert happens after the discard in the same transaction.
@@ -430,7 +430,7 @@ namespace Halos.Data
                     _command.Parameters.Add(_parameter);
 
                 if (_command.ExecuteNonQuery() <= 0)
-                    throw new ApplicationException(Halos.Properties.Resources.NoRowsInserted);
+                    throw new ApplicationException(global::Halos.Properties.Resources.NoRowsInserted);
             }
 
             // last_insert_rowid is per connection, so it reflects the insert just made on _conn.
@@ -443,7 +443,7 @@ namespace Halos.Data
                 if (_reader.HasRows && _reader.Read())
                     return (long)_reader[0];
                 else
-                    throw new ApplicationException(Halos.Properties.Resources.LastRowIdNotFound);
+                    throw new ApplicationException(global::Halos.Properties.Resources.LastRowIdNotFound);
             }
         }
 

@@ -94,7 +94,7 @@ namespace Halos.UserControls
             {
                 // Any failure is shown with its message and the panel stays open; nothing is
                 // rethrown.
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -120,7 +120,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -159,7 +159,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Halos.UserControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
+                MessageBox.Show(this, global::Halos.Properties.Resources.ExceptionCaught + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
         }
 

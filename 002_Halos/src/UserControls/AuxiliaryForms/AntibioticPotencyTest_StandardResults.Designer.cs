@@ -56,7 +56,7 @@ namespace Halos.UserControls.AuxiliaryForms
             this.lblFittingLine = new System.Windows.Forms.Label();
             this.txtCorrelationCoefficient = new System.Windows.Forms.TextBox();
             this.lblCorrelationCoefficient = new System.Windows.Forms.Label();
-            this.panel1 = new Halos.UserControls.AuxiliaryForms.GraphPanel();
+            this.panel1 = new global::Halos.UserControls.AuxiliaryForms.GraphPanel();
             this.lblExcludeValuesIntructions = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.dgvResults)).BeginInit();
             this.SuspendLayout();

@@ -120,7 +120,7 @@ namespace Halos.UserControls.AuxiliaryForms
                             float Corrected_Mean = float.Parse(unknown["Corrected_Mean"].ToString());
                             // Each point is shifted by the shared axis minima, e.g. an LnU of 2.3
                             // with axis_minX 1.8 is plotted at x = 0.5.
-                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(LnU - Halos.Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(Corrected_Mean - Halos.Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, e.ClipRectangle, margins, res[0], res[1], p, Brushes.Red, 5);
+                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(LnU - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(Corrected_Mean - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, e.ClipRectangle, margins, res[0], res[1], p, Brushes.Red, 5);
                         }
                     }
 

@@ -708,7 +708,7 @@ namespace Halos.UserControls.AuxiliaryForms
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this.dgvResults = new System.Windows.Forms.DataGridView();
             this.dgvEquivalentPotency = new System.Windows.Forms.DataGridView();
-            this.panel1 = new Halos.UserControls.AuxiliaryForms.GraphPanel();
+            this.panel1 = new global::Halos.UserControls.AuxiliaryForms.GraphPanel();
             this.btnNext = new System.Windows.Forms.Button();
             this.btnPrev = new System.Windows.Forms.Button();
             this.lblExcludeValuesIntructions = new System.Windows.Forms.Label();

@@ -6,12 +6,12 @@ namespace Halos.UserControls.AuxiliaryForms
 {
     public partial class frmPharmacopoeia : Form, IAntibioticPotencyTest_Step
     {
-        Halos.Pharmacopoeia.Pharmacopoeia _myPharmacopoeia;
+        global::Halos.Pharmacopoeia.Pharmacopoeia _myPharmacopoeia;
 
         public event Action Activity;
 
         //Get or sets the GUI definition referred to definitions in ps for pharmacepoeia
-        public Halos.Pharmacopoeia.Pharmacopoeia MyPharmacopoeia
+        public global::Halos.Pharmacopoeia.Pharmacopoeia MyPharmacopoeia
         {
             get { return _myPharmacopoeia; }
             set
@@ -25,16 +25,16 @@ namespace Halos.UserControls.AuxiliaryForms
                 // leaves the selection unchanged.
                 switch (value.Definition.RefPosition)
                 {
-                    case Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Odd:
+                    case global::Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Odd:
                         this.cmbReferencePosition.SelectedIndex = 0;
                         break;
-                    case Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Even:
+                    case global::Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Even:
                         this.cmbReferencePosition.SelectedIndex = 1;
                         break;
                 }
 
                 this.dataGridView1.Rows.Clear();
-                foreach (Halos.Pharmacopoeia.Sample samp in _myPharmacopoeia.Definition.Samples)
+                foreach (global::Halos.Pharmacopoeia.Sample samp in _myPharmacopoeia.Definition.Samples)
                 {
                     // On load every standard is shown as enabled and its concentration is
                     // formatted to two decimals.
@@ -67,7 +67,7 @@ namespace Halos.UserControls.AuxiliaryForms
 
             // The default constructor starts with a new Pharmacopoeia so the grid and fields
             // always have a definition to show.
-            this.MyPharmacopoeia = new Halos.Pharmacopoeia.Pharmacopoeia();
+            this.MyPharmacopoeia = new global::Halos.Pharmacopoeia.Pharmacopoeia();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Halos.UserControls.AuxiliaryForms
         /// </summary>
         /// 
         /// <param name="ph">Pharmacopoeia to set up in ui object</param>
-        public frmPharmacopoeia(Halos.Pharmacopoeia.Pharmacopoeia ph) : this()
+        public frmPharmacopoeia(global::Halos.Pharmacopoeia.Pharmacopoeia ph) : this()
         {
             this.SetPharmacopoeia(ph);
         }
@@ -183,10 +183,10 @@ namespace Halos.UserControls.AuxiliaryForms
             switch (cmbReferencePosition.SelectedIndex)
             {
                 case 0:
-                    MyPharmacopoeia.Definition.RefPosition = Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Odd;
+                    MyPharmacopoeia.Definition.RefPosition = global::Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Odd;
                     break;
                 case 1:
-                    MyPharmacopoeia.Definition.RefPosition = Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Even;
+                    MyPharmacopoeia.Definition.RefPosition = global::Halos.Pharmacopoeia.PharmacopoeiaDefinition.ReferencePosition.Even;
                     break;
             }
 
@@ -215,7 +215,7 @@ namespace Halos.UserControls.AuxiliaryForms
                     & (Convert.ToBoolean((row.Cells["Enabled"].Value))
                     | (bool)row.Cells["IsReference"].Value))
                 {
-                    Halos.Pharmacopoeia.Sample samp = new Halos.Pharmacopoeia.Sample();
+                    global::Halos.Pharmacopoeia.Sample samp = new global::Halos.Pharmacopoeia.Sample();
                     samp.Id = row.Cells["StandardId"].Value.ToString();
                     samp.Concentration = double.Parse(row.Cells["Concentration"].Value.ToString());
                     samp.IsReference = (bool)row.Cells["IsReference"].Value;
@@ -229,7 +229,7 @@ namespace Halos.UserControls.AuxiliaryForms
             this.MyPharmacopoeia.Definition.Unknown.Clear();
             for (int i = 0; i < this.MyPharmacopoeia.Definition.NUnknown; i++)
             {
-                Halos.Pharmacopoeia.Sample unknown = new Halos.Pharmacopoeia.Sample()
+                global::Halos.Pharmacopoeia.Sample unknown = new global::Halos.Pharmacopoeia.Sample()
                 {
                     Id = "U" + (i + 1).ToString(),
                     ReferenceName = MyPharmacopoeia.Definition.Samples[0].ReferenceName
@@ -244,13 +244,13 @@ namespace Halos.UserControls.AuxiliaryForms
         }
 
         //Method to set up antibiotic potency test definition
-        public void SetPharmacopoeia(Halos.Pharmacopoeia.Pharmacopoeia pharmacopoeia)
+        public void SetPharmacopoeia(global::Halos.Pharmacopoeia.Pharmacopoeia pharmacopoeia)
         {
             this.MyPharmacopoeia = pharmacopoeia;
         }
 
         // Method to get the value of a step in a defined way, not an object
-        public Halos.Pharmacopoeia.Pharmacopoeia GetPharmacopoeia()
+        public global::Halos.Pharmacopoeia.Pharmacopoeia GetPharmacopoeia()
         {
             return this.MyPharmacopoeia;
         }

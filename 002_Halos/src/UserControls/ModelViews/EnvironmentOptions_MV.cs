@@ -243,7 +243,7 @@ namespace Halos.UserControls.ModelViews
 
                 // Context.Environment is replaced before writing, so the writer stores the new
                 // values and the returned Id lands on that object.
-                Context.Environment = (Halos.Data.Environment)ProposedEnvironment.Clone();
+                Context.Environment = (global::Halos.Data.Environment)ProposedEnvironment.Clone();
               
                 EnvironmentWriter writer = new EnvironmentWriter_SQLite();
                 Context.Environment.Id = writer.WriteToStorage(this.Context.Environment, Context.SettingsStorage, Context, changeReason);
@@ -257,7 +257,7 @@ namespace Halos.UserControls.ModelViews
         {
             using (FolderBrowserDialog dlgOpenFile = new FolderBrowserDialog())
             {
-                dlgOpenFile.Description = Halos.Properties.Resources.SelectRemoteExport;
+                dlgOpenFile.Description = global::Halos.Properties.Resources.SelectRemoteExport;
                 // Cancel leaves the folder and the notification untouched.
                 if (dlgOpenFile.ShowDialog() == DialogResult.OK)
                 {
@@ -271,7 +271,7 @@ namespace Halos.UserControls.ModelViews
         {
             using (FolderBrowserDialog dlgOpenFile = new FolderBrowserDialog())
             {
-                dlgOpenFile.Description = Halos.Properties.Resources.SelectRemoteInputFolder;
+                dlgOpenFile.Description = global::Halos.Properties.Resources.SelectRemoteInputFolder;
                 if (dlgOpenFile.ShowDialog() == DialogResult.OK)
                 {
                     ProposedEnvironment.RemoteInputFolder = dlgOpenFile.SelectedPath;
