@@ -525,7 +525,7 @@ namespace HalosProcessTools
         /// kernel sums exactly to weight. For example, k = 4, rad = 2 and weight 256 give 88, 62,
         /// 22, and 88 + 2·62 + 2·22 = 256. With rad 0 the kernel is the single value weight.
         /// </summary>
-        private int[] GaussCoefs(int k, int rad, int weight)
+        internal static int[] GaussCoefs(int k, int rad, int weight)
         {
             double[] gaussFloat = new double[rad + 1];
             double a = -Math.Log(k) / (rad * rad);

@@ -8,7 +8,7 @@ using System.Collections.Concurrent;
 
 namespace HalosProcessTools
 {
-  internal class ImageRoi
+  public class ImageRoi
   {
     internal Size mapSize;
     int[] runX;
@@ -74,9 +74,22 @@ namespace HalosProcessTools
       this.mapSize = mapSize;
     }
 
-    internal static ImageRoi Circle(Size mapSize, PointF center, float diam)
+    /// <summary>
+    /// The same runs as RunX: pairs of [start, end) offsets y * width + x.
+    /// </summary>
+    public int[] PxlRunX
+    {
+      get { return RunX; }
+    }
+
+    public static ImageRoi Circle(Size mapSize, PointF center, float diam)
     {
       return Circle(mapSize, 8, center, diam);
+    }
+
+    public static ImageRoi Circle(Size mapSize, float centerX, float centerY, float diam)
+    {
+      return Circle(mapSize, new PointF(centerX, centerY), diam);
     }
 
     internal static ImageRoi Circle(Size mapSize, int margin, PointF center, float diam)
@@ -96,6 +109,11 @@ namespace HalosProcessTools
       path.AddEllipse(center.X - (extDiam/2), center.Y - (extDiam/2), extDiam, extDiam);
       path.AddEllipse(center.X - (intDiam/2), center.Y - (intDiam/2), intDiam, intDiam);
       return new ImageRoi(mapSize) { Path = path };
+    }
+
+    public static ImageRoi Ring(Size mapSize, float centerX, float centerY, float extDiam, float intDiam)
+    {
+      return Ring(mapSize, new PointF(centerX, centerY), extDiam, intDiam);
     }
 
     internal static ImageRoi FromFlag(int[] map, int flagMask, ImageRoi roi)

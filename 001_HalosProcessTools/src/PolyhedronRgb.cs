@@ -853,9 +853,8 @@ namespace HalosProcessTools
 					{
 					return 0;
 					}
-				int dotN = rgb.DotProd (normal);
-
-				return 0;
+				long d = nProd - rgb.DotProd (normal);
+				return (int)(d * d / normal.M2);
 				}
 			}
 

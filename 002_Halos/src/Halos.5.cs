@@ -237,7 +237,7 @@ namespace Halos
             form.BringToFront();
             form.StartPosition = FormStartPosition.CenterScreen;
             form.DeviceSerialNumber = _context.DeviceSN;
-            form.CameraSerialNumber = _context.ImageAcquisition.GetSerialNumber();
+            form.CameraSerialNumber = _context.ImageAcquisition?.GetSerialNumber();
             form.ShowDialog(this);
         }
         /// <summary>

@@ -1,6 +1,6 @@
 using Halos.Data;
 using System.Drawing.Imaging;
-using ProcessTools;
+using HalosProcessTools;
 using System;
 using Halos.Properties;
 using System.Threading;
@@ -379,7 +379,7 @@ namespace Halos
         /// is within 5 % of 1 and throws after 11 shots; above 1 s it stops early without
         /// converging.
         /// </summary>
-        public float GetBestExposure(bool TopLight, bool BackLight, float expIni, int rGain, int gGain, int bGain, out Bitmap bitmap, ImageROI region)
+        public float GetBestExposure(bool TopLight, bool BackLight, float expIni, int rGain, int gGain, int bGain, out Bitmap bitmap, ImageRoi region)
         {
             float currentExp = expIni / 1000;   //ms -> s
             bitmap = null;
@@ -407,7 +407,7 @@ namespace Halos
                 {
                     // Without a region it measures a circle of radius 0.75 times the image height
                     // around the origin point.
-                    region = ImageROI.Circle(bitmap.Size, PointF.Empty, bitmap.Height * 0.75F);
+                    region = ImageRoi.Circle(bitmap.Size, PointF.Empty, bitmap.Height * 0.75F);
                 }
                 f = GetExposureFactor(bitmap, region);
                 // A factor of 0 means overexposed: the exposure is divided by 4, but if it has
@@ -438,7 +438,7 @@ namespace Halos
         /// Factor that brings the top 1/8 of channel samples to 220 or the top 1/64 to 256,
         /// whichever needs less gain. It returns 0 when over 5 % of channel samples are at 255.
         /// </summary>
-        private static unsafe float GetExposureFactor(Bitmap bitmap, ImageROI region)
+        private static unsafe float GetExposureFactor(Bitmap bitmap, ImageRoi region)
         {
             int[] histogram = new int[256];
             int maxLum = 0;
@@ -536,7 +536,7 @@ namespace Halos
             Bitmap transImg = (Bitmap)GetNewImage(false, true, calibration, 0);
             // Integer division truncates the pixels-per-mm value before it scales the 25 radius.
             float resolution = transImg.Height / NOMINAL_HEIGHT;
-            ImageROI region = ImageROI.Circle(transImg.Size, 0, 0, resolution * 25);   // Facing ROI
+            ImageRoi region = ImageRoi.Circle(transImg.Size, 0, 0, resolution * 25);   // Facing ROI
 
             ColorStatistics stats = new ColorStatistics(transImg, region);
 
@@ -585,7 +585,7 @@ namespace Halos
             calibration.Circularity70mm = circ70;
 
             //Analyze gray image
-            region = ImageROI.Ring(reflImg.Size, 0, 0, reflImg.Height * 75 / NOMINAL_HEIGHT, reflImg.Height * 40 / NOMINAL_HEIGHT);
+            region = ImageRoi.Ring(reflImg.Size, 0, 0, reflImg.Height * 75 / NOMINAL_HEIGHT, reflImg.Height * 40 / NOMINAL_HEIGHT);
             stats = new ColorStatistics(reflImg, region);
             // Fewer than 70 % of the ring pixels usable means the grey pattern was not found.
             if (stats.countedFraction < 0.7F)
@@ -609,7 +609,7 @@ namespace Halos
             return calibration;
         }
 
-        private static ImageROI GetImageRegion(Size pxlSize, Calibration calibration)
+        private static ImageRoi GetImageRegion(Size pxlSize, Calibration calibration)
         {
             float xCenter = calibration.MmOffsetX;
             float yCenter = calibration.MmOffsetY;
@@ -623,7 +623,7 @@ namespace Halos
             PointF xyCenterPxl = new System.Drawing.PointF(xCenter * pxlmmRatio, yCenter * pxlmmRatio);
             // The diameter value is used as the radius in pixels.
             float pxlRadius = mmHoleDiameter * pxlmmRatio;
-            ImageROI region = ImageROI.Circle(pxlSize, xyCenterPxl, pxlRadius);
+            ImageRoi region = ImageRoi.Circle(pxlSize, xyCenterPxl, pxlRadius);
             return region;
         }
 

@@ -180,6 +180,10 @@ public sealed class UDPDiscovery : IDisposable, Halos.CommonTools.SubjectObserve
                     ReaderFound(ep.Address.ToString(), message);
                 }
             }
+            catch (Exception ex) when (ex is ThreadAbortException || ex is ObjectDisposedException || _listener.Client == null)
+            {
+                return; // process exit, or Dispose closed the socket
+            }
             catch (Exception ex)
             {
                 MessageBox.Show(Halos.Properties.Resources.ListenerWorkerException + "\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK);

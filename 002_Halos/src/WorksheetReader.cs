@@ -112,7 +112,7 @@ namespace Halos
                 {
                     DataRow myRow = mnSetIn.Tables["worksheet"].NewRow();
                     myRow["Plate_Id"] = row["PlateIdentifier"];
-                    myRow["Method_Name"] = row["PlateOperation"];
+                    myRow["Recipe_Name"] = row["PlateOperation"];
                     if (row.Table.Columns.Contains("Threshold"))
                         myRow["Threshold"] = row["Threshold"];
 

@@ -271,7 +271,7 @@ namespace Halos.AuditTrail
                                 // Creating the COM object fails when Excel is not registered on
                                 // the machine. The user is then told Excel is needed, and no file
                                 // is written.
-                                excelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                                excelApp = new Microsoft.Office.Interop.Excel.Application();
                             }
                             catch
                             {

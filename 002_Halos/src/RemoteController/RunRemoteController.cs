@@ -44,6 +44,7 @@ namespace Halos.RemoteController
         /// </summary>
         public void OnNext(ICommandListener value)
         {
+            this._commandListener = (UdpCommandListener)value;
             lock (this._receivedMessages)
             {
                 this._receivedMessages.Add(value.LastReceivedMessage);

@@ -98,10 +98,10 @@ namespace Halos.RemoteController
             {
                 using (UdpClient udpSender = new UdpClient())
                 {
-                    // Confirmations always go to the fixed port 55056 on localhost, not back to
-                    // the sender's endpoint. The byte count uses the string length, which matches
-                    // the byte count only for ASCII text.
-                    udpSender.Send(Encoding.ASCII.GetBytes(executedCommand), executedCommand.Length, "localhost", 55056);
+                    // Confirmations go to the address and port of the settings (127.0.0.1:55056),
+                    // not back to the sender's endpoint. The byte count uses the string length,
+                    // which matches the byte count only for ASCII text.
+                    udpSender.Send(Encoding.ASCII.GetBytes(executedCommand), executedCommand.Length, global::Halos.Properties.Settings.Default.RemoteConfirmAddress, global::Halos.Properties.Settings.Default.RemoteConfirmPort);
                 }
             }
             catch (Exception ex)

@@ -69,6 +69,7 @@ namespace Halos.UserControls
 			cmbView.DisplayMember = "Name";
 			//
 			// Bindings
+			cmbView.DataBindings.Clear();
 			cmbView.DataBindings.Add("DataSource", _modelView, "ExistingViews", true, DataSourceUpdateMode.Never);
 			// Writes back on every selection change, so picking a view updates the model's
 			// SelectedView right away; the list itself is one-way from the model.
@@ -76,6 +77,7 @@ namespace Halos.UserControls
 		}
 		public override void ClearBindings()
 		{
+			cmbView.DataBindings.Clear();
 		}
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{

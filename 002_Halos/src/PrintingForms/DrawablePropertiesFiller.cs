@@ -1,0 +1,56 @@
+using Halos.Data;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+
+namespace Halos.PrintingForms
+{
+    /// <summary>
+    /// Turns the first row of a DataTable, or of the drawable's Data query (with its
+    /// replacements) run on a storage, into name / value pairs: column caption and value.
+    /// </summary>
+    public class DrawablePropertiesFiller
+    {
+        private readonly DrawableProperties _drawable;
+        private readonly DataTable _dataTable;
+        private readonly IStorage _storage;
+
+        public DrawablePropertiesFiller(DrawableProperties drawable, DataTable dataTable)
+        {
+            _drawable = drawable;
+            _dataTable = dataTable;
+        }
+
+        public DrawablePropertiesFiller(DrawableProperties drawable, IStorage storage)
+        {
+            _drawable = drawable;
+            _storage = storage;
+        }
+
+        public void fill()
+        {
+            DataTable table = _dataTable;
+            if (table == null && _storage != null && !string.IsNullOrWhiteSpace(_drawable.Data))
+            {
+                try
+                {
+                    table = _storage.ReadTable("properties", DrawableText.Replace(_drawable.Data, _drawable.Replacements));
+                }
+                catch (DbException)
+                {
+                    // A select list the report left empty (fields not ticked) gives no pairs.
+                    table = null;
+                }
+            }
+            _drawable.Properties.Clear();
+            if (table == null || table.Rows.Count == 0)
+            {
+                return;
+            }
+            foreach (DataColumn column in table.Columns)
+            {
+                _drawable.Properties.Add(new KeyValuePair<string, string>(column.Caption, table.Rows[0][column].ToString()));
+            }
+        }
+    }
+}

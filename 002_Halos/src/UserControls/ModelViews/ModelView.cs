@@ -1,0 +1,20 @@
+using System.ComponentModel;
+
+namespace Halos.UserControls.ModelViews
+{
+    /// <summary>
+    /// Base of the screens' model views: holds the application context and raises
+    /// PropertyChanged so the bound controls refresh.
+    /// </summary>
+    public abstract class ModelView : INotifyPropertyChanged
+    {
+        public virtual HalosContext Context { get; set; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void NotifyPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
