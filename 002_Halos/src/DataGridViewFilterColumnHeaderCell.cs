@@ -4,6 +4,7 @@ namespace Halos
     using System.Data;
     using System.Drawing;
     using System.Globalization;
+    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     /// <summary>
@@ -40,35 +41,50 @@ namespace Halos
         {
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, dataGridViewElementState, value, formattedValue,
                 errorText, cellStyle, advancedBorderStyle, paintParts);
+            // The header is painted before it can be clicked: clicks are taken from here on, and
+            // the sorting is done by this cell, so the grid must not sort on the same click.
+            HookedGrids.GetValue(DataGridView, grid =>
+            {
+                grid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
+                return new object();
+            });
+            if (OwningColumn.SortMode != DataGridViewColumnSortMode.Programmatic)
+            {
+                OwningColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
+            }
             if (FilteringEnabled && cellBounds.Width > ButtonWidth)
             {
-                ControlPaint.DrawComboButton(graphics, ButtonBounds(cellBounds), ButtonState.Flat);
+                Rectangle button = ButtonBounds(cellBounds);
+                ControlPaint.DrawComboButton(graphics, button, ButtonState.Flat);
                 // A column that is being filtered gets its button underlined.
                 if (!string.IsNullOrEmpty(CurrentFilter(BoundColumn())))
                 {
-                    Rectangle button = ButtonBounds(cellBounds);
                     graphics.FillRectangle(Brushes.Blue, button.X, button.Bottom - 2, button.Width, 2);
                 }
             }
         }
 
-        protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
+        private static readonly ConditionalWeakTable<DataGridView, object> HookedGrids = new ConditionalWeakTable<DataGridView, object>();
+
+        /// <summary>
+        /// A click on the drop-down button opens the filter dialog, a click elsewhere on the
+        /// header sorts; the event's X is relative to the header cell.
+        /// </summary>
+        private static void Grid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            // Sorting is done here, so the grid must not sort on the same click by itself.
-            OwningColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
-            if (e.Button != MouseButtons.Left)
+            DataGridView grid = (DataGridView)sender;
+            DataGridViewFilterColumnHeaderCell cell = grid.Columns[e.ColumnIndex].HeaderCell as DataGridViewFilterColumnHeaderCell;
+            if (cell == null || e.Button != MouseButtons.Left)
             {
-                base.OnMouseDown(e);
                 return;
             }
-            Rectangle cell = DataGridView.GetCellDisplayRectangle(ColumnIndex, -1, false);
-            if (FilteringEnabled && e.X >= cell.Width - ButtonWidth - 2)
+            if (cell.FilteringEnabled && e.X >= grid.Columns[e.ColumnIndex].Width - ButtonWidth - 2)
             {
-                ShowFilterDialog();
+                cell.ShowFilterDialog();
             }
             else
             {
-                ListSortDirectionToggle();
+                cell.ListSortDirectionToggle();
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -17,6 +16,9 @@ namespace Halos
     /// </summary>
     public partial class HalosContext
     {
+        // Width of the scaled image, the default of ProcessResults.ScaledImageWidth.
+        private const int ScaledImageWidth = 768;
+
         private Bitmap _scaledImage;
         private Bitmap _smoothedImage;
         private Bitmap _houghMapImage;
@@ -154,7 +156,7 @@ namespace Halos
             ClearResults();
             CapturedImage = (Bitmap)image;
             if (CapturedImage != null)
-                ScaledImage = HalosMapProcess.Scale(CapturedImage, (int)new ProcessResults().ScaledImageWidth, GetMmImageHeight(calibration));
+                ScaledImage = HalosMapProcess.Scale(CapturedImage, ScaledImageWidth, GetMmImageHeight(calibration));
         }
 
         public void SendToHome()
@@ -181,7 +183,7 @@ namespace Halos
             Calibration calibration = CurrentCalibration ?? new Calibration();
             HalosMapSettings settings = new HalosMapSettings()
             {
-                ScaledWidth = (int)new ProcessResults().ScaledImageWidth,
+                ScaledWidth = ScaledImageWidth,
                 MmImageHeight = GetMmImageHeight(calibration),
                 MmPlateOffsetX = calibration.MmOffsetX + (float)recipe.CaptureSettings.PlateOffsetX,
                 MmPlateOffsetY = calibration.MmOffsetY + (float)recipe.CaptureSettings.PlateOffsetY,

@@ -57,9 +57,9 @@ namespace Halos
             set
             {
                 clbFields.Items.Clear();
-                foreach (KeyValuePair<string, bool> field in value)
+                foreach (KeyValuePair<string, bool> entry in value)
                 {
-                    clbFields.Items.Add(field.Key, field.Value);
+                    clbFields.Items.Add(entry.Key, entry.Value);
                 }
             }
         }

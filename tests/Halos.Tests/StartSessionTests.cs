@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Halos.CommonTools;
 using Halos.Data;
 using Halos.LoginAndSessions;
@@ -13,8 +16,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 2 (log in and out, automatic logout, failed logins, password change) and the date and
-    // time format of job 26.
+    // Job 2 (log in and out, automatic logout, failed logins, password change), job 5 (manual halo
+    // editing through the image mouse events) and the date and time format of job 26.
     public class StartSessionTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "StartSessionTests_" + Guid.NewGuid().ToString("N"));
@@ -145,6 +148,35 @@ namespace Halos.Tests
             Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(versions.Rows[1]["PwdDateCreation"]).Date);
             Assert.Equal(versions.Rows[1]["Id"], _context.UserID);
             Assert.Equal("Operator", _context.ExistingUsers.Single(user => user.Id == _context.UserID).Name);
+        }
+
+        [Fact]
+        public void DraggingOnTheImageAddsACircularHaloAndAClickRemovesIt()
+        {
+            _context.ScaledImage = new Bitmap(200, 200);
+            _context.CurrentCalibration = new Calibration();
+            _context.CurrentRecipe = new Recipe { ValidContoursSettings = new ValidContoursSettings() };
+            _context.Results = new ProcessResults
+            {
+                CapturedImage = new Bitmap(1, 1), CapturedImageGUID = "c", CreatedByGUID = "u",
+                Diameters = new float[4], PathsAutoGen = new GraphicsPath[4], PathsManualGen = new GraphicsPath[4]
+            };
+
+            // A 20 px stroke right of the centre: the first halo slot, 20 / (200 / 92.092) mm wide.
+            _context.InteractionMode = HalosContext.InteractionModeEnum.AddCircularHalo;
+            _context.ImageMouseMove(150, 90);
+            _context.ImageMouseDown(MouseButtons.Left);
+            _context.ImageMouseMove(150, 110);
+            _context.ImageMouseUp(MouseButtons.Left);
+            Assert.NotNull(_context.Results.PathsManualGen[0]);
+            Assert.Equal(9.21f, _context.Results.Diameters[0], 2);
+            Assert.True(_context.Results.InteractiveChanges);
+
+            _context.InteractionMode = HalosContext.InteractionModeEnum.RejectHalo;
+            _context.ImageMouseMove(150, 100);
+            _context.ImageMouseDown(MouseButtons.Left);
+            Assert.Null(_context.Results.PathsManualGen[0]);
+            Assert.Equal(0f, _context.Results.Diameters[0]);
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace Halos.PrintingForms
                 return true;
             }
             float height = (float)Width * image.Height / image.Width;
-            if (y + height + BottomPadding > graphics.VisibleClipBounds.Bottom)
+            if (y + height + BottomPadding > DrawableText.PageBottom(graphics))
             {
                 return false;
             }

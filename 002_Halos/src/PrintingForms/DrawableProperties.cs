@@ -48,33 +48,28 @@ namespace Halos.PrintingForms
         {
             float x = Offset.X + InsertPoint.X;
             float y = Offset.Y + (Relative ? (float)LastDrawnY : 0) + InsertPoint.Y;
-            if (y + Properties.Count * PropertyHeight + BottomPadding > graphics.VisibleClipBounds.Bottom)
+            if (y + Properties.Count * PropertyHeight + BottomPadding > DrawableText.PageBottom(graphics))
             {
                 return false;
             }
-            using (Font nameFont = new Font(PropertyNameFontFamily, PropertyNameFontSize, FontStyle.Bold, GraphicsUnit.Millimeter))
-            using (Font valueFont = new Font(PropertyValueFontFamily, PropertyValueFontSize, FontStyle.Regular, GraphicsUnit.Millimeter))
+            foreach (KeyValuePair<string, string> property in Properties)
             {
-                foreach (KeyValuePair<string, string> property in Properties)
-                {
-                    DrawCell(graphics, property.Key, new RectangleF(x, y, PropertyNameWidth, PropertyHeight), nameFont, PropertyNameFontColor, PropertyNameFillColor, PropertyNameAlignments);
-                    DrawCell(graphics, property.Value, new RectangleF(x + PropertyNameWidth, y, PropertyValueWidth, PropertyHeight), valueFont, PropertyValueFontColor, PropertyValueFillColor, PropertyValueAlignments);
-                    y += PropertyHeight;
-                }
+                DrawCell(graphics, property.Key, new RectangleF(x, y, PropertyNameWidth, PropertyHeight), PropertyNameFontFamily, PropertyNameFontSize, FontStyle.Bold, PropertyNameFontColor, PropertyNameFillColor, PropertyNameAlignments);
+                DrawCell(graphics, property.Value, new RectangleF(x + PropertyNameWidth, y, PropertyValueWidth, PropertyHeight), PropertyValueFontFamily, PropertyValueFontSize, FontStyle.Regular, PropertyValueFontColor, PropertyValueFillColor, PropertyValueAlignments);
+                y += PropertyHeight;
             }
             LastDrawnY = y;
             AlreadyPrinted = true;
             return true;
         }
 
-        private static void DrawCell(Graphics graphics, string text, RectangleF cell, Font font, Color fontColor, Color fillColor, StringFormat format)
+        private static void DrawCell(Graphics graphics, string text, RectangleF cell, string fontFamily, float fontSize, FontStyle style, Color fontColor, Color fillColor, StringFormat format)
         {
             using (Brush fill = new SolidBrush(fillColor))
-            using (Brush brush = new SolidBrush(fontColor))
             {
                 graphics.FillRectangle(fill, cell);
-                graphics.DrawString(text, font, brush, new RectangleF(cell.X + 0.5f, cell.Y, cell.Width - 1, cell.Height), format);
             }
+            DrawableText.DrawString(graphics, text, fontFamily, fontSize, style, fontColor, new RectangleF(cell.X + 0.5f, cell.Y, cell.Width - 1, cell.Height), format);
         }
     }
 }

@@ -73,23 +73,19 @@ namespace Halos.PrintingForms
             }
             float x = Offset.X + InsertPoint.X;
             float y = Offset.Y + (Relative ? (float)LastDrawnY : 0) + InsertPoint.Y;
-            float bottom = (float)Math.Min(graphics.VisibleClipBounds.Bottom - BottomPadding, y + MaxHeight);
+            float bottom = (float)Math.Min(DrawableText.PageBottom(graphics) - BottomPadding, y + MaxHeight);
             if (y + HeaderHeight + (_nextRow < Rows.Count ? ContentHeight : 0) > bottom)
             {
                 return false;
             }
-            using (Font headerFont = new Font(HeaderFontFamily, (float)HeaderFontSize, FontStyle.Bold, GraphicsUnit.Millimeter))
-            using (Font contentFont = new Font(ContentFontFamily, (float)ContentFontSize, FontStyle.Regular, GraphicsUnit.Millimeter))
+            float[] widths = ColumnWidths();
+            DrawRow(graphics, Headers, widths, x, y, (float)HeaderHeight, HeaderFontFamily, (float)HeaderFontSize, FontStyle.Bold, HeaderFontColor, HeaderFillColor, HeaderRowAlignments);
+            y += (float)HeaderHeight;
+            while (_nextRow < Rows.Count && y + ContentHeight <= bottom)
             {
-                float[] widths = ColumnWidths(graphics, headerFont, contentFont);
-                DrawRow(graphics, Headers, widths, x, y, (float)HeaderHeight, headerFont, HeaderFontColor, HeaderFillColor, HeaderRowAlignments);
-                y += (float)HeaderHeight;
-                while (_nextRow < Rows.Count && y + ContentHeight <= bottom)
-                {
-                    DrawRow(graphics, Rows[_nextRow], widths, x, y, (float)ContentHeight, contentFont, ContentFontColor, ContentFillColor, ContentRowAlignments);
-                    y += (float)ContentHeight;
-                    _nextRow++;
-                }
+                DrawRow(graphics, Rows[_nextRow], widths, x, y, (float)ContentHeight, ContentFontFamily, (float)ContentFontSize, FontStyle.Regular, ContentFontColor, ContentFillColor, ContentRowAlignments);
+                y += (float)ContentHeight;
+                _nextRow++;
             }
             LastDrawnY = y;
             if (_nextRow < Rows.Count)
@@ -100,15 +96,15 @@ namespace Halos.PrintingForms
             return true;
         }
 
-        private float[] ColumnWidths(Graphics graphics, Font headerFont, Font contentFont)
+        private float[] ColumnWidths()
         {
             float[] widths = new float[Headers.Length];
             for (int i = 0; i < Headers.Length; i++)
             {
-                widths[i] = graphics.MeasureString(Headers[i], headerFont).Width;
+                widths[i] = DrawableText.MeasureString(Headers[i], HeaderFontFamily, (float)HeaderFontSize, FontStyle.Bold).Width;
                 foreach (string[] row in Rows)
                 {
-                    widths[i] = Math.Max(widths[i], graphics.MeasureString(row[i], contentFont).Width);
+                    widths[i] = Math.Max(widths[i], DrawableText.MeasureString(row[i], ContentFontFamily, (float)ContentFontSize, FontStyle.Regular).Width);
                 }
                 widths[i] += 1;
             }
@@ -116,10 +112,9 @@ namespace Halos.PrintingForms
             return widths.Select(w => w * scale).ToArray();
         }
 
-        private static void DrawRow(Graphics graphics, string[] cells, float[] widths, float x, float y, float height, Font font, Color fontColor, Color fillColor, StringFormat format)
+        private static void DrawRow(Graphics graphics, string[] cells, float[] widths, float x, float y, float height, string fontFamily, float fontSize, FontStyle style, Color fontColor, Color fillColor, StringFormat format)
         {
             using (Brush fill = new SolidBrush(fillColor))
-            using (Brush text = new SolidBrush(fontColor))
             using (Pen pen = new Pen(Color.Gray, 0.1f))
             {
                 for (int i = 0; i < cells.Length; i++)
@@ -127,7 +122,7 @@ namespace Halos.PrintingForms
                     RectangleF cell = new RectangleF(x, y, widths[i], height);
                     graphics.FillRectangle(fill, cell);
                     graphics.DrawRectangle(pen, cell.X, cell.Y, cell.Width, cell.Height);
-                    graphics.DrawString(cells[i], font, text, new RectangleF(cell.X + 0.5f, cell.Y, cell.Width - 1, cell.Height), format);
+                    DrawableText.DrawString(graphics, cells[i], fontFamily, fontSize, style, fontColor, new RectangleF(cell.X + 0.5f, cell.Y, cell.Width - 1, cell.Height), format);
                     x += widths[i];
                 }
             }
