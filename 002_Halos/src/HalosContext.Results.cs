@@ -125,6 +125,8 @@ namespace Halos
             {
                 return;
             }
+            // The caller ends the folder with a backslash, which is no separator off Windows.
+            folder = folder.TrimEnd('\\', '/');
             Directory.CreateDirectory(folder);
             images[0].Save(Path.Combine(folder, guid + "_Captured.png"), ImageFormat.Png);
             using (Bitmap processed = (Bitmap)images[0].Clone())

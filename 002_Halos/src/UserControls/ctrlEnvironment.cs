@@ -26,6 +26,7 @@ namespace Halos.UserControls
         public ctrlEnvironment()
         {
             AutoScroll = true;
+            Size = new Size(440, 700);
             lblEnvironmentOptions.Text = Properties.Resources.EnvironmentOptions;
             Controls.Add(lblEnvironmentOptions);
             Controls.Add(table);
@@ -54,7 +55,7 @@ namespace Halos.UserControls
             AddCheck(Properties.Resources.ExportWithImages, nameof(_modelView.IncludeImages));
             AddFolder(Properties.Resources.SelectRemoteExport, nameof(_modelView.ResultsExportFolder), _modelView.ChooseRemoteExportFolder);
             AddFolder(Properties.Resources.InputFolder, nameof(_modelView.RemoteInputFolder), _modelView.ChooseRemoteInputFolder);
-            AddCheck(Properties.Resources.CommaDelimited, nameof(_modelView.UseSystemListSeparator));
+            AddCheck("Use the system's list separator", nameof(_modelView.UseSystemListSeparator));
             TextBox separator = new TextBox { Width = 40 };
             separator.DataBindings.Add("Text", _modelView, nameof(_modelView.ListSeparator), true, DataSourceUpdateMode.OnPropertyChanged);
             AddRow("List separator", separator, null);
@@ -94,7 +95,7 @@ namespace Halos.UserControls
 
         private void AddFolder(string caption, string property, Action choose)
         {
-            TextBox folder = new TextBox { ReadOnly = true, Width = 260 };
+            TextBox folder = new TextBox { ReadOnly = true, Width = 160 };
             folder.DataBindings.Add("Text", _modelView, property, true, DataSourceUpdateMode.Never);
             Button browse = new Button { Text = "...", Width = 30 };
             browse.Click += (s, e) => Run(choose);
@@ -103,7 +104,7 @@ namespace Halos.UserControls
 
         private void AddRow(string caption, Control control, Control extra)
         {
-            table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(new Label { Text = caption, AutoSize = true, MaximumSize = new Size(200, 0), Anchor = AnchorStyles.Left });
             table.Controls.Add(control);
             table.Controls.Add(extra ?? new Label());
         }

@@ -39,19 +39,44 @@ namespace Halos.UserControls.ModelViews
             }
         }
 
+        /// <summary>
+        /// Brings the list in line with the stored views. The same table is kept and only the
+        /// rows that changed are added or removed, so a bound list keeps its selection.
+        /// </summary>
         public void RefreshExistingViews()
         {
-            DataTable views = new DataTable("Views");
-            views.Columns.Add("Id", typeof(int));
-            views.Columns.Add("Name", typeof(string));
-            foreach (DataRow row in Context.ViewsStorage.ReadTable("Views", "SELECT Id, Name FROM Views ORDER BY Id;").Rows)
+            if (_existingViews == null)
             {
-                views.Rows.Add(System.Convert.ToInt32(row["Id"]), row["Name"].ToString());
+                _existingViews = new DataTable("Views");
+                _existingViews.Columns.Add("Id", typeof(int));
+                _existingViews.Columns.Add("Name", typeof(string));
+                _existingViews.PrimaryKey = new[] { _existingViews.Columns["Id"] };
             }
-            _existingViews = views;
+            DataTable stored = Context.ViewsStorage.ReadTable("Views", "SELECT Id, Name FROM Views ORDER BY Id;");
+            foreach (DataRow row in _existingViews.Select())
+            {
+                if (stored.Select("Id = " + row["Id"]).Length == 0)
+                {
+                    _existingViews.Rows.Remove(row);
+                }
+            }
+            foreach (DataRow row in stored.Rows)
+            {
+                int id = System.Convert.ToInt32(row["Id"]);
+                DataRow shown = _existingViews.Rows.Find(id);
+                if (shown == null)
+                {
+                    _existingViews.Rows.Add(id, row["Name"].ToString());
+                }
+                else
+                {
+                    shown["Name"] = row["Name"].ToString();
+                }
+            }
+            _existingViews.AcceptChanges();
             NotifyPropertyChanged(nameof(ExistingViews));
             // A deleted view cannot stay selected.
-            if (views.Select("Id = " + Context.ViewResultsSelectedView).Length == 0)
+            if (_existingViews.Rows.Find(Context.ViewResultsSelectedView) == null)
             {
                 SelectedView = 0;
             }
