@@ -11,8 +11,10 @@ namespace Halos
     /// <summary>
     /// Recipes part of the context: the active recipes as stored, the one in use, the copy being
     /// edited, their versioned saves and discards, import, and the result groups recipes file
-    /// their results under.
+    /// their results under. The provider gives the context's bound properties the Changed events
+    /// Mono's bindings listen to.
     /// </summary>
+    [System.ComponentModel.TypeDescriptionProvider(typeof(global::Halos.CommonTools.PropertyChangedEventsProvider))]
     public partial class HalosContext
     {
         /// <summary>

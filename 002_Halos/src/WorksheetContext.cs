@@ -55,7 +55,8 @@ namespace Halos
 
         /// <summary>
         /// Stores WorksheetData under WorksheetName, replacing what was stored under that name,
-        /// stamped with the current user and time. A worksheet left with no plates is discarded.
+        /// stamped with the current user and time; rows without a plate id are left out. A
+        /// worksheet left with no plates is discarded.
         /// </summary>
         public void SaveWorksheetDataToDataBase()
         {
@@ -70,7 +71,7 @@ namespace Halos
             DateTime now = DateTime.Now;
             foreach (DataRow row in WorksheetData.Tables["worksheet"].Rows)
             {
-                if (row.RowState != DataRowState.Deleted)
+                if (row.RowState != DataRowState.Deleted && !string.IsNullOrWhiteSpace(row["Plate_Id"].ToString()))
                 {
                     extended.Rows.Add(row["Plate_Id"], row["Recipe_Name"], row["Threshold"], WorksheetName, _context.UserID, now, now.ToUniversalTime());
                 }

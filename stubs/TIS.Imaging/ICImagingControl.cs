@@ -68,9 +68,7 @@ namespace TIS.Imaging
         {
             get
             {
-                // Read again on every call, as a device list is enumerated again each time.
-                ConfigurationManager.RefreshSection("appSettings");
-                string list = ConfigurationManager.AppSettings["CameraStandIn.Devices"] ?? string.Empty;
+                string list = Setting("CameraStandIn.Devices") ?? string.Empty;
                 return list.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                     .Select(entry => entry.Split('|'))
                     .Select(parts => new Device(parts[0].Trim(), parts.Length > 1 ? parts[1].Trim() : string.Empty))
@@ -116,9 +114,16 @@ namespace TIS.Imaging
             ImageActiveBuffer = new ImageBuffer(frame);
         }
 
+        // Read from the config file on every call, so that cameras plugged in or out (the file
+        // edited) are seen on the next enumeration.
+        private static string Setting(string key)
+        {
+            return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key]?.Value;
+        }
+
         private static string ImagesFolder()
         {
-            string folder = ConfigurationManager.AppSettings["CameraStandIn.ImagesFolder"] ?? "CameraFrames";
+            string folder = Setting("CameraStandIn.ImagesFolder") ?? "CameraFrames";
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
         }
 

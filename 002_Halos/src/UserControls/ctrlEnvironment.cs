@@ -15,7 +15,8 @@ namespace Halos.UserControls
         private EnvironmentOptions_MV _modelView = new EnvironmentOptions_MV();
         private readonly Label lblEnvironmentOptions = new Label { AutoSize = true, Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold), Location = new Point(12, 10) };
         private readonly TableLayoutPanel table = new TableLayoutPanel { Location = new Point(12, 44), AutoSize = true, ColumnCount = 3 };
-        private readonly ComboBox cmbLanguage = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+        private readonly ComboBox cmbLanguage = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
+        private readonly Button btnClose = new Button { AutoSize = true };
 
         public Data.Environment ProposedEnvironment
         {
@@ -26,14 +27,11 @@ namespace Halos.UserControls
         public ctrlEnvironment()
         {
             AutoScroll = true;
-            Size = new Size(440, 700);
             lblEnvironmentOptions.Text = Properties.Resources.EnvironmentOptions;
             Controls.Add(lblEnvironmentOptions);
             Controls.Add(table);
-            Button btnClose = new Button { Text = Properties.Resources.SaveChanges, AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            btnClose.Location = new Point(Width - btnClose.Width - 12, 8);
+            btnClose.Text = Properties.Resources.SaveChanges;
             btnClose.Click += (s, e) => Run(() => { _modelView.CloseAction(); Closing(); });
-            Controls.Add(btnClose);
             new ToolTip().SetToolTip(btnClose, Properties.Resources.CloseCurrentPanel);
         }
 
@@ -72,6 +70,7 @@ namespace Halos.UserControls
             Button barcode = new Button { Text = Properties.Resources.BarcodeReader, AutoSize = true };
             barcode.Click += (s, e) => Run(() => OpeningSon(new ctrlBarcodeReader { ModelView = _modelView }));
             AddRow(Properties.Resources.BarcodeReader, barcode, null);
+            AddRow("", btnClose, null);
             _modelView.PropertyChanged += (s, e) =>
             {
                 Context.reInitSessionTimer();

@@ -23,6 +23,7 @@ namespace Halos.UserControls.AuxiliaryForms
             InitializeComponent();
             Text = Resources.WorksheetManagement;
             lblName.Text = Resources.Name + ":";
+            btnAdd.Text = Resources.Create;
             btnSave.Text = Resources.Save;
             btnCancel.Text = Resources.Cancel;
             if (worksheetName == null)
@@ -53,6 +54,16 @@ namespace Halos.UserControls.AuxiliaryForms
             }
         }
 
+        /// <summary>
+        /// Adds an empty plate and puts the cursor on its plate id (the grid itself adds no rows).
+        /// </summary>
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            _plates.Rows.Add();
+            dgvPlates.CurrentCell = dgvPlates.Rows[dgvPlates.Rows.Count - 1].Cells["Plate_Id"];
+            dgvPlates.BeginEdit(true);
+        }
+
         private void btnSave_Click(object sender, EventArgs e)
         {
             _context.reInitSessionTimer();
@@ -74,6 +85,7 @@ namespace Halos.UserControls.AuxiliaryForms
         private Label lblName;
         private TextBox txtName;
         private DataGridView dgvPlates;
+        private Button btnAdd;
         private Button btnSave;
         private Button btnCancel;
 
@@ -82,6 +94,7 @@ namespace Halos.UserControls.AuxiliaryForms
             this.lblName = new Label();
             this.txtName = new TextBox();
             this.dgvPlates = new DataGridView();
+            this.btnAdd = new Button();
             this.btnSave = new Button();
             this.btnCancel = new Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvPlates)).BeginInit();
@@ -106,12 +119,24 @@ namespace Halos.UserControls.AuxiliaryForms
             // 
             // dgvPlates
             // 
+            this.dgvPlates.AllowUserToAddRows = false;
             this.dgvPlates.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.dgvPlates.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             this.dgvPlates.Location = new Point(15, 40);
             this.dgvPlates.Name = "dgvPlates";
             this.dgvPlates.Size = new Size(457, 280);
             this.dgvPlates.TabIndex = 2;
+            // 
+            // btnAdd
+            // 
+            this.btnAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.btnAdd.Location = new Point(15, 328);
+            this.btnAdd.Name = "btnAdd";
+            this.btnAdd.Size = new Size(75, 23);
+            this.btnAdd.TabIndex = 5;
+            this.btnAdd.Text = "Add";
+            this.btnAdd.UseVisualStyleBackColor = true;
+            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
             // 
             // btnSave
             // 
@@ -143,6 +168,7 @@ namespace Halos.UserControls.AuxiliaryForms
             this.ClientSize = new Size(484, 361);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnSave);
+            this.Controls.Add(this.btnAdd);
             this.Controls.Add(this.dgvPlates);
             this.Controls.Add(this.txtName);
             this.Controls.Add(this.lblName);
