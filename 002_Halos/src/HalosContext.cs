@@ -431,6 +431,7 @@ namespace Halos
                     return;
                 _language = value;
                 Thread.CurrentThread.CurrentUICulture = string.IsNullOrEmpty(value) ? CultureInfo.InvariantCulture : new CultureInfo(value);
+                Properties.Resources.Culture = Thread.CurrentThread.CurrentUICulture;
                 NotifyPropertyChanged(nameof(Language));
             }
         }

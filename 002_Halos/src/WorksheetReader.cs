@@ -84,9 +84,8 @@ namespace Halos
 
         private static DataSet getWorksheetFromXML(string path)
         {
-            // The whole path is upper-cased so the placeholder matches in any case; the file
-            // system ignores case, so the path still resolves.
-            path = path.ToUpper().Replace("%PROGRAMDATA%", System.Environment.ExpandEnvironmentVariables("%PROGRAMDATA%"));
+            // A %PROGRAMDATA% placeholder, in any case, becomes the folder it names.
+            path = System.Environment.ExpandEnvironmentVariables(path);
 
             DataSet mySet = new DataSet("data");
             // DTDs are refused and no resolver is set, so the file cannot pull in outside

@@ -39,7 +39,10 @@ def serve(conn, state, lock, connections):
     buffer = ""
     with conn:
         while True:
-            data = conn.recv(256)
+            try:
+                data = conn.recv(256)
+            except OSError:
+                data = b""
             if not data:
                 connections.remove(conn)
                 return
