@@ -638,12 +638,13 @@ public partial class Halos : Form
 			// The ellipse is centred on the image and moved by offset; everything outside it is
 			// then filled with the colour, so only the round area keeps the original pixels.
 			path.AddEllipse((float)offset.X + ((float)image.Width - diameter) / 2f, (float)offset.Y + ((float)image.Height - diameter) / 2f, diameter, diameter);
-			Region region = new Region(path);
-			// Excluding the ellipse from the clip means the full-size fill below only paints
-			// outside the circle.
-			graphics2.ExcludeClip(region);
+			// With the image rectangle added, the path's alternate fill paints only outside the
+			// circle (the clip cuts any part of the circle beyond the image). A Region made from the
+			// path is not used: libgdiplus turns it into a bitmap of at most 256 KB, so images over
+			// about 2 megapixels failed with OutOfMemory on every repaint.
+			path.AddRectangle(new Rectangle(0, 0, image.Width, image.Height));
 			using Brush brush = new SolidBrush(color);
-			graphics2.FillRectangle(brush, 0, 0, image.Width, image.Height);
+			graphics2.FillPath(brush, path);
 		}
 		graphics.DrawImage(image, 0, 0);
 	}

@@ -88,7 +88,15 @@ namespace Halos
         public int ViewResultsSelectedView
         {
             get { return _viewResultsSelectedView; }
-            set { _viewResultsSelectedView = value; NotifyPropertyChanged(nameof(ViewResultsSelectedView)); }
+            set
+            {
+                // The shown table follows the view, whoever changes it.
+                bool changed = _viewResultsSelectedView != value;
+                _viewResultsSelectedView = value;
+                if (changed)
+                    RefreshDataToShow();
+                NotifyPropertyChanged(nameof(ViewResultsSelectedView));
+            }
         }
 
         public int LastViewResultsSelectedView { get; set; } = -1;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Globalization;
@@ -125,7 +126,7 @@ namespace Halos.Tests
             Assert.Equal(id, _context.Environment.Id);
             Assert.Equal(1L, _context.Environment.PreviousVersion);
             Assert.Equal("More security", _context.Environment.ReasonForChange);
-            Assert.Equal(2, _context.Environment.MinutesForAutomaticLogout);
+            Assert.Equal(2.0, _context.Environment.MinutesForAutomaticLogout);
             Assert.True(_context.Environment.AdmitOnlyStrongPasswords);
             DataTable versions = writer.ReadTableFromStorage(_context.SettingsStorage);
             Assert.Equal(2, versions.Rows.Count);
@@ -135,6 +136,7 @@ namespace Halos.Tests
         [Fact]
         public void ALanguageWithResourcesFillsTheTableAndChoosingItChangesTheTexts()
         {
+            CultureInfo before = Thread.CurrentThread.CurrentUICulture;
             try
             {
                 // As the main window fills the table at start (updateAvalaibleLanguagesFromResources).
@@ -143,19 +145,19 @@ namespace Halos.Tests
                 long id = _context.SettingsStorage.getNextId("Language");
                 _context.SettingsStorage.InsertInto("Language", new[] { "Id", "Name", "Code" }, new[] { id.ToString(), "'" + spanish["NativeName"] + "'", "'es'" });
 
-                string changed = null;
-                _context.PropertyChanged += (sender, e) => changed = e.PropertyName;
+                List<string> changed = new List<string>();
+                _context.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
                 Data.Environment chosen = (Data.Environment)_context.Environment.Clone();
                 chosen.SelectedLanguage = id;
                 _context.Environment = chosen;
 
-                Assert.Equal(nameof(HalosContext.Language), changed);
+                Assert.Contains(nameof(HalosContext.Language), changed);
                 Assert.Equal("es", Thread.CurrentThread.CurrentUICulture.Name);
                 Assert.Equal("Cerrar sesión", Properties.Resources.Logout);
             }
             finally
             {
-                Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+                Thread.CurrentThread.CurrentUICulture = before;
                 Properties.Resources.Culture = null;
             }
         }

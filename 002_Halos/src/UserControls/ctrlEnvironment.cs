@@ -58,11 +58,12 @@ namespace Halos.UserControls
             separator.DataBindings.Add("Text", _modelView, nameof(_modelView.ListSeparator), true, DataSourceUpdateMode.OnPropertyChanged);
             AddRow("List separator", separator, null);
 
+            // Placed first: the list fills, and the bound value can be selected, once the combo has a parent.
+            AddRow("Language", cmbLanguage, null);
             cmbLanguage.DisplayMember = "Name";
             cmbLanguage.ValueMember = "Id";
             cmbLanguage.DataSource = Context.SettingsStorage.ReadTable("Language", "SELECT Id, Name FROM Language ORDER BY Id;");
             cmbLanguage.DataBindings.Add("SelectedValue", _modelView, nameof(_modelView.SelectedLanguage), true, DataSourceUpdateMode.OnPropertyChanged);
-            AddRow("Language", cmbLanguage, null);
 
             Button dateTime = new Button { Text = Properties.Resources.Format, AutoSize = true };
             dateTime.Click += (s, e) => Run(_modelView.ButtonDateTimeFormat);
@@ -105,7 +106,7 @@ namespace Halos.UserControls
         {
             table.Controls.Add(new Label { Text = caption, AutoSize = true, MaximumSize = new Size(200, 0), Anchor = AnchorStyles.Left });
             table.Controls.Add(control);
-            table.Controls.Add(extra ?? new Label());
+            table.Controls.Add(extra ?? new Label { AutoSize = true });
         }
 
         private void Run(Action action)

@@ -34,7 +34,6 @@ namespace Halos.UserControls.ModelViews
                     return;
                 }
                 Context.ViewResultsSelectedView = value;
-                Context.RefreshDataToShow();
                 NotifyPropertyChanged(nameof(SelectedView));
             }
         }
