@@ -193,5 +193,18 @@ namespace Halos.Tests
             Assert.InRange(y, 0.8F, 1.2F);
             Assert.InRange(z, -3F, -1F);
         }
+
+        [Fact]
+        public void RoundMaskOnAFullSizePlateImageCoversOnlyOutsideTheCircle()
+        {
+            // 1536 px square is over the 2-megapixel bitmap limit of libgdiplus path regions.
+            Bitmap image = Plate(new float[] { 20, 18, 24, 16, 22, 0 });
+            Color mask = Color.FromArgb(255, 100, 155, 162);
+
+            global::Halos.Halos.PaintRoudMask(image, Point.Empty, 1400, mask);
+
+            Assert.Equal(mask.ToArgb(), image.GetPixel(5, 5).ToArgb());
+            Assert.Equal(Lawn.ToArgb(), image.GetPixel(Size / 2, Size / 2).ToArgb());
+        }
     }
 }

@@ -30,16 +30,10 @@ namespace Halos.UserControls.ModelViews
             nameof(AutoInc), "SelectedResultGroup" };
 
         private readonly ColorSelectionController _colorSelection = new ColorSelectionController();
-        private readonly DataTable _existingContourMode;
 
         public RecipeSettings_MV(HalosContext context)
         {
             Context = context;
-            _existingContourMode = new DataTable("ContourMode");
-            _existingContourMode.Columns.Add("enumerated", typeof(HalosContourMode));
-            _existingContourMode.Columns.Add("description", typeof(string));
-            foreach (HalosContourMode mode in Enum.GetValues(typeof(HalosContourMode)))
-                _existingContourMode.Rows.Add(mode, mode.ToString());
             _colorSelection.PropertyChanged += ColorSelection_PropertyChanged;
             Context.ImageInteractionReceiver = _colorSelection;
         }
@@ -123,9 +117,21 @@ namespace Halos.UserControls.ModelViews
             set { Edited.SegmentationSettings.ContourMode = value; NotifyPropertyChanged(nameof(SelectedContourMode)); }
         }
 
+        /// <summary>
+        /// The contour modes, "enumerated" (a boxed HalosContourMode, so a combo's SelectedValue
+        /// matches it under Mono too) with its "description".
+        /// </summary>
         public DataTable ExistingContourMode
         {
-            get { return _existingContourMode; }
+            get
+            {
+                DataTable modes = new DataTable("ContourMode");
+                modes.Columns.Add("enumerated", typeof(object));
+                modes.Columns.Add("description", typeof(string));
+                foreach (HalosContourMode mode in Enum.GetValues(typeof(HalosContourMode)))
+                    modes.Rows.Add(mode, mode.ToString());
+                return modes;
+            }
         }
 
         public int Smoothing
