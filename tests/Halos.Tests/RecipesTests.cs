@@ -1,0 +1,208 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using Halos.Data;
+using Halos.UserControls.ModelViews;
+using Xunit;
+
+namespace Halos.Tests
+{
+    // Jobs 4 (measure and accept a plate), 8 (recipe settings: save, delete) and 9 (recipe
+    // import), on the shipped default recipes file and a settings database at its upgraded schema.
+    public class RecipesTests : IDisposable
+    {
+        private const long UserId = 2;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "RecipesTests_" + Guid.NewGuid().ToString("N"));
+        private readonly StorageSQLite _storage;
+        private readonly HalosContext _context;
+
+        public RecipesTests()
+        {
+            Directory.CreateDirectory(_folder);
+            // One database holds the settings, results, images and views tables the jobs use.
+            _storage = new StorageSQLite(Path.Combine(_folder, "Halos.sqlite"));
+            HalosContext.Execute(_storage,
+                "CREATE TABLE Recipes(Id INTEGER PRIMARY KEY, Guid TEXT, Name TEXT, Comment TEXT, CreatedBy INTEGER, Parent INTEGER, CreationTime DATETIME, UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, " +
+                "UTCDiscardedTime DATETIME, WorkFlow INTEGER, ResultGroup INTEGER NOT NULL DEFAULT 0, ReasonForChange TEXT DEFAULT NULL, DrawingColors TEXT DEFAULT null, AutoInc Boolean Default 1 Not Null);" +
+                "CREATE TABLE CandidateContoursSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, TangentTol REAL);" +
+                "CREATE TABLE CaptureSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, ImageDiameter REAL, PlateDiameter REAL, PlateOffsetX REAL, PlateOffsetY REAL, PxlScaledSize REAL, Smoothing INTEGER, LightingMode INTEGER, AutoExposure BOOLEAN, ExposureValue REAL);" +
+                "CREATE TABLE CenterCandidatesSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, LayoutDiameter REAL, LayoutTolerance REAL, MaxPeakRatio REAL, MinPeakDistance REAL);" +
+                "CREATE TABLE HougTransformSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, Oversize REAL, TangentBase REAL);" +
+                "CREATE TABLE InterpolatedContoursSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, MaxInterpolated REAL, Roudness REAL);" +
+                "CREATE TABLE SegmentationSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, FilterString TEXT, Threshold REAL, ThresholdRange REAL, ContourMode INTEGER DEFAULT 3);" +
+                "CREATE TABLE ValidContoursSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, FirstHaloOrientation REAL, HalosCount INTEGER, MaxHaloDiam REAL, MinHaloDiam REAL);" +
+                "CREATE TABLE RecipeSignatures(Id INTEGER PRIMARY KEY, Recipe INTEGER, CreationTime DATETIME, User INTEGER, UtcCreationTime DATETIME, WorkFlow INTEGER);" +
+                "CREATE TABLE ProtectedMethods(Name TEXT);" +
+                "CREATE TABLE ResultsGroup(Id INTEGER PRIMARY KEY, Name TEXT, Text TEXT DEFAULT '', CreatedTime DATETIME, CreatedBy INTEGER, DiscardedTime DATETIME, DiscardedBy INTEGER, PreviousVersion INTEGER, UTCCreatedTime DATETIME, UTCDiscardedTime DATETIME);" +
+                "INSERT INTO ResultsGroup(Name, CreatedBy, CreatedTime, UTCCreatedTime) VALUES('default', 0, '2000-01-01', '2000-01-01');" +
+                "CREATE TABLE ProcessResults(Id INTEGER PRIMARY KEY, GUID TEXT, PlateId TEXT, Comment TEXT, CreatedBy INTEGER, CreatedByGUID TEXT, CreationTime DATETIME, UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, " +
+                "Threshold REAL, ScaledImageWidth INTEGER, CapturedImage TEXT, UserName TEXT, RecipeName TEXT, RecipeId INTEGER, RecipeGUID TEXT, D01 REAL, D02 REAL, D03 REAL, D04 REAL, D05 REAL, D06 REAL, " +
+                "D07 REAL, D08 REAL, D09 REAL, D10 REAL, D11 REAL, D12 REAL, ResultsGroup INTEGER Not Null Default 0, ProcessedImage TEXT Default NULL, kVerification REAL NOT NULL DEFAULT 1);" +
+                "CREATE TABLE Images(Id INTEGER PRIMARY KEY, GUID TEXT, ProcessResultGUID TEXT, ImageType TEXT, Image BLOB);" +
+                "CREATE TABLE Views(Id INTEGER PRIMARY KEY, Name TEXT, Description TEXT, DataSource TEXT);");
+            _context = new HalosContext(_storage, _storage, _storage, _storage);
+            _context.CurrentUser = new User { Id = UserId, Name = "S.A.T.", Guid = Guid.NewGuid().ToString() };
+            // The start-up import of the shipped recipes, as Halos.ImportDefaultRecipes does it.
+            _context.ImportMethod(DefaultRecipesFile(), true, _context);
+        }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void SaveOnRecipeSettings_WritesASignedNewVersion_AndReadRecipesShowsIt()
+        {
+            Recipe original = _context.CurrentRecipe;
+            _context.EditedRecipe = original.GetSon();
+            RecipeSettings_MV modelView = new RecipeSettings_MV(_context);
+            modelView.MaxHaloDiam = 30;
+            modelView.ThresholdRange = 60;
+
+            modelView.ButtonSave();
+
+            Assert.Equal(2, _context.ExistingRecipes.Count);
+            Recipe saved = _context.CurrentRecipe;
+            Assert.Equal(original.Name, saved.Name);
+            Assert.Equal(original.Id, saved.Parent);
+            Assert.Equal(30, saved.ValidContoursSettings.MaxHaloDiam);
+            Assert.Equal(60, saved.SegmentationSettings.ThresholdRange);
+            Assert.Equal(UserId, saved.CreatedBy);
+            Assert.NotEqual("", _storage.ReadString("SELECT UTCDiscardedTime FROM Recipes WHERE Id = " + original.Id + ";"));
+            Assert.Equal(UserId.ToString(), _storage.ReadString("SELECT User FROM RecipeSignatures WHERE Recipe = " + saved.Id + ";"));
+            // Editing goes on with a copy of the stored version.
+            Assert.Equal(saved.Id, _context.EditedRecipe.Parent);
+        }
+
+        [Fact]
+        public void SaveUnderANewName_AddsARecipe_AndKeepsTheOriginal()
+        {
+            Recipe original = _context.CurrentRecipe;
+            _context.EditedRecipe = original.GetSon();
+            RecipeSettings_MV modelView = new RecipeSettings_MV(_context);
+            modelView.RecipeName = "Copy of " + original.Name;
+
+            modelView.ButtonSave();
+
+            Assert.Equal(3, _context.ExistingRecipes.Count);
+            Assert.Contains(_context.ExistingRecipes, r => r.Id == original.Id);
+            Assert.Equal("Copy of " + original.Name, _context.CurrentRecipe.Name);
+            Assert.Single(_context.CurrentRecipe.RecipeSignatures);
+        }
+
+        [Fact]
+        public void DeleteRecipe_DiscardsItThroughALastVersionSignedByTheUser()
+        {
+            Recipe recipe = _context.ExistingRecipes[1];
+
+            _context.DeleteRecipeById((int)recipe.Id.Value, (int)UserId);
+            _context.ReadRecipes();
+
+            Assert.DoesNotContain(_context.ExistingRecipes, r => r.Name == recipe.Name);
+            DataTable last = _storage.ReadTable("Recipes", "SELECT * FROM Recipes WHERE Parent = " + recipe.Id + ";");
+            Assert.Equal(UserId, (long)last.Rows[0]["CreatedBy"]);
+            Assert.NotEqual(DBNull.Value, last.Rows[0]["UTCDiscardedTime"]);
+            Assert.Equal(HalosContext.WorkFlowDiscarded.ToString(), _storage.ReadString("SELECT WorkFlow FROM RecipeSignatures WHERE Recipe = " + last.Rows[0]["Id"] + " AND User = " + UserId + ";"));
+        }
+
+        [Fact]
+        public void DeleteRecipe_RefusesAProtectedName()
+        {
+            Recipe recipe = _context.ExistingRecipes[0];
+            HalosContext.Execute(_storage, "INSERT INTO ProtectedMethods(Name) VALUES(@name);", new SQLiteParameter("@name", recipe.Name));
+
+            Assert.Throws<ApplicationException>(() => _context.DeleteRecipeById((int)recipe.Id.Value, (int)UserId));
+            _context.ReadRecipes();
+            Assert.Contains(_context.ExistingRecipes, r => r.Id == recipe.Id);
+        }
+
+        [Fact]
+        public void Import_SkipsNamesAlreadyActive_AndFindsTheResultGroupByName()
+        {
+            _context.ImportMethod(DefaultRecipesFile(), true, _context);
+
+            Assert.Equal("2", _storage.ReadString("SELECT COUNT(*) FROM Recipes;"));
+            Assert.All(_context.ExistingRecipes, r => Assert.Equal(1L, r.ResultGroup));
+            Assert.Equal("1", _storage.ReadString("SELECT COUNT(*) FROM ResultsGroup;"));
+        }
+
+        [Fact]
+        public void AcceptOnProcessScreen_StoresTheResultAndItsImages_AndAdvancesThePlateId()
+        {
+            HalosProcess_MV modelView = new HalosProcess_MV();
+            modelView.Context = _context;
+            modelView.PlateId = "P-009";
+            modelView.PlateComments = "first plate";
+            _context.CurrentCalibration = new Calibration();
+            _context.RunProcess(Plate(), _context.CurrentRecipe);
+            string guid = _context.Results.Guid;
+
+            modelView.ButtonAccept();
+
+            DataRow row = _storage.ReadTable("ProcessResults", "SELECT * FROM ProcessResults;").Rows[0];
+            Assert.Equal("P-009", row["PlateId"]);
+            Assert.Equal("first plate", row["Comment"]);
+            Assert.Equal(_context.CurrentRecipe.Id, (long)row["RecipeId"]);
+            Assert.InRange((double)row["D01"], 19, 21);
+            Assert.Equal("2", _storage.ReadString("SELECT COUNT(*) FROM Images WHERE ProcessResultGUID = '" + guid + "';"));
+            Assert.Null(_context.Results);
+            Assert.Equal("P-010", modelView.PlateId);
+            Assert.Equal(string.Empty, modelView.PlateComments);
+        }
+
+        [Theory]
+        [InlineData("P-009", "P-010")]
+        [InlineData("99", "100")]
+        [InlineData("A-19B", "A-19B1")]
+        [InlineData("", "1")]
+        public void NextPlateId_AddsOneToTheFinalNumberKeepingItsWidth(string plateId, string next)
+        {
+            Assert.Equal(next, HalosProcess_MV.NextPlateId(plateId));
+        }
+
+        // A 90 mm plate photographed in reflected light: lawn, six darker clear zones of 20 mm
+        // on a 50 mm circle, first at the back (top), each round a white 6 mm disc.
+        private static Bitmap Plate()
+        {
+            const int size = 1536;
+            float pxlPerMm = size / 92.092F;
+            Bitmap plate = new Bitmap(size, size);
+            using (Graphics g = Graphics.FromImage(plate))
+            {
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                g.Clear(Color.FromArgb(48, 48, 48));
+                Circle(g, Color.FromArgb(200, 190, 150), size / 2F, size / 2F, 88 * pxlPerMm);
+                for (int i = 0; i < 6; i++)
+                {
+                    double angle = (90 - i * 60) * Math.PI / 180;
+                    float x = size / 2F + 25 * pxlPerMm * (float)Math.Cos(angle);
+                    float y = size / 2F - 25 * pxlPerMm * (float)Math.Sin(angle);
+                    Circle(g, Color.FromArgb(110, 100, 70), x, y, 20 * pxlPerMm);
+                    Circle(g, Color.WhiteSmoke, x, y, 6 * pxlPerMm);
+                }
+            }
+            return plate;
+        }
+
+        private static void Circle(Graphics g, Color color, float x, float y, float diameter)
+        {
+            g.FillEllipse(new SolidBrush(color), x - diameter / 2, y - diameter / 2, diameter, diameter);
+        }
+
+        private static string DefaultRecipesFile()
+        {
+            for (DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
+            {
+                string candidate = Path.Combine(folder.FullName, "002_Halos", "DefaultRecipes", "exported_main_recipes (v1).xml");
+                if (File.Exists(candidate))
+                    return candidate;
+            }
+            throw new FileNotFoundException("exported_main_recipes (v1).xml");
+        }
+    }
+}
