@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -59,6 +60,22 @@ namespace Halos.Tests
             }
         }
 
+        /// <summary>
+        /// The flash device stand-in of stubs/, on the ports of the settings, once it listens.
+        /// </summary>
+        private static Process StartFlashDevice()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(folder, "stubs", "FlashDevice")))
+                folder = Path.GetDirectoryName(folder);
+            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(folder, "stubs", "FlashDevice", "flash_device.py") + "\" --camera-sn 12345678 --serial SF-0001 --r-sn R-1" +
+                " --udp-port " + Settings.Default.DiscoveryPort + " --tcp-port " + Settings.Default.FlashDevicePort)
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            Process device = Process.Start(info);
+            Assert.StartsWith("flash device stand-in", device.StandardOutput.ReadLine());
+            return device;
+        }
+
         [Fact]
         public void DiscoveryReplyOnTheSettingsAddressIsParsed()
         {
@@ -76,27 +93,23 @@ namespace Halos.Tests
                 replied.Set();
             };
             discovery.ReaderFound += found;
-            try
+            using (Process device = StartFlashDevice())
             {
-                using (UdpClient device = new UdpClient(new IPEndPoint(IPAddress.Loopback, Settings.Default.DiscoveryPort)))
+                try
                 {
                     foreach (object address in context.GetListOfInterfaces_WMI())
                     {
                         discovery.BroadcastAddress = (string)address;
                         discovery.SendBroadcast();
                     }
-                    IPEndPoint probe = new IPEndPoint(IPAddress.Any, 0);
-                    device.Client.ReceiveTimeout = 3000;
-                    Assert.Equal("Hello discoverable device!!!", Encoding.ASCII.GetString(device.Receive(ref probe)));
-                    byte[] reply = Encoding.ASCII.GetBytes("{\"camera_sn\":\"12345678\",\n\"sphereflash\":\"SF-0001\",\"r_sn\":\"R-1\",\"fw\":\"2\"}\n");
-                    device.Send(reply, reply.Length, probe);
                     Assert.True(replied.Wait(3000));
                 }
-            }
-            finally
-            {
-                discovery.ReaderFound -= found;
-                context.NotifyObservers(discovery);
+                finally
+                {
+                    discovery.ReaderFound -= found;
+                    context.NotifyObservers(discovery);
+                    device.Kill();
+                }
             }
 
             Assert.Equal("127.0.0.1", readerIp);
@@ -108,40 +121,26 @@ namespace Halos.Tests
         [Fact]
         public void FlashDeviceAcknowledgesLightsAndItsButtonRaisesExtTrigger()
         {
-            TcpListener device = new TcpListener(IPAddress.Loopback, Settings.Default.FlashDevicePort);
-            device.Start();
             HalosContext context = new HalosContext(null, null, null, null);
             ManualResetEventSlim triggered = new ManualResetEventSlim();
             context.ExtTrigger += triggered.Set;
-            try
+            using (Process device = StartFlashDevice())
             {
-                context.DeviceIpAddress = "127.0.0.1";
-                List<string> received = new List<string>();
-                Thread deviceThread = new Thread(() =>
+                try
                 {
-                    using (TcpClient connection = device.AcceptTcpClient())
-                    {
-                        NetworkStream stream = connection.GetStream();
-                        byte[] buffer = new byte[2];
-                        stream.Read(buffer, 0, 2);
-                        received.Add(Encoding.ASCII.GetString(buffer));
-                        stream.Write(new byte[] { 6, (byte)'C', (byte)';' }, 0, 3);
-                        Thread.Sleep(200);
-                        stream.Write(Encoding.ASCII.GetBytes("T;"), 0, 2);
-                        Thread.Sleep(1000);
-                    }
-                });
-                deviceThread.Start();
-
-                Assert.True(context.ImageFromCamera.GoToHome());
-                Assert.True(triggered.Wait(3000));
-                deviceThread.Join();
-                Assert.Equal(new[] { "H;" }, received);
-            }
-            finally
-            {
-                context.DeviceIpAddress = null;
-                device.Stop();
+                    context.DeviceIpAddress = "127.0.0.1";
+                    Assert.True(context.ImageFromCamera.GoToHome());
+                    Assert.StartsWith("connection from", device.StandardOutput.ReadLine());
+                    Assert.StartsWith("H; ->", device.StandardOutput.ReadLine());
+                    device.StandardInput.WriteLine("t");
+                    device.StandardInput.Flush();
+                    Assert.True(triggered.Wait(3000));
+                }
+                finally
+                {
+                    context.DeviceIpAddress = null;
+                    device.Kill();
+                }
             }
         }
 
