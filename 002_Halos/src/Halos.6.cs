@@ -524,7 +524,7 @@ public partial class Halos : Form
 		{
 			graphics2.DrawEllipse(pen, new RectangleF(x, y, num3, height));
 		}
-		graphics.DrawImage(bitmap, Point.Empty);
+		DrawImageAtPhysicalSize(graphics, bitmap, Point.Empty);
 	}
 
 	private void PaintCenteredCircle(Graphics graphics, Pen pen, Image refImage, float diameter, float dpiX, float dpiY)
@@ -547,7 +547,7 @@ public partial class Halos : Form
 		{
 			graphics2.DrawEllipse(pen, new RectangleF(x, y, num3, height));
 		}
-		graphics.DrawImage(bitmap, Point.Empty);
+		DrawImageAtPhysicalSize(graphics, bitmap, Point.Empty);
 	}
 
 	private void PaintCalibrationOverlay(Graphics graphics, float dpiX, float dpiY)
@@ -617,11 +617,11 @@ public partial class Halos : Form
 		// The overlay is kept in _context.OverlayImage as well as drawn, so it stays available
 		// after this call.
 		_context.OverlayImage = (Bitmap)ProcessResultsPainter.GetResultsOverlay(_context, _context.PenForAutomaticHalo, automaticBrush, manualColor, _context.ColorForHaloNumber);
-		graphics.DrawImage(_context.OverlayImage, Point.Empty);
+		DrawImageAtPhysicalSize(graphics, _context.OverlayImage, Point.Empty);
 		// The colour overlay is optional and goes on top of everything else.
 		if (_context.ColorOverlay != null)
 		{
-			graphics.DrawImage(_context.ColorOverlay, Point.Empty);
+			DrawImageAtPhysicalSize(graphics, _context.ColorOverlay, Point.Empty);
 		}
 	}
 
@@ -700,6 +700,13 @@ public partial class Halos : Form
 		// The contour overlay is built by ProcessResultsPainter for these pen and DPI values and
 		// drawn at the origin, like the other overlays.
 		Image candidateContoursOverlay = ProcessResultsPainter.GetCandidateContoursOverlay(_context, pen, dpiX, dpiY);
-		graphics.DrawImage(candidateContoursOverlay, Point.Empty);
+		DrawImageAtPhysicalSize(graphics, candidateContoursOverlay, Point.Empty);
+	}
+
+	private static void DrawImageAtPhysicalSize(Graphics graphics, Image image, PointF point)
+	{
+		// Draws at the image's physical size (pixels × Graphics DPI / image DPI), as GDI+ on
+		// Windows does for a point; libgdiplus would draw it at its pixel size.
+		graphics.DrawImage(image, new RectangleF(point.X, point.Y, image.Width * graphics.DpiX / image.HorizontalResolution, image.Height * graphics.DpiY / image.VerticalResolution));
 	}
 }

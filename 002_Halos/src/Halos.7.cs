@@ -254,7 +254,7 @@ namespace Halos
                             // image on a 96 dpi screen would otherwise be drawn at 96/300 of its
                             // pixel size.
                             g.ScaleTransform(_context.CapturedImage.HorizontalResolution / g.DpiX, _context.CapturedImage.VerticalResolution / g.DpiY);
-                            g.DrawImage(_context.CapturedImage, Point.Empty);
+                            DrawImageAtPhysicalSize(g, _context.CapturedImage, Point.Empty);
                             PaintCalibrationOverlay(g, _context.CapturedImage.HorizontalResolution, _context.CapturedImage.VerticalResolution);
                         }
                         else
@@ -286,7 +286,7 @@ namespace Halos
 
                             pbImageView.BackColor = Color.FromArgb(255, 0, 155, 162); // Light blue for Capture mode
                             g.ScaleTransform(b.HorizontalResolution / g.DpiX, b.VerticalResolution / g.DpiY);
-                            g.DrawImage(b, Point.Empty);
+                            DrawImageAtPhysicalSize(g, b, Point.Empty);
                         }
                         break;
 
@@ -305,7 +305,7 @@ namespace Halos
 
                             pbImageView.BackColor = Color.FromArgb(255, 100, 155, 162);// A bit darker version of light blue for the Review mode
                             g.ScaleTransform(b.HorizontalResolution / g.DpiX, b.VerticalResolution / g.DpiY);
-                            g.DrawImage(b, new Point(0, 0));
+                            DrawImageAtPhysicalSize(g, b, new Point(0, 0));
                         }
                         break;
 
@@ -349,7 +349,7 @@ namespace Halos
 
                             pbImageView.BackColor = Color.FromArgb(255, 0, 155, 162);
                             g.ScaleTransform(b.HorizontalResolution / g.DpiX, b.VerticalResolution / g.DpiY);
-                            g.DrawImage(b, Point.Empty);
+                            DrawImageAtPhysicalSize(g, b, Point.Empty);
 
                             // These three overlays are drawn on the Graphics after the image,
                             // using the image's resolution, so they follow its scale but are not
@@ -372,7 +372,7 @@ namespace Halos
 
                             pbImageView.BackColor = Color.FromArgb(255, 0, 155, 162);// Normal state light blue
                             g.ScaleTransform(b.HorizontalResolution / g.DpiX, b.VerticalResolution / g.DpiY);
-                            g.DrawImage(b, Point.Empty);
+                            DrawImageAtPhysicalSize(g, b, Point.Empty);
 
                             // When the Hough map is requested and present it is drawn over the
                             // smoothed image with the candidate contours in yellow; otherwise the
@@ -380,7 +380,7 @@ namespace Halos
                             // overlays never appear together.
                             if (_context.HoughMapImage != null && _context.ShowHoughMapImage)
                             {
-                                g.DrawImage(_context.HoughMapImage, Point.Empty);
+                                DrawImageAtPhysicalSize(g, _context.HoughMapImage, Point.Empty);
                                 PaintCandidateContours(g, Pens.Yellow, b.HorizontalResolution, b.VerticalResolution);
                             }
                             else
@@ -401,7 +401,7 @@ namespace Halos
 
                             pbImageView.BackColor = Color.FromArgb(255, 100, 155, 162);// A bit darker version of light blue for the Review mode
                             g.ScaleTransform(b.HorizontalResolution / g.DpiX, b.VerticalResolution / g.DpiY);
-                            g.DrawImage(b, Point.Empty);
+                            DrawImageAtPhysicalSize(g, b, Point.Empty);
                         }
                         break;
                 }
