@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SQLite;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Halos.AuditTrail;
@@ -24,22 +22,18 @@ namespace Halos.Tests
         {
         }
 
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "AdminTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = TestDatabases.NewFolder(nameof(AdminTests));
         private readonly HalosContext _context;
 
         public AdminTests()
         {
-            Directory.CreateDirectory(_folder);
             // The settings tables as the upgrade steps leave them.
-            StorageSQLite settings = Storage("Settings",
+            StorageSQLite settings = TestDatabases.Storage(_folder, "Settings",
                 "CREATE TABLE Roles(Id INTEGER PRIMARY KEY, Name TEXT);" +
                 "INSERT INTO Roles VALUES(0, 'Administrator'), (1, 'Programmer'), (2, 'Operator');" +
-                "CREATE TABLE Users(Id INTEGER PRIMARY KEY, Guid TEXT, Name TEXT, Password TEXT, Role INTEGER, TimesToBlock INTEGER, CreatedBy INTEGER, " +
-                "UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, DiscardedBy INTEGER, DiscardedTime DATETIME, UTCDiscardedTime DATETIME, " +
-                "PwdDateCreation DATETIME DEFAULT '2000-01-01', CreatedTime DATETIME DEFAULT '2000-01-01', PreviousVersion INTEGER DEFAULT NULL);" +
+                TestDatabases.Users +
                 "INSERT INTO Users(Id, Guid, Name, Password, Role, TimesToBlock, CreatedBy) VALUES(1, 'g-admin', 'Administrator', 'admin', 0, 0, 0), (2, 'g-op', 'Operator', 'op', 2, 0, 1);" +
-                "CREATE TABLE Language(Id INTEGER PRIMARY KEY, Name TEXT, Code TEXT DEFAULT '');" +
-                "INSERT INTO Language VALUES(0, 'Invariant Language (Invariant Country)', '');" +
+                TestDatabases.Language +
                 "CREATE TABLE Environment(Id INTEGER PRIMARY KEY, CreatedBy INTEGER, UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, PreviousVersion INTEGER, " +
                 "ReasonForChange TEXT, MinutesForAutomaticLogout REAL, DaysToLapsePwd REAL, DaysCalibrationExpirationTime REAL, DaysBetweenVerifications REAL, " +
                 "ForceVerifications BOOLEAN, UTCDiscardedTime DATETIME, DiscardedBy INTEGER, ForceChangePassword BOOLEAN DEFAULT 0, ForceNewCalibration BOOLEAN DEFAULT 0, " +
@@ -49,23 +43,14 @@ namespace Halos.Tests
                 "UseSystemListSeparator BOOLEAN, SelectedLanguage INTEGER DEFAULT 0, IncludeImages BOOLEAN DEFAULT TRUE);" +
                 "INSERT INTO Environment(Id, CreatedBy, UTCCreationTime, ReasonForChange, MinutesForAutomaticLogout, DaysToLapsePwd, DaysCalibrationExpirationTime, " +
                 "DaysBetweenVerifications, ForceVerifications) VALUES(1, 0, '2000-01-01 00:00:00', 'Initial values', 10, 90, 365, 7, 0);");
-            _context = new HalosContext(settings, Storage("Results", ""), Storage("Images", ""), Storage("Views", ""));
+            _context = new HalosContext(settings, TestDatabases.Storage(_folder, "Results"), TestDatabases.Storage(_folder, "Images"), TestDatabases.Storage(_folder, "Views"));
             _context.Environment = new EnvironmentWriter_SQLite().ReadObjectFromStorage(settings);
             _context.CurrentUser = _context.ExistingUsers.Single(user => user.Name == "Administrator");
         }
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
-        }
-
-        private StorageSQLite Storage(string name, string schema)
-        {
-            StorageSQLite storage = new StorageSQLite(Path.Combine(_folder, name + ".sqlite"));
-            if (schema.Length > 0)
-                HalosContext.Execute(storage, schema);
-            return storage;
+            TestDatabases.Delete(_folder);
         }
 
         [Fact]

@@ -18,27 +18,23 @@ namespace Halos.Tests
     // antibiotic potency test from its steps to the APT tables and the APT report).
     public class PrintingAptTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "PrintingAptTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = TestDatabases.NewFolder(nameof(PrintingAptTests));
         private readonly StorageSQLite _results;
         private readonly StorageSQLite _images;
 
         public PrintingAptTests()
         {
-            Directory.CreateDirectory(_folder);
-            _results = new StorageSQLite(Path.Combine(_folder, "Results.sqlite"));
-            _images = new StorageSQLite(Path.Combine(_folder, "Images.sqlite"));
-            HalosContext.Execute(_results,
+            _results = TestDatabases.Storage(_folder, "Results",
                 "CREATE TABLE ProcessResults(Id INTEGER PRIMARY KEY, GUID TEXT, PlateId TEXT, Comment TEXT, CreationTime DATETIME, Threshold REAL, UserName TEXT, RecipeName TEXT, ResultsGroup INTEGER, CapturedImage TEXT," +
                 " D01 REAL, D02 REAL, D03 REAL, D04 REAL, D05 REAL, D06 REAL, D07 REAL, D08 REAL);" +
                 "CREATE TABLE ResultsGroup(Id INTEGER PRIMARY KEY, Name TEXT);" +
                 "INSERT INTO ResultsGroup VALUES(0, 'Default group');");
-            HalosContext.Execute(_images, "CREATE TABLE Images(Id INTEGER PRIMARY KEY, GUID TEXT, ProcessResultGUID TEXT, ImageType TEXT, Image BLOB);");
+            _images = TestDatabases.Storage(_folder, "Images", TestDatabases.Images);
         }
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
+            TestDatabases.Delete(_folder);
         }
 
         private static string Template(string name)

@@ -25,7 +25,7 @@ namespace Halos.Tests
         /// A 10 mm stripe of lawn colour is laid across the first zone, through its disc, when
         /// hideFirst is set: it hides a third of the zone's edge.
         /// </summary>
-        private static Bitmap Plate(float[] zones, bool hideFirst = false)
+        internal static Bitmap Plate(float[] zones, bool hideFirst = false)
         {
             float pxlPerMm = Size / FieldMm;
             Bitmap plate = new Bitmap(Size, Size);
@@ -145,10 +145,7 @@ namespace Halos.Tests
             try
             {
                 StorageSQLite images = new StorageSQLite(path);
-                SQLiteConnection connection = (SQLiteConnection)images.Connect();
-                using (SQLiteCommand command = new SQLiteCommand("CREATE TABLE Images(Id INTEGER PRIMARY KEY, GUID TEXT, ProcessResultGUID TEXT, ImageType TEXT, Image BLOB);", connection))
-                    command.ExecuteNonQuery();
-                images.Disconnect(connection);
+                HalosContext.Execute(images, TestDatabases.Images);
                 HalosContext context = new HalosContext(null, null, images, null);
                 context.CurrentCalibration = new Calibration();
                 context.CurrentRecipe = Recipe(4);

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.IO;
 using Halos.Data;
 using Halos.UserControls.ModelViews;
@@ -15,16 +13,14 @@ namespace Halos.Tests
     public class RecipesTests : IDisposable
     {
         private const long UserId = 2;
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "RecipesTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = TestDatabases.NewFolder(nameof(RecipesTests));
         private readonly StorageSQLite _storage;
         private readonly HalosContext _context;
 
         public RecipesTests()
         {
-            Directory.CreateDirectory(_folder);
             // One database holds the settings, results, images and views tables the jobs use.
-            _storage = new StorageSQLite(Path.Combine(_folder, "Halos.sqlite"));
-            HalosContext.Execute(_storage,
+            _storage = TestDatabases.Storage(_folder, "Halos",
                 "CREATE TABLE Recipes(Id INTEGER PRIMARY KEY, Guid TEXT, Name TEXT, Comment TEXT, CreatedBy INTEGER, Parent INTEGER, CreationTime DATETIME, UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, " +
                 "UTCDiscardedTime DATETIME, WorkFlow INTEGER, ResultGroup INTEGER NOT NULL DEFAULT 0, ReasonForChange TEXT DEFAULT NULL, DrawingColors TEXT DEFAULT null, AutoInc Boolean Default 1 Not Null);" +
                 "CREATE TABLE CandidateContoursSettings(Id INTEGER PRIMARY KEY, Recipe INTEGER, TangentTol REAL);" +
@@ -41,8 +37,7 @@ namespace Halos.Tests
                 "CREATE TABLE ProcessResults(Id INTEGER PRIMARY KEY, GUID TEXT, PlateId TEXT, Comment TEXT, CreatedBy INTEGER, CreatedByGUID TEXT, CreationTime DATETIME, UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, " +
                 "Threshold REAL, ScaledImageWidth INTEGER, CapturedImage TEXT, UserName TEXT, RecipeName TEXT, RecipeId INTEGER, RecipeGUID TEXT, D01 REAL, D02 REAL, D03 REAL, D04 REAL, D05 REAL, D06 REAL, " +
                 "D07 REAL, D08 REAL, D09 REAL, D10 REAL, D11 REAL, D12 REAL, ResultsGroup INTEGER Not Null Default 0, ProcessedImage TEXT Default NULL, kVerification REAL NOT NULL DEFAULT 1);" +
-                "CREATE TABLE Images(Id INTEGER PRIMARY KEY, GUID TEXT, ProcessResultGUID TEXT, ImageType TEXT, Image BLOB);" +
-                "CREATE TABLE Views(Id INTEGER PRIMARY KEY, Name TEXT, Description TEXT, DataSource TEXT);");
+                TestDatabases.Images + TestDatabases.Views);
             _context = new HalosContext(_storage, _storage, _storage, _storage);
             _context.CurrentUser = new User { Id = UserId, Name = "S.A.T.", Guid = Guid.NewGuid().ToString() };
             // The start-up import of the shipped recipes, as Halos.ImportDefaultRecipes does it.
@@ -51,8 +46,7 @@ namespace Halos.Tests
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
+            TestDatabases.Delete(_folder);
         }
 
         [Fact]
@@ -139,7 +133,7 @@ namespace Halos.Tests
             modelView.PlateId = "P-009";
             modelView.PlateComments = "first plate";
             _context.CurrentCalibration = new Calibration();
-            _context.RunProcess(Plate(), _context.CurrentRecipe);
+            _context.RunProcess(ProcessingTests.Plate(new float[] { 20, 20, 20, 20, 20, 20 }), _context.CurrentRecipe);
             string guid = _context.Results.Guid;
 
             modelView.ButtonAccept();
@@ -163,35 +157,6 @@ namespace Halos.Tests
         public void NextPlateId_AddsOneToTheFinalNumberKeepingItsWidth(string plateId, string next)
         {
             Assert.Equal(next, HalosProcess_MV.NextPlateId(plateId));
-        }
-
-        // A 90 mm plate photographed in reflected light: lawn, six darker clear zones of 20 mm
-        // on a 50 mm circle, first at the back (top), each round a white 6 mm disc.
-        private static Bitmap Plate()
-        {
-            const int size = 1536;
-            float pxlPerMm = size / 92.092F;
-            Bitmap plate = new Bitmap(size, size);
-            using (Graphics g = Graphics.FromImage(plate))
-            {
-                g.SmoothingMode = SmoothingMode.AntiAlias;
-                g.Clear(Color.FromArgb(48, 48, 48));
-                Circle(g, Color.FromArgb(200, 190, 150), size / 2F, size / 2F, 88 * pxlPerMm);
-                for (int i = 0; i < 6; i++)
-                {
-                    double angle = (90 - i * 60) * Math.PI / 180;
-                    float x = size / 2F + 25 * pxlPerMm * (float)Math.Cos(angle);
-                    float y = size / 2F - 25 * pxlPerMm * (float)Math.Sin(angle);
-                    Circle(g, Color.FromArgb(110, 100, 70), x, y, 20 * pxlPerMm);
-                    Circle(g, Color.WhiteSmoke, x, y, 6 * pxlPerMm);
-                }
-            }
-            return plate;
-        }
-
-        private static void Circle(Graphics g, Color color, float x, float y, float diameter)
-        {
-            g.FillEllipse(new SolidBrush(color), x - diameter / 2, y - diameter / 2, diameter, diameter);
         }
 
         private static string DefaultRecipesFile()

@@ -17,23 +17,22 @@ namespace Halos.Tests
     // Jobs 11 (worksheets), 14 (views), 15 (custom views), 17 (Excel export) and 19 (purge).
     public class ResultsViewsTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "ResultsViewsTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = TestDatabases.NewFolder(nameof(ResultsViewsTests));
         private readonly HalosContext _context;
 
         public ResultsViewsTests()
         {
-            Directory.CreateDirectory(_folder);
-            StorageSQLite settings = Storage("Settings",
+            StorageSQLite settings = TestDatabases.Storage(_folder, "Settings",
                 "CREATE TABLE Recipes(Id INTEGER PRIMARY KEY, Name TEXT, CreationTime DATETIME);" +
                 "INSERT INTO Recipes(Name, CreationTime) VALUES('Penicillin', '2024-01-02 10:00:00');" +
                 "CREATE TABLE Worksheets(Id INTEGER PRIMARY KEY, Plate_Id TEXT NOT NULL, Recipe_Name TEXT NOT NULL, Threshold REAL, name TEXT NOT NULL, CreatedBy INTEGER NOT NULL, " +
                 "CreatedTime DATETIME NOT NULL, UTCCreatedTime DATETIME NOT NULL, DiscardedTime DATETIME, UTCDiscardedTime DATETIME, DiscardedBy INTEGER, PreviousVersion INTEGER);");
-            StorageSQLite results = Storage("Results",
+            StorageSQLite results = TestDatabases.Storage(_folder, "Results",
                 "CREATE TABLE ProcessResults(Id INTEGER PRIMARY KEY, GUID TEXT, PlateId TEXT, CreationTime DATETIME, D01 REAL);" +
                 "CREATE TABLE ExportedCountRun(CountRunId INTEGER, Exported INTEGER);");
-            StorageSQLite images = Storage("Images", "CREATE TABLE Images(Id INTEGER PRIMARY KEY, GUID TEXT, ProcessResultGUID TEXT, ImageType TEXT, Image BLOB);");
-            StorageSQLite views = Storage("Views",
-                "CREATE TABLE Views(Id INTEGER PRIMARY KEY, Name TEXT, Description TEXT, DataSource TEXT);" +
+            StorageSQLite images = TestDatabases.Storage(_folder, "Images", TestDatabases.Images);
+            StorageSQLite views = TestDatabases.Storage(_folder, "Views",
+                TestDatabases.Views +
                 "CREATE TABLE Columns(Id INTEGER PRIMARY KEY, View INTEGER, Width INTEGER, HeaderText TEXT, FieldOnSource TEXT, Type TEXT, Format TEXT, Visible TEXT, Position INTEGER, IdResources TEXT);" +
                 "INSERT INTO Views VALUES(0, 'ProcessResults', 'History', 'SELECT * FROM ProcessResults ORDER BY Id DESC;'), (2, 'Recipes', 'Recipes', 'SELECT * FROM Recipes;')," +
                 "(4, 'Antibiotic Potency Test', 'Antibiotic Potency Test', 'SELECT 1 AS Id;');" +
@@ -49,15 +48,7 @@ namespace Halos.Tests
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
-        }
-
-        private StorageSQLite Storage(string name, string schema)
-        {
-            StorageSQLite storage = new StorageSQLite(Path.Combine(_folder, name + ".sqlite"));
-            HalosContext.Execute(storage, schema);
-            return storage;
+            TestDatabases.Delete(_folder);
         }
 
         private void AddResult(string guid, string plateId, DateTime created, bool withImages)

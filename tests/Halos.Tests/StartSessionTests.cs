@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -20,41 +18,28 @@ namespace Halos.Tests
     // editing through the image mouse events) and the date and time format of job 26.
     public class StartSessionTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "StartSessionTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = TestDatabases.NewFolder(nameof(StartSessionTests));
         private readonly HalosContext _context;
 
         public StartSessionTests()
         {
-            Directory.CreateDirectory(_folder);
-            StorageSQLite settings = Storage("Settings",
-                "CREATE TABLE Users(Id INTEGER PRIMARY KEY, Guid TEXT, Name TEXT, Password TEXT, Role INTEGER, TimesToBlock INTEGER, CreatedBy INTEGER, " +
-                "UTCCreationTime DATETIME DEFAULT CURRENT_TIMESTAMP, DiscardedBy INTEGER, DiscardedTime DATETIME, UTCDiscardedTime DATETIME, " +
-                "PwdDateCreation DATETIME DEFAULT '2000-01-01', CreatedTime DATETIME DEFAULT '2000-01-01', PreviousVersion INTEGER);" +
+            StorageSQLite settings = TestDatabases.Storage(_folder, "Settings",
+                TestDatabases.Users +
                 "INSERT INTO Users(Id, Guid, Name, Password, Role, UTCDiscardedTime) VALUES(1, 'g-old', 'Administrator', 'old', 0, '2001-01-01');" +
                 "INSERT INTO Users(Id, Guid, Name, Password, Role, PreviousVersion) VALUES(2, 'g-admin', 'Administrator', 'secret', 0, 1), (3, 'g-op', 'Operator', 'op', 2, NULL);" +
-                "CREATE TABLE Language(Id INTEGER PRIMARY KEY, Name TEXT, Code TEXT DEFAULT '');" +
-                "INSERT INTO Language VALUES(0, 'Invariant Language (Invariant Country)', '');" +
+                TestDatabases.Language +
                 "CREATE TABLE DateAndTimeFormat (DateSorting TEXT NOT NULL, DateSeparator TEXT NOT NULL, TimeSeparator TEXT NOT NULL, TimeFormat TEXT NOT NULL, " +
                 "UpdatedTime DATETIME DEFAULT current_timestamp, UTCUpdatedTime DATETIME DEFAULT NULL);");
-            StorageSQLite results = Storage("Results",
+            StorageSQLite results = TestDatabases.Storage(_folder, "Results",
                 "CREATE TABLE Session(UserId INTEGER, UserGUID TEXT, StartTime DATETIME, UTCStartTime DATETIME, EndTime DATETIME, UTCEndTime DATETIME);" +
                 "CREATE TABLE FailedLogins(UserName TEXT, CreatedTime DATETIME, UTCCreatedTime DATETIME);");
-            _context = new HalosContext(settings, results, Storage("Images", ""), Storage("Views", ""));
+            _context = new HalosContext(settings, results, TestDatabases.Storage(_folder, "Images"), TestDatabases.Storage(_folder, "Views"));
             _context.Environment = new Data.Environment { MinutesForAutomaticLogout = 5 };
         }
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
-        }
-
-        private StorageSQLite Storage(string name, string schema)
-        {
-            StorageSQLite storage = new StorageSQLite(Path.Combine(_folder, name + ".sqlite"));
-            if (schema.Length > 0)
-                HalosContext.Execute(storage, schema);
-            return storage;
+            TestDatabases.Delete(_folder);
         }
 
         // The main window's way into the session: the login dialog with the active users.

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using System.IO;
 using Halos.Data;
 using Halos.PrintingForms;
@@ -12,25 +11,16 @@ namespace Halos.Tests
     // ApplicationSettings configuration and permissions by role on the default settings database.
     public class StorageTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "StorageTests_" + Guid.NewGuid().ToString("N"));
-
-        public StorageTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
+        private readonly string _folder = TestDatabases.NewFolder(nameof(StorageTests));
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
+            TestDatabases.Delete(_folder);
         }
 
         private StorageSQLite Storage(string schema)
         {
-            StorageSQLite storage = new StorageSQLite(Path.Combine(_folder, Guid.NewGuid().ToString("N") + ".sqlite"));
-            if (schema != null)
-                HalosContext.Execute(storage, schema);
-            return storage;
+            return TestDatabases.Storage(_folder, Guid.NewGuid().ToString("N"), schema);
         }
 
         [Fact]

@@ -43,15 +43,7 @@ namespace Halos.Data
 
         public DataTable ReadTable(string tableName, string query)
         {
-            IDbConnection connection = Connect();
-            try
-            {
-                return ReadTable(tableName, query, connection);
-            }
-            finally
-            {
-                Disconnect(connection);
-            }
+            return OnOwnConnection(connection => ReadTable(tableName, query, connection));
         }
 
         /// <summary>
@@ -73,32 +65,13 @@ namespace Halos.Data
         /// </summary>
         public string ReadString(string query)
         {
-            IDbConnection connection = Connect();
-            try
-            {
-                using (SQLiteCommand command = new SQLiteCommand(query, (SQLiteConnection)connection))
-                {
-                    object value = command.ExecuteScalar();
-                    return value == null || value == DBNull.Value ? string.Empty : value.ToString();
-                }
-            }
-            finally
-            {
-                Disconnect(connection);
-            }
+            object value = OnOwnConnection(connection => Scalar(connection, query));
+            return value == null || value == DBNull.Value ? string.Empty : value.ToString();
         }
 
         public long CreateRow(string table, DataRow row)
         {
-            IDbConnection connection = Connect();
-            try
-            {
-                return CreateRow(table, row, connection);
-            }
-            finally
-            {
-                Disconnect(connection);
-            }
+            return OnOwnConnection(connection => CreateRow(table, row, connection));
         }
 
         /// <summary>
@@ -198,24 +171,13 @@ namespace Halos.Data
         /// </summary>
         public int GetVersion()
         {
-            IDbConnection connection = Connect();
-            try
+            return OnOwnConnection(connection =>
             {
-                using (SQLiteCommand command = new SQLiteCommand("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = 'DbVersion' COLLATE NOCASE;", (SQLiteConnection)connection))
-                {
-                    if (Convert.ToInt64(command.ExecuteScalar()) == 0)
-                        return 0;
-                }
-                using (SQLiteCommand command = new SQLiteCommand("SELECT MAX(Version) FROM DbVersion;", (SQLiteConnection)connection))
-                {
-                    object version = command.ExecuteScalar();
-                    return version == null || version == DBNull.Value ? 0 : Convert.ToInt32(version);
-                }
-            }
-            finally
-            {
-                Disconnect(connection);
-            }
+                if (Convert.ToInt64(Scalar(connection, "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = 'DbVersion' COLLATE NOCASE;")) == 0)
+                    return 0;
+                object version = Scalar(connection, "SELECT MAX(Version) FROM DbVersion;");
+                return version == null || version == DBNull.Value ? 0 : Convert.ToInt32(version);
+            });
         }
 
         /// <summary>
@@ -231,24 +193,12 @@ namespace Halos.Data
         /// </summary>
         public long getNextId(string table)
         {
-            IDbConnection connection = Connect();
-            try
-            {
-                using (SQLiteCommand command = new SQLiteCommand("SELECT IFNULL(MAX(Id) + 1, 0) FROM " + Identifier(table) + ";", (SQLiteConnection)connection))
-                {
-                    return Convert.ToInt64(command.ExecuteScalar());
-                }
-            }
-            finally
-            {
-                Disconnect(connection);
-            }
+            return OnOwnConnection(connection => Convert.ToInt64(Scalar(connection, "SELECT IFNULL(MAX(Id) + 1, 0) FROM " + Identifier(table) + ";")));
         }
 
         private int Execute(string sql, Dictionary<string, object> parameters)
         {
-            IDbConnection connection = Connect();
-            try
+            return OnOwnConnection(connection =>
             {
                 using (SQLiteCommand command = new SQLiteCommand(sql, (SQLiteConnection)connection))
                 {
@@ -259,10 +209,30 @@ namespace Halos.Data
                     }
                     return command.ExecuteNonQuery();
                 }
+            });
+        }
+
+        /// <summary>
+        /// Runs the work on a connection of its own, closed afterwards whatever happens.
+        /// </summary>
+        private T OnOwnConnection<T>(Func<IDbConnection, T> work)
+        {
+            IDbConnection connection = Connect();
+            try
+            {
+                return work(connection);
             }
             finally
             {
                 Disconnect(connection);
+            }
+        }
+
+        private static object Scalar(IDbConnection connection, string query)
+        {
+            using (SQLiteCommand command = new SQLiteCommand(query, (SQLiteConnection)connection))
+            {
+                return command.ExecuteScalar();
             }
         }
 

@@ -1,7 +1,6 @@
 using Halos.Data;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 
 namespace Halos.PrintingForms
 {
@@ -29,19 +28,7 @@ namespace Halos.PrintingForms
 
         public void fill()
         {
-            DataTable table = _dataTable;
-            if (table == null && _storage != null && !string.IsNullOrWhiteSpace(_drawable.Data))
-            {
-                try
-                {
-                    table = _storage.ReadTable("properties", DrawableText.Replace(_drawable.Data, _drawable.Replacements));
-                }
-                catch (DbException)
-                {
-                    // A select list the report left empty (fields not ticked) gives no pairs.
-                    table = null;
-                }
-            }
+            DataTable table = DrawableTableFiller.Read(_dataTable, _storage, _drawable.Data, _drawable.Replacements);
             _drawable.Properties.Clear();
             if (table == null || table.Rows.Count == 0)
             {

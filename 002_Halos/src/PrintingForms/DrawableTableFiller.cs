@@ -1,5 +1,6 @@
 using Halos.Data;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
@@ -33,19 +34,7 @@ namespace Halos.PrintingForms
         public void fill()
         {
             _drawable.BottomPadding = BottomPadding;
-            DataTable table = _dataTable;
-            if (table == null && _storage != null && !string.IsNullOrWhiteSpace(_drawable.StrValue))
-            {
-                try
-                {
-                    table = _storage.ReadTable("table", DrawableText.Replace(_drawable.StrValue, _drawable.Replacements));
-                }
-                catch (DbException)
-                {
-                    // A select list the report left empty (fields not ticked) gives no table.
-                    return;
-                }
-            }
+            DataTable table = Read(_dataTable, _storage, _drawable.StrValue, _drawable.Replacements);
             if (table == null)
             {
                 return;
@@ -64,6 +53,27 @@ namespace Halos.PrintingForms
                     cells[i] = Format(table.Columns[i].ColumnName, row[i]);
                 }
                 _drawable.Rows.Add(cells);
+            }
+        }
+
+        /// <summary>
+        /// The given table, else the query (with the replacements) run on the storage; null when
+        /// there is neither or the query fails (a select list the report left empty, fields not
+        /// ticked, gives nothing to print).
+        /// </summary>
+        internal static DataTable Read(DataTable table, IStorage storage, string query, Dictionary<string, string> replacements)
+        {
+            if (table != null || storage == null || string.IsNullOrWhiteSpace(query))
+            {
+                return table;
+            }
+            try
+            {
+                return storage.ReadTable("table", DrawableText.Replace(query, replacements));
+            }
+            catch (DbException)
+            {
+                return null;
             }
         }
 

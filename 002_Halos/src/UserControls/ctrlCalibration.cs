@@ -13,19 +13,15 @@ namespace Halos.UserControls
     /// captured target with its reference circles and its values listed, and Save stores it under
     /// the camera's serial as the current calibration.
     /// </summary>
-    public class ctrlCalibration : ctrlBase
+    public class ctrlCalibration : ctrlCheckBase
     {
         private Calibration_MV _modelView;
-        private Label lblTitle;
         private Button btnCalibrate;
-        private TextBox txtValues;
         private Label lblComment;
         private TextBox txtComment;
-        private Button btnSave;
-        private Button btnDiscard;
-        private Button btnClose;
 
         public ctrlCalibration()
+            : base(94, 306, 2)
         {
             InitializeComponent();
             lblTitle.Text = Resources.Calibration;
@@ -33,7 +29,6 @@ namespace Halos.UserControls
             lblComment.Text = Resources.Comment;
             btnSave.Text = Resources.Save;
             btnDiscard.Text = Resources.Discard;
-            btnClose.Text = Resources.CloseCurrentPanel;
         }
 
         public override void SetBindings()
@@ -55,12 +50,10 @@ namespace Halos.UserControls
         private void ShowProposal(bool proposed)
         {
             Calibration c = _modelView.Context.ProposedCalibration;
-            txtValues.Text = !proposed ? string.Empty : string.Join(System.Environment.NewLine,
+            ShowValues(!proposed ? null : string.Join(System.Environment.NewLine,
                 Line(Resources.ht_OffsetX, c.MmOffsetX), Line(Resources.ht_OffsetY, c.MmOffsetY), Line(Resources.ht_OffsetZ, c.MmOffsetZ),
                 Line(Resources.ht_TIntensity, c.TIntensity), Line(Resources.ht_TRedLevel, c.TRedLevel), Line(Resources.ht_TBlueLevel, c.TBlueLevel),
-                Line(Resources.ht_RIntensity, c.RIntensity), Line(Resources.ht_RRedLevel, c.RRedLevel), Line(Resources.ht_RBlueLevel, c.RBlueLevel));
-            btnSave.Enabled = proposed;
-            btnDiscard.Enabled = proposed;
+                Line(Resources.ht_RIntensity, c.RIntensity), Line(Resources.ht_RRedLevel, c.RRedLevel), Line(Resources.ht_RBlueLevel, c.RBlueLevel)));
         }
 
         private static string Line(string name, double value)
@@ -71,8 +64,7 @@ namespace Halos.UserControls
         private void btnCalibrate_Click(object sender, EventArgs e)
         {
             Context.reInitSessionTimer();
-            Cursor.Current = Cursors.WaitCursor;
-            try
+            RunWaiting(() =>
             {
                 Calibration calibration = Context.ImageAcquisition.Calibrate(Context);
                 if (calibration != null)
@@ -81,24 +73,15 @@ namespace Halos.UserControls
                     Context.FillWithPicture();
                 }
                 ShowProposal(calibration != null);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private void btnSave_Click(object sender, EventArgs e)
         {
             Context.reInitSessionTimer();
             Context.ProposedCalibration.Comments = txtComment.Text;
-            if (new CalibrationWritter_SQLite().WriteCalibrationToStorage(Context.ProposedCalibration, Context.SettingsStorage, Context) < 0)
+            if (!Stored(new CalibrationWritter_SQLite().WriteCalibrationToStorage(Context.ProposedCalibration, Context.SettingsStorage, Context)))
             {
-                MessageBox.Show(this, Resources.ResultsCouldNotBeSaved, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             Context.GetLastCalibration();
@@ -114,29 +97,12 @@ namespace Halos.UserControls
             ShowProposal(false);
         }
 
-        private void btnClose_Click(object sender, EventArgs e)
-        {
-            Closing();
-        }
-
         private void InitializeComponent()
         {
-            this.lblTitle = new System.Windows.Forms.Label();
             this.btnCalibrate = new System.Windows.Forms.Button();
-            this.txtValues = new System.Windows.Forms.TextBox();
             this.lblComment = new System.Windows.Forms.Label();
             this.txtComment = new System.Windows.Forms.TextBox();
-            this.btnSave = new System.Windows.Forms.Button();
-            this.btnDiscard = new System.Windows.Forms.Button();
-            this.btnClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
-            // 
-            // lblTitle
-            // 
-            this.lblTitle.AutoSize = true;
-            this.lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
-            this.lblTitle.Location = new System.Drawing.Point(12, 10);
-            this.lblTitle.Name = "lblTitle";
             // 
             // btnCalibrate
             // 
@@ -145,15 +111,6 @@ namespace Halos.UserControls
             this.btnCalibrate.Size = new System.Drawing.Size(340, 40);
             this.btnCalibrate.TabIndex = 0;
             this.btnCalibrate.Click += new System.EventHandler(this.btnCalibrate_Click);
-            // 
-            // txtValues
-            // 
-            this.txtValues.Location = new System.Drawing.Point(12, 94);
-            this.txtValues.Multiline = true;
-            this.txtValues.Name = "txtValues";
-            this.txtValues.ReadOnly = true;
-            this.txtValues.Size = new System.Drawing.Size(340, 150);
-            this.txtValues.TabStop = false;
             // 
             // lblComment
             // 
@@ -167,45 +124,98 @@ namespace Halos.UserControls
             this.txtComment.Name = "txtComment";
             this.txtComment.Size = new System.Drawing.Size(340, 20);
             this.txtComment.TabIndex = 1;
-            // 
-            // btnSave
-            // 
-            this.btnSave.Location = new System.Drawing.Point(12, 306);
-            this.btnSave.Name = "btnSave";
-            this.btnSave.Size = new System.Drawing.Size(165, 32);
-            this.btnSave.TabIndex = 2;
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
-            // 
-            // btnDiscard
-            // 
-            this.btnDiscard.Location = new System.Drawing.Point(187, 306);
-            this.btnDiscard.Name = "btnDiscard";
-            this.btnDiscard.Size = new System.Drawing.Size(165, 32);
-            this.btnDiscard.TabIndex = 3;
             this.btnDiscard.Click += new System.EventHandler(this.btnDiscard_Click);
-            // 
-            // btnClose
-            // 
-            this.btnClose.Location = new System.Drawing.Point(12, 348);
-            this.btnClose.Name = "btnClose";
-            this.btnClose.Size = new System.Drawing.Size(340, 32);
-            this.btnClose.TabIndex = 4;
-            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // ctrlCalibration
             // 
-            this.Controls.Add(this.lblTitle);
             this.Controls.Add(this.btnCalibrate);
-            this.Controls.Add(this.txtValues);
             this.Controls.Add(this.lblComment);
             this.Controls.Add(this.txtComment);
-            this.Controls.Add(this.btnSave);
-            this.Controls.Add(this.btnDiscard);
-            this.Controls.Add(this.btnClose);
             this.Name = "ctrlCalibration";
             this.Size = new System.Drawing.Size(370, 400);
             this.ResumeLayout(false);
             this.PerformLayout();
+        }
+    }
+
+    /// <summary>
+    /// Frame shared by the calibration and verification panels: a bold title, a read-only box
+    /// listing what was found, Save and Discard (enabled only while something is listed) side by
+    /// side at buttonsTop, and Close under them; the three buttons take the tab stops from firstTab.
+    /// </summary>
+    public class ctrlCheckBase : ctrlBase
+    {
+        protected readonly Label lblTitle = new Label();
+        protected readonly TextBox txtValues = new TextBox();
+        protected readonly Button btnSave = new Button();
+        protected readonly Button btnDiscard = new Button();
+
+        protected ctrlCheckBase(int valuesTop, int buttonsTop, int firstTab)
+        {
+            Button btnClose = new Button();
+            lblTitle.AutoSize = true;
+            lblTitle.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold);
+            lblTitle.Location = new Point(12, 10);
+            txtValues.Location = new Point(12, valuesTop);
+            txtValues.Multiline = true;
+            txtValues.ReadOnly = true;
+            txtValues.Size = new Size(340, 150);
+            txtValues.TabStop = false;
+            btnSave.Location = new Point(12, buttonsTop);
+            btnSave.Size = new Size(165, 32);
+            btnSave.TabIndex = firstTab;
+            btnDiscard.Location = new Point(187, buttonsTop);
+            btnDiscard.Size = new Size(165, 32);
+            btnDiscard.TabIndex = firstTab + 1;
+            btnClose.Location = new Point(12, buttonsTop + 42);
+            btnClose.Size = new Size(340, 32);
+            btnClose.TabIndex = firstTab + 2;
+            btnClose.Text = Resources.CloseCurrentPanel;
+            btnClose.Click += (sender, e) => Closing();
+            Controls.AddRange(new Control[] { lblTitle, txtValues, btnSave, btnDiscard, btnClose });
+        }
+
+        /// <summary>
+        /// Lists the text; null empties the box and disables Save and Discard.
+        /// </summary>
+        protected void ShowValues(string text)
+        {
+            txtValues.Text = text ?? string.Empty;
+            btnSave.Enabled = text != null;
+            btnDiscard.Enabled = text != null;
+        }
+
+        /// <summary>
+        /// Runs the work under the wait cursor; a failure is shown as a warning.
+        /// </summary>
+        protected void RunWaiting(Action work)
+        {
+            Cursor.Current = Cursors.WaitCursor;
+            try
+            {
+                work();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// False, once the user is told, when the store answered with a negative id.
+        /// </summary>
+        protected bool Stored(long id)
+        {
+            if (id < 0)
+            {
+                MessageBox.Show(this, Resources.ResultsCouldNotBeSaved, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return id >= 0;
         }
     }
 }

@@ -10,104 +10,102 @@ namespace Halos.UserControls.AuxiliaryForms
     /// Lists the stored worksheets; OK (or a double-click) picks one. SelectedWorksheet is null
     /// when the dialog was cancelled.
     /// </summary>
-    public class SelectWorksheet : Form
+    public class SelectWorksheet : ListPickDialog
     {
         public SelectWorksheet(IStorage settingsStorage)
+            : base(Resources.ReadWorksheet, Resources.Worksheet, "name")
         {
-            InitializeComponent();
-            Text = Resources.ReadWorksheet;
-            lblWorksheets.Text = Resources.Worksheet + ":";
-            btnOK.Text = Resources.OK;
-            btnCancel.Text = Resources.Cancel;
-            lstWorksheets.DisplayMember = "name";
-            lstWorksheets.DataSource = WorksheetContext.ReadNames(settingsStorage);
+            lstItems.DataSource = WorksheetContext.ReadNames(settingsStorage);
         }
 
         public string SelectedWorksheet
         {
-            get { return DialogResult == DialogResult.OK ? lstWorksheets.GetItemText(lstWorksheets.SelectedItem) : null; }
+            get { return DialogResult == DialogResult.OK ? lstItems.GetItemText(lstItems.SelectedItem) : null; }
         }
+    }
 
-        private void lstWorksheets_DoubleClick(object sender, EventArgs e)
+    /// <summary>
+    /// A captioned list with two buttons under it, the second one cancelling. Without an action
+    /// text the first button is OK and a double-click on an item closes with OK too; with one, the
+    /// first button carries that text and the subclass wires its Click.
+    /// </summary>
+    public class ListPickDialog : Form
+    {
+        protected readonly ListBox lstItems = new ListBox();
+        protected readonly Button btnAction = new Button();
+
+        protected ListPickDialog(string title, string caption, string displayMember, string actionText = null)
         {
-            if (lstWorksheets.SelectedItem != null)
-            {
-                DialogResult = DialogResult.OK;
-            }
-        }
-
-        private Label lblWorksheets;
-        private ListBox lstWorksheets;
-        private Button btnOK;
-        private Button btnCancel;
-
-        private void InitializeComponent()
-        {
-            this.lblWorksheets = new Label();
-            this.lstWorksheets = new ListBox();
-            this.btnOK = new Button();
-            this.btnCancel = new Button();
+            Label lblCaption = new Label();
+            Button btnCancel = new Button();
             this.SuspendLayout();
             // 
-            // lblWorksheets
+            // lblCaption
             // 
-            this.lblWorksheets.AutoSize = true;
-            this.lblWorksheets.Location = new Point(12, 9);
-            this.lblWorksheets.Name = "lblWorksheets";
-            this.lblWorksheets.Size = new Size(62, 13);
-            this.lblWorksheets.TabIndex = 0;
-            this.lblWorksheets.Text = "Worksheet:";
+            lblCaption.AutoSize = true;
+            lblCaption.Location = new Point(12, 9);
+            lblCaption.TabIndex = 0;
+            lblCaption.Text = caption + ":";
             // 
-            // lstWorksheets
+            // lstItems
             // 
-            this.lstWorksheets.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.lstWorksheets.FormattingEnabled = true;
-            this.lstWorksheets.Location = new Point(15, 28);
-            this.lstWorksheets.Name = "lstWorksheets";
-            this.lstWorksheets.Size = new Size(257, 186);
-            this.lstWorksheets.TabIndex = 1;
-            this.lstWorksheets.DoubleClick += new EventHandler(this.lstWorksheets_DoubleClick);
+            this.lstItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.lstItems.DisplayMember = displayMember;
+            this.lstItems.FormattingEnabled = true;
+            this.lstItems.Location = new Point(15, 28);
+            this.lstItems.Size = new Size(257, 186);
+            this.lstItems.TabIndex = 1;
             // 
-            // btnOK
+            // btnAction
             // 
-            this.btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnOK.DialogResult = DialogResult.OK;
-            this.btnOK.Location = new Point(116, 226);
-            this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new Size(75, 23);
-            this.btnOK.TabIndex = 2;
-            this.btnOK.Text = "OK";
-            this.btnOK.UseVisualStyleBackColor = true;
+            this.btnAction.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.btnAction.Location = new Point(116, 226);
+            this.btnAction.Size = new Size(75, 23);
+            this.btnAction.TabIndex = 2;
+            this.btnAction.Text = actionText ?? Resources.OK;
+            this.btnAction.UseVisualStyleBackColor = true;
+            if (actionText == null)
+            {
+                this.btnAction.DialogResult = DialogResult.OK;
+                this.AcceptButton = this.btnAction;
+                this.lstItems.DoubleClick += new EventHandler(this.lstItems_DoubleClick);
+            }
             // 
             // btnCancel
             // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.DialogResult = DialogResult.Cancel;
-            this.btnCancel.Location = new Point(197, 226);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(75, 23);
-            this.btnCancel.TabIndex = 3;
-            this.btnCancel.Text = "Cancel";
-            this.btnCancel.UseVisualStyleBackColor = true;
+            btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnCancel.DialogResult = DialogResult.Cancel;
+            btnCancel.Location = new Point(197, 226);
+            btnCancel.Size = new Size(75, 23);
+            btnCancel.TabIndex = 3;
+            btnCancel.Text = Resources.Cancel;
+            btnCancel.UseVisualStyleBackColor = true;
             // 
-            // SelectWorksheet
+            // ListPickDialog
             // 
-            this.AcceptButton = this.btnOK;
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.CancelButton = this.btnCancel;
+            this.CancelButton = btnCancel;
             this.ClientSize = new Size(284, 261);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnOK);
-            this.Controls.Add(this.lstWorksheets);
-            this.Controls.Add(this.lblWorksheets);
+            this.Controls.Add(btnCancel);
+            this.Controls.Add(this.btnAction);
+            this.Controls.Add(this.lstItems);
+            this.Controls.Add(lblCaption);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            this.Name = "SelectWorksheet";
+            this.Name = GetType().Name;
             this.ShowIcon = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Read worksheet";
+            this.Text = title;
             this.ResumeLayout(false);
             this.PerformLayout();
+        }
+
+        private void lstItems_DoubleClick(object sender, EventArgs e)
+        {
+            if (lstItems.SelectedItem != null)
+            {
+                DialogResult = DialogResult.OK;
+            }
         }
     }
 }
