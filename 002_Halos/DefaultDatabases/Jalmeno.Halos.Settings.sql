@@ -20,6 +20,7 @@ CREATE TABLE ApplicationSettings(Name TEXT PRIMARY KEY, Value TEXT);
 
 -- Capture lights: bit 0 reflected (top) light, bit 1 transmitted (back) light.
 INSERT INTO LightingMode(Id, Name) VALUES (0, 'None'), (1, 'Reflected'), (2, 'Transmitted'), (3, 'Both');
+INSERT INTO ProtectedMethods(Name) VALUES ('Template 6 discs 90 mm - reflected light'), ('Template 6 discs 90 mm - transmitted light'), ('Verification');
 
 INSERT INTO Roles(Id, Name) VALUES (0, 'Administrator'), (1, 'Programmer'), (2, 'Operator');
 

@@ -60,7 +60,7 @@ namespace Halos.Tests
 
             modelView.ButtonSave();
 
-            Assert.Equal(2, _context.ExistingRecipes.Count);
+            Assert.Equal(3, _context.ExistingRecipes.Count);
             Recipe saved = _context.CurrentRecipe;
             Assert.Equal(original.Name, saved.Name);
             Assert.Equal(original.Id, saved.Parent);
@@ -83,7 +83,7 @@ namespace Halos.Tests
 
             modelView.ButtonSave();
 
-            Assert.Equal(3, _context.ExistingRecipes.Count);
+            Assert.Equal(4, _context.ExistingRecipes.Count);
             Assert.Contains(_context.ExistingRecipes, r => r.Id == original.Id);
             Assert.Equal("Copy of " + original.Name, _context.CurrentRecipe.Name);
             Assert.Single(_context.CurrentRecipe.RecipeSignatures);
@@ -120,7 +120,7 @@ namespace Halos.Tests
         {
             _context.ImportMethod(DefaultRecipesFile(), true, _context);
 
-            Assert.Equal("2", _storage.ReadString("SELECT COUNT(*) FROM Recipes;"));
+            Assert.Equal("3", _storage.ReadString("SELECT COUNT(*) FROM Recipes;"));
             Assert.All(_context.ExistingRecipes, r => Assert.Equal(1L, r.ResultGroup));
             Assert.Equal("1", _storage.ReadString("SELECT COUNT(*) FROM ResultsGroup;"));
         }
