@@ -1,17 +1,36 @@
 using System;
+using System.Collections.Concurrent;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using Halos.Data;
+using Halos.Properties;
+using Halos.UserControls;
+using Halos.UserControls.AuxiliaryForms;
 using Halos.UserControls.ModelViews;
 using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 4 (measure and accept a plate), 8 (recipe settings: save, delete) and 9 (recipe
-    // import), on the shipped default recipes file and a settings database at its upgraded schema.
+    // Jobs 4 (measure and accept a plate), 8 (recipe settings: save, delete), 9 (recipe import),
+    // 10 (results groups) and 12 (a remote plate id on the process screen), on the shipped default
+    // recipes file and a settings database at its upgraded schema.
+    // The remote plate id test moves the remote command port, so the class runs apart from the others.
+    [Collection(nameof(RecipesTests))]
     public class RecipesTests : IDisposable
     {
+        [CollectionDefinition(nameof(RecipesTests), DisableParallelization = true)]
+        public class NotInParallel
+        {
+        }
+
         private const long UserId = 2;
         private readonly string _folder = TestDatabases.NewFolder(nameof(RecipesTests));
         private readonly StorageSQLite _storage;
@@ -157,6 +176,107 @@ namespace Halos.Tests
         public void NextPlateId_AddsOneToTheFinalNumberKeepingItsWidth(string plateId, string next)
         {
             Assert.Equal(next, HalosProcess_MV.NextPlateId(plateId));
+        }
+
+        /// <summary>
+        /// The process screen as the main window opens it (ShowControl): given the context, placed in
+        /// the shown window, made visible, then bound.
+        /// </summary>
+        private ctrlHalosProcess ShowProcessScreen(Form window)
+        {
+            window.Show();
+            ctrlHalosProcess screen = new ctrlHalosProcess { Context = _context, Dock = DockStyle.Fill };
+            window.Controls.Add(screen);
+            screen.Visible = true;
+            screen.SetBindings();
+            return screen;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void ResultsGroupsDialog_CreatesAndDiscardsGroups_AndTheProcessScreenListAndRecipeFollow()
+        {
+            using (Form window = new Form { Size = new Size(1000, 800) })
+            using (ManageResultsGroups dialog = new ManageResultsGroups(_context))
+            {
+                ComboBox screenGroups = Find<ComboBox>(ShowProcessScreen(window), "cmbResultGroups");
+                dialog.Show();
+                dialog.Controls["txtName"].Text = " Morning ";
+                dialog.Controls["txtText"].Text = "first shift";
+                ((Button)dialog.Controls["btnCreate"]).PerformClick();
+
+                ResultsGroup morning = _context.ExistingResultGroups.Single(g => g.name == "Morning");
+                Assert.Equal("first shift", morning.text);
+                Assert.Equal(UserId.ToString(), _storage.ReadString("SELECT CreatedBy FROM ResultsGroup WHERE Id = " + morning.id + ";"));
+                Assert.Equal(new[] { "Morning", "default" }, screenGroups.Items.Cast<ResultsGroup>().Select(g => g.name));
+                // Choosing it on the process screen gives it to the recipe the results are stored with.
+                screenGroups.SelectedItem = screenGroups.Items.Cast<ResultsGroup>().Single(g => g.id == morning.id);
+                Assert.Equal(morning.id, _context.CurrentRecipe.ResultGroup);
+
+                ListBox groups = (ListBox)dialog.Controls["lstGroups"];
+                groups.SelectedItem = groups.Items.Cast<ResultsGroup>().Single(g => g.id == morning.id);
+                ((Button)dialog.Controls["btnDelete"]).PerformClick();
+
+                Assert.Equal(new[] { "default" }, _context.ExistingResultGroups.Select(g => g.name));
+                Assert.Equal(new[] { "default" }, screenGroups.Items.Cast<ResultsGroup>().Select(g => g.name));
+                Assert.Equal(UserId.ToString(), _storage.ReadString("SELECT DiscardedBy FROM ResultsGroup WHERE Id = " + morning.id + " AND UTCDiscardedTime IS NOT NULL;"));
+            }
+        }
+
+        // The window's thread: what is posted to it runs when the test takes it.
+        private class WindowThread : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+            public override void Post(SendOrPostCallback d, object state) { Posted.Add(() => d(state)); }
+        }
+
+        [Fact]
+        public void RemotePlateId_WithRemoteInputTickedOnTheProcessScreen_ShowsInItsPlateIdBoxes()
+        {
+            // The device tests' listener keeps the settings' port for the whole run: this one takes a free port.
+            object settingsPort = Settings.Default["RemoteCommandPort"];
+            int port;
+            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
+            Settings.Default["RemoteCommandPort"] = port;
+            WindowThread window = new WindowThread();
+            _context.SyncContext = window;
+            try
+            {
+                using (Form form = new Form { Size = new Size(1000, 800) })
+                using (UdpClient sender = new UdpClient())
+                {
+                    ctrlHalosProcess screen = ShowProcessScreen(form);
+                    // The user goes to the remote tab and ticks remote input there.
+                    Find<TabControl>(screen, "tabCtrlHalosProcess").SelectedTab = Find<TabPage>(screen, "tabRemote");
+                    Find<CheckBox>(screen, "chkRemoteInputEnabled").Checked = true;
+                    Assert.True(_context.RemoteInputEnabled);
+
+                    byte[] command = Encoding.ASCII.GetBytes("{\"command\":\"plate_id\",\"value\":\"P-42\",\"id\":\"1\"}");
+                    Action posted = null;
+                    // The listener binds on its own thread, so the first datagrams may come too early.
+                    for (int i = 0; i < 20 && posted == null; i++)
+                    {
+                        sender.Send(command, command.Length, new IPEndPoint(IPAddress.Loopback, port));
+                        window.Posted.TryTake(out posted, 250);
+                    }
+                    Assert.NotNull(posted);
+                    posted();
+
+                    Assert.Equal("P-42", Find<TextBox>(screen, "txtPlateId_01").Text);
+                    Assert.Equal("P-42", Find<TextBox>(screen, "txtPlateId_02").Text);
+                    Assert.Equal(Color.Black, Find<Label>(screen, "lblPlateId_01").ForeColor);
+                    Find<CheckBox>(screen, "chkRemoteInputEnabled").Checked = false;
+                }
+            }
+            finally
+            {
+                Settings.Default["RemoteCommandPort"] = settingsPort;
+            }
         }
 
         private static string DefaultRecipesFile()

@@ -6,15 +6,19 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using ExcelDataReader;
 using FenriLor;
+using Halos.AuditTrail;
 using Halos.Data;
 using Halos.UserControls.ModelViews;
 using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 11 (worksheets), 14 (views), 15 (custom views), 17 (Excel export) and 19 (purge).
+    // Jobs 11 (worksheets), 14 (views), 15 (custom views), 16 (column filters), 17 (Excel export, export
+    // with images), 19 (purge) and 20 (audit trail dates).
     public class ResultsViewsTests : IDisposable
     {
         private readonly string _folder = TestDatabases.NewFolder(nameof(ResultsViewsTests));
@@ -51,15 +55,18 @@ namespace Halos.Tests
             TestDatabases.Delete(_folder);
         }
 
-        private void AddResult(string guid, string plateId, DateTime created, bool withImages)
+        // The images, when given, are the captured one and the overlay; otherwise both are blank.
+        private void AddResult(string guid, string plateId, DateTime created, bool withImages, double d01 = 12.5, params Bitmap[] images)
         {
-            HalosContext.Execute(_context.ResultsStorage, "INSERT INTO ProcessResults(GUID, PlateId, CreationTime, D01) VALUES(@g, @p, @c, 12.5);",
-                new SQLiteParameter("@g", guid), new SQLiteParameter("@p", plateId), new SQLiteParameter("@c", created));
+            HalosContext.Execute(_context.ResultsStorage, "INSERT INTO ProcessResults(GUID, PlateId, CreationTime, D01) VALUES(@g, @p, @c, @d);",
+                new SQLiteParameter("@g", guid), new SQLiteParameter("@p", plateId), new SQLiteParameter("@c", created), new SQLiteParameter("@d", d01));
             if (!withImages)
                 return;
-            foreach (string type in new[] { "Captured", "ResultsProcess" })
+            string[] types = { "Captured", "ResultsProcess" };
+            for (int i = 0; i < types.Length; i++)
             {
-                using (Bitmap bitmap = new Bitmap(8, 8))
+                string type = types[i];
+                using (Bitmap bitmap = images.Length > i ? images[i] : new Bitmap(8, 8))
                 using (MemoryStream png = new MemoryStream())
                 {
                     bitmap.Save(png, ImageFormat.Png);
@@ -184,6 +191,168 @@ namespace Halos.Tests
             Assert.Single(plates.Rows);
             Assert.Equal("P-9", plates.Rows[0]["Plate_Id"]);
             Assert.Equal("Penicillin", plates.Rows[0]["Recipe_Name"]);
+        }
+
+        /// <summary>
+        /// A left click on the drop-down button of the column's header, as the grid raises it; the
+        /// filter dialog it opens gets the user's choice, then OK.
+        /// </summary>
+        private static void FilterFromHeader(DataGridView grid, string column, Action<Form> choose)
+        {
+            using (Timer user = new Timer { Interval = 20 })
+            {
+                user.Tick += (sender, e) =>
+                {
+                    Form dialog;
+                    try
+                    {
+                        dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // Another test's window opened or closed meanwhile: look again on the next tick.
+                        return;
+                    }
+                    if (dialog == null)
+                        return;
+                    user.Stop();
+                    choose(dialog);
+                    ((IButtonControl)dialog.AcceptButton).PerformClick();
+                };
+                user.Start();
+                DataGridViewColumn header = grid.Columns[column];
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                    new object[] { new DataGridViewCellMouseEventArgs(header.Index, -1, header.Width - 8, 4, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+            }
+        }
+
+        private static ComboBox Box(Form dialog, string name)
+        {
+            return (ComboBox)dialog.Controls[name];
+        }
+
+        [Fact]
+        public void ColumnFilters_FromTheHeaderDialogsNarrowTheGrid_AndAnEmptyOperatorClearsOne()
+        {
+            AddResult("a", "P-001", new DateTime(2024, 3, 1, 10, 0, 0), false, 12.5);
+            AddResult("b", "P-002", new DateTime(2024, 3, 5, 10, 0, 0), false, 20);
+            AddResult("c", "P-003", new DateTime(2024, 3, 9, 10, 0, 0), false, 30);
+            AddResult("d", "Q-004", new DateTime(2024, 3, 9, 11, 0, 0), false, 12.5);
+            AddResult("e", "P-005", new DateTime(2024, 3, 1, 18, 0, 0), false, 20);
+            _context.RefreshDataToShow();
+            DataTable table = _context.ElementsToShow;
+            List<string> changed = new List<string>();
+            Func<IEnumerable<string>> shown = () => table.DefaultView.Cast<DataRowView>().Select(r => (string)r["PlateId"]).OrderBy(p => p);
+            string reopenedOperator = null, reopenedValue = null;
+
+            using (Form window = new Form { Size = new Size(900, 300) })
+            using (DataGridView grid = new DataGridView { Dock = DockStyle.Fill })
+            {
+                window.Controls.Add(grid);
+                window.Show();
+                // As the main window sets up its grid and applies the filters (SetVisualStyleToResultsViews,
+                // DataGridFilterHasChanged): every column's filter, joined with AND.
+                grid.DataSource = table;
+                foreach (DataGridViewColumn column in grid.Columns)
+                {
+                    DataGridViewFilterColumnHeaderCell cell = new DataGridViewFilterColumnHeaderCell(column.HeaderCell) { FilteringEnabled = true };
+                    column.HeaderCell = cell;
+                    cell.FilterChanged += name =>
+                    {
+                        changed.Add(name);
+                        table.DefaultView.RowFilter = string.Join(" AND ", table.Columns.Cast<DataColumn>()
+                            .Select(c => c.ExtendedProperties["filter"].ToString()).Where(f => !string.IsNullOrWhiteSpace(f)));
+                    };
+                }
+                // Headers take clicks once painted.
+                using (Bitmap screen = new Bitmap(grid.Width, grid.Height))
+                    grid.DrawToBitmap(screen, new Rectangle(Point.Empty, screen.Size));
+
+                FilterFromHeader(grid, "PlateId", dialog =>
+                {
+                    Box(dialog, "comboBoxOperator1").SelectedItem = Properties.Resources.Begins;
+                    Box(dialog, "comboBoxValue1").Text = "P-";
+                });
+                Assert.Equal(new[] { "P-001", "P-002", "P-003", "P-005" }, shown());
+
+                // After the first date, "greater than" means after that whole day.
+                FilterFromHeader(grid, "CreationTime", dialog =>
+                {
+                    ComboBox value = Box(dialog, "comboBoxValue1");
+                    value.Text = value.GetItemText(value.Items[0]);
+                    Box(dialog, "comboBoxOperator1").SelectedItem = ">";
+                });
+                Assert.Equal(new[] { "P-002", "P-003" }, shown());
+
+                FilterFromHeader(grid, "D01", dialog =>
+                {
+                    Box(dialog, "comboBoxOperator1").SelectedItem = "<";
+                    Box(dialog, "comboBoxValue1").SelectedItem = 30.0.ToString("0.00");
+                });
+                Assert.Equal(new[] { "P-002" }, shown());
+
+                // The dialog opens on the column's filter; the empty operator drops it.
+                FilterFromHeader(grid, "PlateId", dialog =>
+                {
+                    reopenedOperator = (string)Box(dialog, "comboBoxOperator1").SelectedItem;
+                    reopenedValue = Box(dialog, "comboBoxValue1").Text;
+                    Box(dialog, "comboBoxOperator1").SelectedItem = string.Empty;
+                });
+                Assert.Equal(new[] { "P-002", "Q-004" }, shown());
+            }
+
+            Assert.Equal(new[] { "PlateId", "CreationTime", "D01", "PlateId" }, changed);
+            Assert.Equal(Properties.Resources.Begins, reopenedOperator);
+            Assert.Equal("P-", reopenedValue);
+        }
+
+        [Fact]
+        public void ExportWithImages_WritesTheCapturedImageAndItWithTheOverlayStretchedOver()
+        {
+            // The overlay is half the size, as the scaled image is: blue on its right half.
+            Bitmap captured = new Bitmap(16, 16);
+            using (Graphics g = Graphics.FromImage(captured))
+                g.Clear(Color.Red);
+            Bitmap overlay = new Bitmap(8, 8);
+            using (Graphics g = Graphics.FromImage(overlay))
+                g.FillRectangle(Brushes.Blue, 4, 0, 4, 8);
+            AddResult("g-1", "P-001", new DateTime(2024, 3, 1), true, 12.5, captured, overlay);
+            AddResult("g-2", "P-002", new DateTime(2024, 3, 1), false);
+            // The main window names the folder after the exported file, ending it with a backslash.
+            string folder = Path.Combine(_folder, "Export_Images");
+
+            _context.ExportProcessResultImages("g-1", folder + "\\");
+            _context.ExportProcessResultImages("g-2", folder + "\\");
+
+            Assert.Equal(new[] { "g-1_Captured.png", "g-1_Processed.png" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
+            using (Bitmap processed = new Bitmap(Path.Combine(folder, "g-1_Processed.png")))
+            {
+                Assert.Equal(Color.Red.ToArgb(), processed.GetPixel(3, 8).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), processed.GetPixel(13, 8).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void AuditTrail_DateRangeKeepsWholeDaysAndOnlySessionsClosedInsideIt()
+        {
+            HalosContext.Execute(_context.SettingsStorage, TestDatabases.Users + "INSERT INTO Users(Id, Name) VALUES(1, 'Operator');");
+            HalosContext.Execute(_context.ResultsStorage,
+                "CREATE TABLE Session(UserId INTEGER, UserGUID TEXT, StartTime DATETIME, UTCStartTime DATETIME, EndTime DATETIME, UTCEndTime DATETIME);" +
+                "CREATE TABLE FailedLogins(UserName TEXT, CreatedTime DATETIME, UTCCreatedTime DATETIME);" +
+                "INSERT INTO Session(UserId, StartTime, EndTime) VALUES(1, '2024-02-29 09:00:00', '2024-02-29 10:00:00'), (1, '2024-03-01 09:00:00', '2024-03-01 10:00:00')," +
+                "(1, '2024-03-02 23:00:00', '2024-03-03 01:00:00'), (1, '2024-03-02 08:00:00', NULL);" +
+                "INSERT INTO FailedLogins VALUES('Operator', '2024-02-29 23:59:00', '2024-02-29 22:59:00'), ('Operator', '2024-03-02 18:00:00', '2024-03-02 17:00:00')," +
+                "('Operator', '2024-03-03 00:00:00', '2024-03-02 23:00:00');");
+            AuditTrail_ModelView audit = new AuditTrail_ModelView(_context.SettingsStorage, _context.ResultsStorage);
+
+            // As the window's date pickers set the range; the time of day is dropped.
+            audit.DtFrom = new DateTime(2024, 3, 1, 15, 30, 0);
+            audit.DtTo = new DateTime(2024, 3, 2, 8, 0, 0);
+
+            DataTable sessions = audit.Report("sesions");
+            Assert.Equal(new[] { new DateTime(2024, 3, 1, 9, 0, 0) }, sessions.Rows.Cast<DataRow>().Select(r => r.Field<DateTime>("StartTime")));
+            Assert.Equal("Operator", sessions.Rows[0]["User"]);
+            Assert.Equal(new[] { new DateTime(2024, 3, 2, 18, 0, 0) }, audit.Report("failedLogins").Rows.Cast<DataRow>().Select(r => r.Field<DateTime>("CreatedTime")));
         }
     }
 }
