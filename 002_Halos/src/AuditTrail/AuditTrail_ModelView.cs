@@ -28,6 +28,7 @@ namespace Halos.AuditTrail
             this.Storage = SettingsStorage;
             this.ResultsStorage = ResultsStorage;
             this.initialize();
+            this.DataLimits_Changed(EventArgs.Empty);
         }
 
         public Dictionary<string, IAuditTrail> AuditItems
