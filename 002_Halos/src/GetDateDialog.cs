@@ -15,7 +15,7 @@ namespace Halos
             InitializeComponent();
             Text = Resources.PurgeResults;
             lblDate.Text = Resources.TimeTo + ":";
-            chkOnlyImages.Text = Resources.ResourceManager.GetString("PurgeOnlyImages") ?? "Only images";
+            chkOnlyImages.Text = Resources.PurgeOnlyImages;
             btnOK.Text = Resources.OK;
             btnCancel.Text = Resources.Cancel;
             dtpDate.Value = DateTime.Today.AddMonths(-6);

@@ -348,6 +348,7 @@ namespace Halos.Properties
         internal static string PrintTable => ResourceManager.GetString("PrintTable", resourceCulture);
         internal static string ProcessHalos => ResourceManager.GetString("ProcessHalos", resourceCulture);
         internal static string PurgeResults => ResourceManager.GetString("PurgeResults", resourceCulture);
+        internal static string PurgeOnlyImages => ResourceManager.GetString("PurgeOnlyImages", resourceCulture);
         internal static string PurgeVacuumAd => ResourceManager.GetString("PurgeVacuumAd", resourceCulture);
         internal static string ReadWorksheet => ResourceManager.GetString("ReadWorksheet", resourceCulture);
         internal static string ReasonForChange => ResourceManager.GetString("ReasonForChange", resourceCulture);
