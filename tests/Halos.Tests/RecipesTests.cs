@@ -279,6 +279,19 @@ namespace Halos.Tests
             }
         }
 
+        [Fact]
+        public void PlayOnProcessScreen_StaysEnabledAfterItsWindowWasDisabledForADialog()
+        {
+            using (Form window = new Form { Size = new Size(1000, 800) })
+            {
+                Button play = Find<Button>(ShowProcessScreen(window), "btnPlay");
+                // A modal dialog (the image file dialog of Play) disables the window while it is open.
+                window.Enabled = false;
+                window.Enabled = true;
+                Assert.True(play.Enabled);
+            }
+        }
+
         private static string DefaultRecipesFile()
         {
             for (DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)

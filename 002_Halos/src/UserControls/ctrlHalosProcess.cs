@@ -308,7 +308,7 @@ namespace Halos.UserControls
             lblThreshold.Text = Resources.Threshold + " (" + _modelView.Threshold.ToString() + "%)";
             tbThreshold.DataBindings.Add("Value", _modelView, "Threshold", true, DataSourceUpdateMode.OnPropertyChanged);
 
-            btnPlay.DataBindings.Add("Enabled", _modelView, "PlayEnabled", false, DataSourceUpdateMode.OnPropertyChanged);
+            btnPlay.DataBindings.Add("Enabled", _modelView, "PlayEnabled", false, DataSourceUpdateMode.Never);
 
             cmbResultGroups.ValueMember = "id";
             cmbResultGroups.DisplayMember = "name";
