@@ -83,6 +83,8 @@ namespace Halos.UserControls.ModelViews
 
         public void RefreshViewResults()
         {
+            // The reloaded list leaves the combo box blank; raising the selection shows it again.
+            NotifyPropertyChanged(nameof(SelectedView));
             Context.RefreshDataToShow();
         }
     }
