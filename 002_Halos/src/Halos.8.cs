@@ -17,7 +17,6 @@ namespace Halos
         {
             _context.State = HalosContext.ProcessState.AntibioticPotencyTest;
             _context.ViewResultsSelectedView = 4;
-            _context.RefreshDataToShow();
 
             Func<Form>[] steps =
             {
