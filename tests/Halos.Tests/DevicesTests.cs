@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using Halos.CommonTools;
 using Halos.Properties;
+using Halos.UserControls.ModelViews;
 using Xunit;
 
 namespace Halos.Tests
@@ -65,14 +66,22 @@ namespace Halos.Tests
         /// </summary>
         private static Process StartFlashDevice()
         {
+            return StartStandIn(Path.Combine("FlashDevice", "flash_device.py"), "--camera-sn 12345678 --serial SF-0001 --r-sn R-1" +
+                " --udp-port " + Settings.Default.DiscoveryPort + " --tcp-port " + Settings.Default.FlashDevicePort, "flash device stand-in");
+        }
+
+        /// <summary>
+        /// A python stand-in of stubs/, once its first line says it is ready.
+        /// </summary>
+        private static Process StartStandIn(string script, string arguments, string ready)
+        {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(folder, "stubs", "FlashDevice")))
+            while (!Directory.Exists(Path.Combine(folder, "stubs")))
                 folder = Path.GetDirectoryName(folder);
-            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(folder, "stubs", "FlashDevice", "flash_device.py") + "\" --camera-sn 12345678 --serial SF-0001 --r-sn R-1" +
-                " --udp-port " + Settings.Default.DiscoveryPort + " --tcp-port " + Settings.Default.FlashDevicePort)
+            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(folder, "stubs", script) + "\" " + arguments)
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             Process device = Process.Start(info);
-            Assert.StartsWith("flash device stand-in", device.StandardOutput.ReadLine());
+            Assert.StartsWith(ready, device.StandardOutput.ReadLine());
             return device;
         }
 
@@ -177,19 +186,39 @@ namespace Halos.Tests
         }
 
         [Fact]
-        public void ScannedCodesReachTheSubscribedReceiversOnly()
+        public void ScannedCodeReachesThePlateIdOverTheEnvironmentsSerialPort()
         {
-            HalosContext context = new HalosContext(null, null, null, null);
-            Receiver subscribed = new Receiver();
-            Receiver unsubscribed = new Receiver();
-            context.SubscribeBarcodeReceived(subscribed);
-            context.SubscribeBarcodeReceived(unsubscribed);
-            context.UnsubscribeBarcodeReceiver(unsubscribed);
+            // The port is the barcode reader stand-in's pseudo-terminal; Mono opens it only with
+            // stubs/BarcodeReader/modem_lines.so preloaded (.ci/run builds and preloads it).
+            Assert.Contains("modem_lines.so", System.Environment.GetEnvironmentVariable("LD_PRELOAD") ?? string.Empty);
+            string folder = TestDatabases.NewFolder(nameof(DevicesTests));
+            string port = Path.Combine(folder, "ttyBarcode");
+            Process reader = StartStandIn(Path.Combine("BarcodeReader", "barcode_reader.py"), "--link \"" + port + "\"", "barcode reader stand-in");
+            try
+            {
+                HalosContext context = new HalosContext(TestDatabases.Storage(folder, "Settings", TestDatabases.Language), null, null, null);
+                context.Environment = new Data.Environment { BarcodeReaderPortName = port, BarcodeReaderBaudRate = 9600, BarcodeReaderDataBits = 8, BarcodeReaderStopBits = 1 };
+                Receiver unsubscribed = new Receiver();
+                context.SubscribeBarcodeReceived(unsubscribed);
+                HalosProcess_MV modelView = new HalosProcess_MV { Context = context };
+                context.UnsubscribeBarcodeReceiver(unsubscribed);
 
-            context.ReadBarcodes(new StringReader("PLATE-001\r\n\r\n  PLATE-002 \n"));
+                reader.StandardInput.WriteLine("PLATE-001");
+                reader.StandardInput.Flush();
+                Assert.Equal("scanned PLATE-001", reader.StandardOutput.ReadLine());
+                for (int wait = 0; wait < 50 && modelView.PlateId != "PLATE-001"; wait++)
+                    Thread.Sleep(100);
 
-            Assert.Equal(new[] { "PLATE-001", "PLATE-002" }, subscribed.Codes);
-            Assert.Empty(unsubscribed.Codes);
+                Assert.Equal("PLATE-001", modelView.PlateId);
+                Assert.Empty(unsubscribed.Codes);
+                context.UnsubscribeBarcodeReceiver(modelView);
+            }
+            finally
+            {
+                reader.StandardInput.Close();
+                reader.WaitForExit();
+                TestDatabases.Delete(folder);
+            }
         }
 
         private class Receiver : IBarcodeReceiver

@@ -113,12 +113,13 @@ namespace Halos.UserControls
 
             Context.State = global::Halos.HalosContext.ProcessState.Other;
             
-            cmbPortName.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderPortName", true, DataSourceUpdateMode.OnPropertyChanged);
-            cmbBaudRate.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderBaudRate", true, DataSourceUpdateMode.OnPropertyChanged);
-            cmbParity.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderParity", true, DataSourceUpdateMode.OnPropertyChanged);
-            cmbDataBits.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderDataBits", true, DataSourceUpdateMode.OnPropertyChanged);
-            cmbStopBits.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderStopBits", true, DataSourceUpdateMode.OnPropertyChanged);
-            cmbFlowControl.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderFlowControl", true, DataSourceUpdateMode.OnPropertyChanged);
+            // SelectedItem raises no change event of its own: each value is taken when its combo is validated.
+            cmbPortName.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderPortName", true, DataSourceUpdateMode.OnValidation);
+            cmbBaudRate.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderBaudRate", true, DataSourceUpdateMode.OnValidation);
+            cmbParity.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderParity", true, DataSourceUpdateMode.OnValidation);
+            cmbDataBits.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderDataBits", true, DataSourceUpdateMode.OnValidation);
+            cmbStopBits.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderStopBits", true, DataSourceUpdateMode.OnValidation);
+            cmbFlowControl.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderFlowControl", true, DataSourceUpdateMode.OnValidation);
 
         }
 
