@@ -12,6 +12,7 @@ Run: python3 stubs/BarcodeReader/barcode_reader.py --link /dev/ttyUSB0
 """
 import argparse
 import os
+import signal
 import sys
 import tty
 
@@ -20,6 +21,7 @@ def main():
     parser = argparse.ArgumentParser()
     parser.add_argument("--link", default="/dev/ttyUSB0")
     args = parser.parse_args()
+    signal.signal(signal.SIGTERM, lambda number, frame: sys.exit(0))
     master, slave = os.openpty()
     tty.setraw(slave)
     if os.path.lexists(args.link):
