@@ -26,6 +26,13 @@ namespace Halos
                 () => new AntibioticPotencyTest_UnknownResults(),
                 () => new AntibioticPotencyTest_Summary(_context.ResultsStorage)
             };
+            // Each step's use restarts the session timer, as the other screens' activity does.
+            Func<int, Form> startStep = i =>
+            {
+                Form form = steps[i]();
+                ((IAntibioticPotencyTest_Step)form).Activity += _context.reInitSessionTimer;
+                return form;
+            };
             State[] states = new State[steps.Length];
             for (int i = 0; i < steps.Length; i++)
             {
@@ -40,7 +47,7 @@ namespace Halos
             test.Definition.UserName = _context.UserName;
             test.Definition.Pharma = _context.Pharma;
             State state = states[0];
-            state.MyForm = steps[0]();
+            state.MyForm = startStep(0);
             state.StateInfo = test;
             try
             {
@@ -66,7 +73,7 @@ namespace Halos
                     if (state != null)
                     {
                         state.MyForm?.Dispose();
-                        state.MyForm = steps[Array.IndexOf(states, state)]();
+                        state.MyForm = startStep(Array.IndexOf(states, state));
                         state.StateInfo = test;
                     }
                 }

@@ -263,9 +263,9 @@ namespace Halos
                     }
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidOperationException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidOperationException || ex is TimeoutException)
             {
-                // The port was closed by UnsubscribeBarcodeReceiver.
+                // The port was closed by UnsubscribeBarcodeReceiver (Mono's serial stream then throws a TimeoutException).
             }
         }
 

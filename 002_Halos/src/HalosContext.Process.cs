@@ -116,6 +116,11 @@ namespace Halos
             }
         }
 
+        /// <summary>
+        /// A copy of the last results as RunProcess found them, before any manual change.
+        /// </summary>
+        public ProcessResults ProcessedResults { get; private set; }
+
         public ProcessResultsWriter_SQLite ResultsWritter { get => _resultsWritter; }
 
         public void InvalidateResultsToPaint()
@@ -251,6 +256,7 @@ namespace Halos
             {
                 graphics.DrawImage(ProcessOverlay, new Rectangle(0, 0, ProcessedImage.Width, ProcessedImage.Height));
             }
+            ProcessedResults = (ProcessResults)results.Clone();
             CurrentPresentationMode = PresentationMode.processed;
         }
 

@@ -224,10 +224,22 @@ namespace Halos
             }
         }
 
+        /// <summary>
+        /// Reads the groups again. The screens' group combos reload and select the first group,
+        /// which their handlers write into the recipes: the recipes get their groups back, and the
+        /// screens select them again on the CurrentRecipe change.
+        /// </summary>
         public void UpdateResultsGroup()
         {
+            long? currentGroup = CurrentRecipe?.ResultGroup, editedGroup = EditedRecipe?.ResultGroup;
             _existingResultGroups = ReadResultGroups();
             NotifyPropertyChanged(nameof(ExistingResultGroups));
+            if (CurrentRecipe == null)
+                return;
+            CurrentRecipe.ResultGroup = currentGroup;
+            if (EditedRecipe != null)
+                EditedRecipe.ResultGroup = editedGroup;
+            NotifyPropertyChanged(nameof(CurrentRecipe));
         }
 
         public void btnCreateResultsGroup()

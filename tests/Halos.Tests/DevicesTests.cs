@@ -221,6 +221,22 @@ namespace Halos.Tests
             }
         }
 
+        [Fact]
+        public void ReadingEndsQuietlyWhenTheClosedPortTimesOut()
+        {
+            // A read that waited on the port when UnsubscribeBarcodeReceiver closed it gets, under Mono,
+            // a TimeoutException once the reader goes away.
+            new HalosContext(null, null, null, null).ReadBarcodes(new ClosedPortReader());
+        }
+
+        private class ClosedPortReader : TextReader
+        {
+            public override string ReadLine()
+            {
+                throw new TimeoutException();
+            }
+        }
+
         private class Receiver : IBarcodeReceiver
         {
             public List<string> Codes { get; } = new List<string>();

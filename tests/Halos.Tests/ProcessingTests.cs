@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using Halos.Data;
+using Halos.UserControls.ModelViews;
 using HalosProcessTools;
 using HalosProcessTools.HalosMap;
 using Xunit;
@@ -136,6 +137,23 @@ namespace Halos.Tests
             recipe.InterpolatedContoursSettings.Roudness = 10;
             context.RunProcess();
             Assert.InRange(context.Results.Diameters[0], 19.5F, 20.5F);
+        }
+
+        [Fact]
+        public void RestoreHalosAfterAReprocessBringsBackTheReprocessedPlatesHalos()
+        {
+            HalosContext context = Context(Recipe(4), Plate(new float[] { 20, 20, 20, 20 }));
+            HalosProcess_MV processScreen = new HalosProcess_MV { Context = context };
+            context.RunProcess();
+            // The grid's Reprocess image runs a stored plate's image, then marks the results.
+            context.RunProcess(Plate(new float[] { 14, 14, 14, 14 }));
+            context.Results.Reprocessed = true;
+            context.Results.Diameters[0] = 0;
+
+            processScreen.RestoreHalos();
+
+            Assert.InRange(context.Results.Diameters[0], 13.85F, 14.15F);
+            Assert.True(context.Results.Reprocessed);
         }
 
         [Fact]

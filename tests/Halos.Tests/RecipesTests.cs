@@ -227,6 +227,24 @@ namespace Halos.Tests
             }
         }
 
+        [Fact]
+        public void ManagingResultsGroups_KeepsTheGroupChosenOnTheProcessScreen()
+        {
+            HalosContext.Execute(_storage, "INSERT INTO ResultsGroup(Name, CreatedBy, CreatedTime, UTCCreatedTime) VALUES('Afternoon', 0, '2000-01-01', '2000-01-01');");
+            using (Form window = new Form { Size = new Size(1000, 800) })
+            {
+                ComboBox screenGroups = Find<ComboBox>(ShowProcessScreen(window), "cmbResultGroups");
+                Assert.Equal("default", ((ResultsGroup)screenGroups.SelectedItem).name);
+                long? chosen = _context.CurrentRecipe.ResultGroup;
+
+                // The dialog reads the groups again, "Afternoon" first.
+                using (new ManageResultsGroups(_context)) { }
+
+                Assert.Equal("default", ((ResultsGroup)screenGroups.SelectedItem).name);
+                Assert.Equal(chosen, _context.CurrentRecipe.ResultGroup);
+            }
+        }
+
         // The window's thread: what is posted to it runs when the test takes it.
         private class WindowThread : SynchronizationContext
         {

@@ -24,7 +24,6 @@ namespace Halos.UserControls.ModelViews
         private string _plateComments = string.Empty;
         private bool _playEnabled = true;
         private string _remoteImagePath;
-        private ProcessResults _processedResults;
 
         public HalosProcess_MV()
         {
@@ -239,7 +238,6 @@ namespace Halos.UserControls.ModelViews
             if (Context.CapturedImage == null)
                 return;
             Context.RunProcess(Context.CapturedImage, Context.CurrentRecipe);
-            _processedResults = (ProcessResults)Context.Results.Clone();
         }
 
         /// <summary>
@@ -273,14 +271,17 @@ namespace Halos.UserControls.ModelViews
         }
 
         /// <summary>
-        /// Puts back the halos as the processing found them, dropping manual changes.
+        /// Puts back the halos of the shown results as their processing (Play or a reprocess)
+        /// found them, dropping manual changes.
         /// </summary>
         public void RestoreHalos()
         {
-            if (_processedResults == null || Context.Results == null)
+            if (Context.ProcessedResults == null || Context.Results == null)
                 return;
-            Context.Results = (ProcessResults)_processedResults.Clone();
-            Context.ResultsToPaint = (ProcessResults)_processedResults.Clone();
+            bool reprocessed = Context.Results.Reprocessed;
+            Context.Results = (ProcessResults)Context.ProcessedResults.Clone();
+            Context.Results.Reprocessed = reprocessed;
+            Context.ResultsToPaint = (ProcessResults)Context.Results.Clone();
         }
 
         /// <summary>
@@ -313,7 +314,6 @@ namespace Halos.UserControls.ModelViews
 
         private void ClearCapture()
         {
-            _processedResults = null;
             Context.InteractionMode = HalosContext.InteractionModeEnum.NoInteraction;
             Context.ClearResults();
             Context.CapturedImage = null;
