@@ -67,6 +67,7 @@ namespace Halos.Properties
         internal static string AddCircularHalos => ResourceManager.GetString("AddCircularHalos", resourceCulture);
         internal static string AddFreeFormHalos => ResourceManager.GetString("AddFreeFormHalos", resourceCulture);
         internal static string AddNewUser => ResourceManager.GetString("AddNewUser", resourceCulture);
+        internal static string AdmitOnlyStrongPasswords => ResourceManager.GetString("AdmitOnlyStrongPasswords", resourceCulture);
         internal static string Advanced => ResourceManager.GetString("Advanced", resourceCulture);
         internal static string And => ResourceManager.GetString("And", resourceCulture);
         internal static string AntibioticPotencyTest => ResourceManager.GetString("AntibioticPotencyTest", resourceCulture);
@@ -150,6 +151,10 @@ namespace Halos.Properties
         internal static string DatabaseFilesCompactedSuccessfully => ResourceManager.GetString("DatabaseFilesCompactedSuccessfully", resourceCulture);
         internal static string DataBits => ResourceManager.GetString("DataBits", resourceCulture);
         internal static string DataPanel => ResourceManager.GetString("DataPanel", resourceCulture);
+        internal static string DateAndTimeFormat => ResourceManager.GetString("DateAndTimeFormat", resourceCulture);
+        internal static string DaysBetweenVerifications => ResourceManager.GetString("DaysBetweenVerifications", resourceCulture);
+        internal static string DaysToLapseAPassword => ResourceManager.GetString("DaysToLapseAPassword", resourceCulture);
+        internal static string DaysUntilACalibrationExpires => ResourceManager.GetString("DaysUntilACalibrationExpires", resourceCulture);
         internal static string Decimal => ResourceManager.GetString("Decimal", resourceCulture);
         internal static string DefaultThreshold => ResourceManager.GetString("DefaultThreshold", resourceCulture);
         internal static string Delete => ResourceManager.GetString("Delete", resourceCulture);
@@ -215,6 +220,8 @@ namespace Halos.Properties
         internal static string FitWidth => ResourceManager.GetString("FitWidth", resourceCulture);
         internal static string FlashCommandGetNoAnswer => ResourceManager.GetString("FlashCommandGetNoAnswer", resourceCulture);
         internal static string FlowControl => ResourceManager.GetString("FlowControl", resourceCulture);
+        internal static string ForceANewCalibration => ResourceManager.GetString("ForceANewCalibration", resourceCulture);
+        internal static string ForceTheChangeOfALapsedPassword => ResourceManager.GetString("ForceTheChangeOfALapsedPassword", resourceCulture);
         internal static string Format => ResourceManager.GetString("Format", resourceCulture);
         internal static string Front => ResourceManager.GetString("Front", resourceCulture);
         internal static string FstHaloOrientation => ResourceManager.GetString("FstHaloOrientation", resourceCulture);
@@ -291,6 +298,7 @@ namespace Halos.Properties
         internal static string IsEquals => ResourceManager.GetString("IsEquals", resourceCulture);
         internal static string IsNot => ResourceManager.GetString("IsNot", resourceCulture);
         internal static string LackOfValues => ResourceManager.GetString("LackOfValues", resourceCulture);
+        internal static string Language => ResourceManager.GetString("Language", resourceCulture);
         internal static string LargeTableWarning => ResourceManager.GetString("LargeTableWarning", resourceCulture);
         internal static string LastRowIdNotFound => ResourceManager.GetString("LastRowIdNotFound", resourceCulture);
         internal static string LayoutDiameter => ResourceManager.GetString("LayoutDiameter", resourceCulture);
@@ -300,6 +308,7 @@ namespace Halos.Properties
         internal static string Lighting => ResourceManager.GetString("Lighting", resourceCulture);
         internal static string Like => ResourceManager.GetString("Like", resourceCulture);
         internal static string ListenerWorkerException => ResourceManager.GetString("ListenerWorkerException", resourceCulture);
+        internal static string ListSeparator => ResourceManager.GetString("ListSeparator", resourceCulture);
         internal static string LoadAWorksheet => ResourceManager.GetString("LoadAWorksheet", resourceCulture);
         internal static string Logout => ResourceManager.GetString("Logout", resourceCulture);
         internal static string ManageResultGroups => ResourceManager.GetString("ManageResultGroups", resourceCulture);
@@ -310,6 +319,7 @@ namespace Halos.Properties
         internal static string MicrosoftExcelIsNeeded => ResourceManager.GetString("MicrosoftExcelIsNeeded", resourceCulture);
         internal static string MinHaloDiameter => ResourceManager.GetString("MinHaloDiameter", resourceCulture);
         internal static string MinPeakDistance => ResourceManager.GetString("MinPeakDistance", resourceCulture);
+        internal static string MinutesForAutomaticLogout => ResourceManager.GetString("MinutesForAutomaticLogout", resourceCulture);
         internal static string MoreThanOneCameraDetected => ResourceManager.GetString("MoreThanOneCameraDetected", resourceCulture);
         internal static string Name => ResourceManager.GetString("Name", resourceCulture);
         internal static string NewValue => ResourceManager.GetString("NewValue", resourceCulture);
@@ -436,6 +446,7 @@ namespace Halos.Properties
         internal static string User => ResourceManager.GetString("User", resourceCulture);
         internal static string UserManagement => ResourceManager.GetString("UserManagement", resourceCulture);
         internal static string UserName => ResourceManager.GetString("UserName", resourceCulture);
+        internal static string UseTheSystemsListSeparator => ResourceManager.GetString("UseTheSystemsListSeparator", resourceCulture);
         internal static string UTCTimestamp => ResourceManager.GetString("UTCTimestamp", resourceCulture);
         internal static string Verification => ResourceManager.GetString("Verification", resourceCulture);
         internal static string VerificationIsNeeded => ResourceManager.GetString("VerificationIsNeeded", resourceCulture);

@@ -41,25 +41,25 @@ namespace Halos.UserControls
             _modelView.Context = Context;
             if (table.Controls.Count > 0)
                 return;
-            AddNumber("Minutes for automatic logout", nameof(_modelView.TimeUntilSuspend));
-            AddNumber("Days to lapse a password", nameof(_modelView.PwdExpirationTime));
-            AddCheck("Force the change of a lapsed password", nameof(_modelView.ForceChangePassword));
-            AddCheck("Admit only strong passwords", nameof(_modelView.AdmitOnlyStrongPasswords));
-            AddNumber("Days until a calibration expires", nameof(_modelView.CalibrationInterval));
-            AddCheck("Force a new calibration", nameof(_modelView.ForceChangeCalibration));
-            AddNumber("Days between verifications", nameof(_modelView.DaysBetweenVerifications));
+            AddNumber(Properties.Resources.MinutesForAutomaticLogout, nameof(_modelView.TimeUntilSuspend));
+            AddNumber(Properties.Resources.DaysToLapseAPassword, nameof(_modelView.PwdExpirationTime));
+            AddCheck(Properties.Resources.ForceTheChangeOfALapsedPassword, nameof(_modelView.ForceChangePassword));
+            AddCheck(Properties.Resources.AdmitOnlyStrongPasswords, nameof(_modelView.AdmitOnlyStrongPasswords));
+            AddNumber(Properties.Resources.DaysUntilACalibrationExpires, nameof(_modelView.CalibrationInterval));
+            AddCheck(Properties.Resources.ForceANewCalibration, nameof(_modelView.ForceChangeCalibration));
+            AddNumber(Properties.Resources.DaysBetweenVerifications, nameof(_modelView.DaysBetweenVerifications));
             AddCheck(Properties.Resources.VerificationIsNeeded, nameof(_modelView.ForceVerification));
             AddCheck(Properties.Resources.Export, nameof(_modelView.ExportResults));
             AddCheck(Properties.Resources.ExportWithImages, nameof(_modelView.IncludeImages));
             AddFolder(Properties.Resources.SelectRemoteExport, nameof(_modelView.ResultsExportFolder), _modelView.ChooseRemoteExportFolder);
             AddFolder(Properties.Resources.InputFolder, nameof(_modelView.RemoteInputFolder), _modelView.ChooseRemoteInputFolder);
-            AddCheck("Use the system's list separator", nameof(_modelView.UseSystemListSeparator));
+            AddCheck(Properties.Resources.UseTheSystemsListSeparator, nameof(_modelView.UseSystemListSeparator));
             TextBox separator = new TextBox { Width = 40 };
             separator.DataBindings.Add("Text", _modelView, nameof(_modelView.ListSeparator), true, DataSourceUpdateMode.OnPropertyChanged);
-            AddRow("List separator", separator, null);
+            AddRow(Properties.Resources.ListSeparator, separator, null);
 
             // Placed first: the list fills, and the bound value can be selected, once the combo has a parent.
-            AddRow("Language", cmbLanguage, null);
+            AddRow(Properties.Resources.Language, cmbLanguage, null);
             cmbLanguage.DisplayMember = "Name";
             cmbLanguage.ValueMember = "Id";
             cmbLanguage.DataSource = Context.SettingsStorage.ReadTable("Language", "SELECT Id, Name FROM Language ORDER BY Id;");
@@ -67,7 +67,7 @@ namespace Halos.UserControls
 
             Button dateTime = new Button { Text = Properties.Resources.Format, AutoSize = true };
             dateTime.Click += (s, e) => Run(_modelView.ButtonDateTimeFormat);
-            AddRow("Date and time format", dateTime, null);
+            AddRow(Properties.Resources.DateAndTimeFormat, dateTime, null);
             Button barcode = new Button { Text = Properties.Resources.BarcodeReader, AutoSize = true };
             barcode.Click += (s, e) => Run(() => OpeningSon(new ctrlBarcodeReader { ModelView = _modelView }));
             AddRow(Properties.Resources.BarcodeReader, barcode, null);
