@@ -39,6 +39,7 @@ namespace Halos.LoginAndSessions
             _closeOnFailure = closeOnFailure;
             Context = context;
             lblUserName.Text = Properties.Resources.UserName + ":";
+            lblPassword.Text = Properties.Resources.Password + ":";
             btnOK.Text = Properties.Resources.OK;
             btnCancel.Text = Properties.Resources.Cancel;
             Text = Application.ProductName;
@@ -73,7 +74,7 @@ namespace Halos.LoginAndSessions
             }
             else
             {
-                MessageBox.Show(this, "Wrong user name or password.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(this, Properties.Resources.WrongUserNameOrPassword, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 txtPassword.Clear();
                 txtPassword.Focus();
                 if (_closeOnFailure)

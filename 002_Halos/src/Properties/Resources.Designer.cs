@@ -341,7 +341,9 @@ namespace Halos.Properties
         internal static string Operator => ResourceManager.GetString("Operator", resourceCulture);
         internal static string Or => ResourceManager.GetString("Or", resourceCulture);
         internal static string Parity => ResourceManager.GetString("Parity", resourceCulture);
+        internal static string Password => ResourceManager.GetString("Password", resourceCulture);
         internal static string PasswordExpired => ResourceManager.GetString("PasswordExpired", resourceCulture);
+        internal static string PasswordNotStrongEnough => ResourceManager.GetString("PasswordNotStrongEnough", resourceCulture);
         internal static string Performer => ResourceManager.GetString("Performer", resourceCulture);
         internal static string PlateComments => ResourceManager.GetString("PlateComments", resourceCulture);
         internal static string PlateDiameter => ResourceManager.GetString("PlateDiameter", resourceCulture);
@@ -378,6 +380,7 @@ namespace Halos.Properties
         internal static string RemoteInputMode => ResourceManager.GetString("RemoteInputMode", resourceCulture);
         internal static string RemoveHalos => ResourceManager.GetString("RemoveHalos", resourceCulture);
         internal static string RemoveUser => ResourceManager.GetString("RemoveUser", resourceCulture);
+        internal static string RepeatPassword => ResourceManager.GetString("RepeatPassword", resourceCulture);
         internal static string Report => ResourceManager.GetString("Report", resourceCulture);
         internal static string ReportFields => ResourceManager.GetString("ReportFields", resourceCulture);
         internal static string ReportTitle => ResourceManager.GetString("ReportTitle", resourceCulture);
@@ -446,6 +449,7 @@ namespace Halos.Properties
         internal static string User => ResourceManager.GetString("User", resourceCulture);
         internal static string UserManagement => ResourceManager.GetString("UserManagement", resourceCulture);
         internal static string UserName => ResourceManager.GetString("UserName", resourceCulture);
+        internal static string UserNameAlreadyInUse => ResourceManager.GetString("UserNameAlreadyInUse", resourceCulture);
         internal static string UseTheSystemsListSeparator => ResourceManager.GetString("UseTheSystemsListSeparator", resourceCulture);
         internal static string UTCTimestamp => ResourceManager.GetString("UTCTimestamp", resourceCulture);
         internal static string Verification => ResourceManager.GetString("Verification", resourceCulture);
@@ -463,5 +467,6 @@ namespace Halos.Properties
         internal static string Warning => ResourceManager.GetString("Warning", resourceCulture);
         internal static string Worksheet => ResourceManager.GetString("Worksheet", resourceCulture);
         internal static string WorksheetManagement => ResourceManager.GetString("WorksheetManagement", resourceCulture);
+        internal static string WrongUserNameOrPassword => ResourceManager.GetString("WrongUserNameOrPassword", resourceCulture);
     }
 }

@@ -122,7 +122,7 @@ namespace Halos.UserControls.ModelViews
             if (dialog.ShowDialog() != DialogResult.OK)
                 return;
             if (ActiveUsers(Context).Rows.Cast<DataRow>().Any(r => r["Name"].ToString() == dialog.UserName))
-                throw new InvalidOperationException("The user name is already in use: " + dialog.UserName);
+                throw new InvalidOperationException(Properties.Resources.UserNameAlreadyInUse + ": " + dialog.UserName);
             CheckPassword(dialog.Password);
             DataTable users = Context.SettingsStorage.ReadTable("Users", "SELECT * FROM Users WHERE 0;");
             DataRow row = users.NewRow();
@@ -193,7 +193,7 @@ namespace Halos.UserControls.ModelViews
         private void CheckPassword(string password)
         {
             if (!IsAcceptablePassword(Context, password))
-                throw new InvalidOperationException("The password is not strong enough: use more than six characters with upper and lower case letters, digits and symbols.");
+                throw new InvalidOperationException(Properties.Resources.PasswordNotStrongEnough);
         }
 
         private DataRow Find(string name)
@@ -247,8 +247,8 @@ namespace Halos.UserControls.ModelViews
                 }
                 if (password)
                 {
-                    AddRow("Password:", txtPassword, ref y);
-                    AddRow("Repeat password:", txtRepeat, ref y);
+                    AddRow(Properties.Resources.Password + ":", txtPassword, ref y);
+                    AddRow(Properties.Resources.RepeatPassword + ":", txtRepeat, ref y);
                 }
                 if (role)
                 {
