@@ -18,6 +18,9 @@ namespace Halos.LoginAndSessions
             InitializeComponent();
             Context = context;
             Text = Properties.Resources.ChangeCurrentUserPassword;
+            lblCurrentPassword.Text = Properties.Resources.CurrentPassword + ":";
+            lblNewPassword.Text = Properties.Resources.NewPassword + ":";
+            lblRepeatPassword.Text = Properties.Resources.RepeatNewPassword + ":";
             btnOK.Text = Properties.Resources.OK;
             btnCancel.Text = Properties.Resources.Cancel;
         }
@@ -28,13 +31,13 @@ namespace Halos.LoginAndSessions
         internal string ChangePassword(string currentPassword, string newPassword, string repeatedPassword)
         {
             if (currentPassword != Context.CurrentUser.Password)
-                return "The current password is not correct.";
+                return Properties.Resources.CurrentPasswordNotCorrect;
             if (newPassword != repeatedPassword)
-                return "The new passwords do not match.";
+                return Properties.Resources.NewPasswordsDoNotMatch;
             if (newPassword == currentPassword)
-                return "The new password must differ from the current one.";
+                return Properties.Resources.NewPasswordMustDiffer;
             if (!UsersManagement_MV.IsAcceptablePassword(Context, newPassword))
-                return "The new password is not strong enough: use more than six characters with upper and lower case letters, digits and symbols.";
+                return Properties.Resources.NewPasswordNotStrongEnough;
 
             long role = Convert.ToInt64(HalosContext.ReadTable(Context.SettingsStorage, "Users", "SELECT Role FROM Users WHERE Id = @id;",
                 new SQLiteParameter("@id", Context.UserID)).Rows[0][0]);

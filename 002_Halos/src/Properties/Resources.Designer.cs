@@ -141,6 +141,8 @@ namespace Halos.Properties
         internal static string CreateView => ResourceManager.GetString("CreateView", resourceCulture);
         internal static string CreationTimestamp => ResourceManager.GetString("CreationTimestamp", resourceCulture);
         internal static string CreationUTCTimestamp => ResourceManager.GetString("CreationUTCTimestamp", resourceCulture);
+        internal static string CurrentPassword => ResourceManager.GetString("CurrentPassword", resourceCulture);
+        internal static string CurrentPasswordNotCorrect => ResourceManager.GetString("CurrentPasswordNotCorrect", resourceCulture);
         internal static string CurrentRecipeOverwrite => ResourceManager.GetString("CurrentRecipeOverwrite", resourceCulture);
         internal static string CurrentUserLogout => ResourceManager.GetString("CurrentUserLogout", resourceCulture);
         internal static string CustomViews => ResourceManager.GetString("CustomViews", resourceCulture);
@@ -322,6 +324,10 @@ namespace Halos.Properties
         internal static string MinutesForAutomaticLogout => ResourceManager.GetString("MinutesForAutomaticLogout", resourceCulture);
         internal static string MoreThanOneCameraDetected => ResourceManager.GetString("MoreThanOneCameraDetected", resourceCulture);
         internal static string Name => ResourceManager.GetString("Name", resourceCulture);
+        internal static string NewPassword => ResourceManager.GetString("NewPassword", resourceCulture);
+        internal static string NewPasswordMustDiffer => ResourceManager.GetString("NewPasswordMustDiffer", resourceCulture);
+        internal static string NewPasswordNotStrongEnough => ResourceManager.GetString("NewPasswordNotStrongEnough", resourceCulture);
+        internal static string NewPasswordsDoNotMatch => ResourceManager.GetString("NewPasswordsDoNotMatch", resourceCulture);
         internal static string NewValue => ResourceManager.GetString("NewValue", resourceCulture);
         internal static string Next => ResourceManager.GetString("Next", resourceCulture);
         internal static string NoRowsInserted => ResourceManager.GetString("NoRowsInserted", resourceCulture);
@@ -380,6 +386,7 @@ namespace Halos.Properties
         internal static string RemoteInputMode => ResourceManager.GetString("RemoteInputMode", resourceCulture);
         internal static string RemoveHalos => ResourceManager.GetString("RemoveHalos", resourceCulture);
         internal static string RemoveUser => ResourceManager.GetString("RemoveUser", resourceCulture);
+        internal static string RepeatNewPassword => ResourceManager.GetString("RepeatNewPassword", resourceCulture);
         internal static string RepeatPassword => ResourceManager.GetString("RepeatPassword", resourceCulture);
         internal static string Report => ResourceManager.GetString("Report", resourceCulture);
         internal static string ReportFields => ResourceManager.GetString("ReportFields", resourceCulture);
