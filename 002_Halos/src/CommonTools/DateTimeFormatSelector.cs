@@ -24,6 +24,11 @@ namespace Halos.CommonTools
             cmbDateSeparator.SelectedItem = _formatContext.DateSeparator;
             cmbTimeSeparator.SelectedItem = _formatContext.TimeSeparator;
             cmbTimeFormat.SelectedItem = _formatContext.TimeFormat;
+            Text = Properties.Resources.DateAndTimeFormat;
+            lblDateSorting.Text = Properties.Resources.DateOrder + ":";
+            lblDateSeparator.Text = Properties.Resources.DateSeparator + ":";
+            lblTimeSeparator.Text = Properties.Resources.TimeSeparator + ":";
+            lblTimeFormat.Text = Properties.Resources.Clock + ":";
             btnOK.Text = Properties.Resources.OK;
             btnCancel.Text = Properties.Resources.Cancel;
             RefreshPreview(this, EventArgs.Empty);

@@ -117,6 +117,7 @@ namespace Halos.Properties
         internal static string ChangeSelectedUserRole => ResourceManager.GetString("ChangeSelectedUserRole", resourceCulture);
         internal static string ChechConcentrations => ResourceManager.GetString("ChechConcentrations", resourceCulture);
         internal static string ClearFilter => ResourceManager.GetString("ClearFilter", resourceCulture);
+        internal static string Clock => ResourceManager.GetString("Clock", resourceCulture);
         internal static string CloseCurrentPanel => ResourceManager.GetString("CloseCurrentPanel", resourceCulture);
         internal static string Coloring => ResourceManager.GetString("Coloring", resourceCulture);
         internal static string ColorSelection => ResourceManager.GetString("ColorSelection", resourceCulture);
@@ -154,6 +155,8 @@ namespace Halos.Properties
         internal static string DataBits => ResourceManager.GetString("DataBits", resourceCulture);
         internal static string DataPanel => ResourceManager.GetString("DataPanel", resourceCulture);
         internal static string DateAndTimeFormat => ResourceManager.GetString("DateAndTimeFormat", resourceCulture);
+        internal static string DateOrder => ResourceManager.GetString("DateOrder", resourceCulture);
+        internal static string DateSeparator => ResourceManager.GetString("DateSeparator", resourceCulture);
         internal static string DaysBetweenVerifications => ResourceManager.GetString("DaysBetweenVerifications", resourceCulture);
         internal static string DaysToLapseAPassword => ResourceManager.GetString("DaysToLapseAPassword", resourceCulture);
         internal static string DaysUntilACalibrationExpires => ResourceManager.GetString("DaysUntilACalibrationExpires", resourceCulture);
@@ -193,6 +196,7 @@ namespace Halos.Properties
         internal static string ErrorGettingValuesFromDiscoveredDevice => ResourceManager.GetString("ErrorGettingValuesFromDiscoveredDevice", resourceCulture);
         internal static string ErrorRetrievingLanguages => ResourceManager.GetString("ErrorRetrievingLanguages", resourceCulture);
         internal static string Event => ResourceManager.GetString("Event", resourceCulture);
+        internal static string EveryPlateNeedsAResult => ResourceManager.GetString("EveryPlateNeedsAResult", resourceCulture);
         internal static string Excel => ResourceManager.GetString("Excel", resourceCulture);
         internal static string Excel8 => ResourceManager.GetString("Excel8", resourceCulture);
         internal static string ExceptionCaught => ResourceManager.GetString("ExceptionCaught", resourceCulture);
@@ -438,6 +442,7 @@ namespace Halos.Properties
         internal static string Threshold => ResourceManager.GetString("Threshold", resourceCulture);
         internal static string ThresholdRange => ResourceManager.GetString("ThresholdRange", resourceCulture);
         internal static string TimeFrom => ResourceManager.GetString("TimeFrom", resourceCulture);
+        internal static string TimeSeparator => ResourceManager.GetString("TimeSeparator", resourceCulture);
         internal static string Timestamp => ResourceManager.GetString("Timestamp", resourceCulture);
         internal static string TimeTo => ResourceManager.GetString("TimeTo", resourceCulture);
         internal static string ToExcludeAValueFromCalculation => ResourceManager.GetString("ToExcludeAValueFromCalculation", resourceCulture);

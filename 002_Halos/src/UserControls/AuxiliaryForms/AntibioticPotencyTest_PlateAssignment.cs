@@ -92,7 +92,7 @@ namespace Halos.UserControls.AuxiliaryForms
             Activity?.Invoke();
             if (SamplesWithPlates().Any(sample => sample.Plates.Contains(null)))
             {
-                MessageBox.Show(this, "Every plate needs a result: drag a row of the list onto it.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, Resources.EveryPlateNeedsAResult, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             DialogResult = DialogResult.OK;
