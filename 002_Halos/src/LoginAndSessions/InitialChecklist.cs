@@ -20,6 +20,9 @@ namespace Halos
         {
             InitializeComponent();
             Text = Application.ProductName;
+            lblTitle.Text = Properties.Resources.BeforeTheFirstMeasurements;
+            lblChecklist.Text = Properties.Resources.InitialChecklistSteps;
+            chkDoNotShowAgain.Text = Properties.Resources.DoNotShowThisChecklistAgain;
             btnOK.Text = Properties.Resources.OK;
         }
     }

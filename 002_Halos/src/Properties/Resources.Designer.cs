@@ -102,6 +102,7 @@ namespace Halos.Properties
         internal static string BarcodeReader => ResourceManager.GetString("BarcodeReader", resourceCulture);
         internal static string BasicSettings => ResourceManager.GetString("BasicSettings", resourceCulture);
         internal static string BaudRate => ResourceManager.GetString("BaudRate", resourceCulture);
+        internal static string BeforeTheFirstMeasurements => ResourceManager.GetString("BeforeTheFirstMeasurements", resourceCulture);
         internal static string Begins => ResourceManager.GetString("Begins", resourceCulture);
         internal static string Both => ResourceManager.GetString("Both", resourceCulture);
         internal static string Calibration => ResourceManager.GetString("Calibration", resourceCulture);
@@ -180,6 +181,7 @@ namespace Halos.Properties
         internal static string DiscardTimestamp => ResourceManager.GetString("DiscardTimestamp", resourceCulture);
         internal static string DiscardUTCTimestamp => ResourceManager.GetString("DiscardUTCTimestamp", resourceCulture);
         internal static string DocumentNumber => ResourceManager.GetString("DocumentNumber", resourceCulture);
+        internal static string DoNotShowThisChecklistAgain => ResourceManager.GetString("DoNotShowThisChecklistAgain", resourceCulture);
         internal static string Down => ResourceManager.GetString("Down", resourceCulture);
         internal static string Edit => ResourceManager.GetString("Edit", resourceCulture);
         internal static string EditExistingView => ResourceManager.GetString("EditExistingView", resourceCulture);
@@ -295,6 +297,7 @@ namespace Halos.Properties
         internal static string Import => ResourceManager.GetString("Import", resourceCulture);
         internal static string ImportRecipes => ResourceManager.GetString("ImportRecipes", resourceCulture);
         internal static string ImpossibleToImportWorksheet => ResourceManager.GetString("ImpossibleToImportWorksheet", resourceCulture);
+        internal static string InitialChecklistSteps => ResourceManager.GetString("InitialChecklistSteps", resourceCulture);
         internal static string InputFolder => ResourceManager.GetString("InputFolder", resourceCulture);
         internal static string InputValues => ResourceManager.GetString("InputValues", resourceCulture);
         internal static string InteractiveChangesHaveBeenDone => ResourceManager.GetString("InteractiveChangesHaveBeenDone", resourceCulture);
