@@ -67,6 +67,7 @@ namespace Halos.Properties
         internal static string AddCircularHalos => ResourceManager.GetString("AddCircularHalos", resourceCulture);
         internal static string AddFreeFormHalos => ResourceManager.GetString("AddFreeFormHalos", resourceCulture);
         internal static string AddNewUser => ResourceManager.GetString("AddNewUser", resourceCulture);
+        internal static string AdmitOnlyStrongPasswords => ResourceManager.GetString("AdmitOnlyStrongPasswords", resourceCulture);
         internal static string Advanced => ResourceManager.GetString("Advanced", resourceCulture);
         internal static string And => ResourceManager.GetString("And", resourceCulture);
         internal static string AntibioticPotencyTest => ResourceManager.GetString("AntibioticPotencyTest", resourceCulture);
@@ -101,6 +102,7 @@ namespace Halos.Properties
         internal static string BarcodeReader => ResourceManager.GetString("BarcodeReader", resourceCulture);
         internal static string BasicSettings => ResourceManager.GetString("BasicSettings", resourceCulture);
         internal static string BaudRate => ResourceManager.GetString("BaudRate", resourceCulture);
+        internal static string BeforeTheFirstMeasurements => ResourceManager.GetString("BeforeTheFirstMeasurements", resourceCulture);
         internal static string Begins => ResourceManager.GetString("Begins", resourceCulture);
         internal static string Both => ResourceManager.GetString("Both", resourceCulture);
         internal static string Calibration => ResourceManager.GetString("Calibration", resourceCulture);
@@ -116,6 +118,7 @@ namespace Halos.Properties
         internal static string ChangeSelectedUserRole => ResourceManager.GetString("ChangeSelectedUserRole", resourceCulture);
         internal static string ChechConcentrations => ResourceManager.GetString("ChechConcentrations", resourceCulture);
         internal static string ClearFilter => ResourceManager.GetString("ClearFilter", resourceCulture);
+        internal static string Clock => ResourceManager.GetString("Clock", resourceCulture);
         internal static string CloseCurrentPanel => ResourceManager.GetString("CloseCurrentPanel", resourceCulture);
         internal static string Coloring => ResourceManager.GetString("Coloring", resourceCulture);
         internal static string ColorSelection => ResourceManager.GetString("ColorSelection", resourceCulture);
@@ -140,6 +143,8 @@ namespace Halos.Properties
         internal static string CreateView => ResourceManager.GetString("CreateView", resourceCulture);
         internal static string CreationTimestamp => ResourceManager.GetString("CreationTimestamp", resourceCulture);
         internal static string CreationUTCTimestamp => ResourceManager.GetString("CreationUTCTimestamp", resourceCulture);
+        internal static string CurrentPassword => ResourceManager.GetString("CurrentPassword", resourceCulture);
+        internal static string CurrentPasswordNotCorrect => ResourceManager.GetString("CurrentPasswordNotCorrect", resourceCulture);
         internal static string CurrentRecipeOverwrite => ResourceManager.GetString("CurrentRecipeOverwrite", resourceCulture);
         internal static string CurrentUserLogout => ResourceManager.GetString("CurrentUserLogout", resourceCulture);
         internal static string CustomViews => ResourceManager.GetString("CustomViews", resourceCulture);
@@ -150,6 +155,12 @@ namespace Halos.Properties
         internal static string DatabaseFilesCompactedSuccessfully => ResourceManager.GetString("DatabaseFilesCompactedSuccessfully", resourceCulture);
         internal static string DataBits => ResourceManager.GetString("DataBits", resourceCulture);
         internal static string DataPanel => ResourceManager.GetString("DataPanel", resourceCulture);
+        internal static string DateAndTimeFormat => ResourceManager.GetString("DateAndTimeFormat", resourceCulture);
+        internal static string DateOrder => ResourceManager.GetString("DateOrder", resourceCulture);
+        internal static string DateSeparator => ResourceManager.GetString("DateSeparator", resourceCulture);
+        internal static string DaysBetweenVerifications => ResourceManager.GetString("DaysBetweenVerifications", resourceCulture);
+        internal static string DaysToLapseAPassword => ResourceManager.GetString("DaysToLapseAPassword", resourceCulture);
+        internal static string DaysUntilACalibrationExpires => ResourceManager.GetString("DaysUntilACalibrationExpires", resourceCulture);
         internal static string Decimal => ResourceManager.GetString("Decimal", resourceCulture);
         internal static string DefaultThreshold => ResourceManager.GetString("DefaultThreshold", resourceCulture);
         internal static string Delete => ResourceManager.GetString("Delete", resourceCulture);
@@ -170,6 +181,7 @@ namespace Halos.Properties
         internal static string DiscardTimestamp => ResourceManager.GetString("DiscardTimestamp", resourceCulture);
         internal static string DiscardUTCTimestamp => ResourceManager.GetString("DiscardUTCTimestamp", resourceCulture);
         internal static string DocumentNumber => ResourceManager.GetString("DocumentNumber", resourceCulture);
+        internal static string DoNotShowThisChecklistAgain => ResourceManager.GetString("DoNotShowThisChecklistAgain", resourceCulture);
         internal static string Down => ResourceManager.GetString("Down", resourceCulture);
         internal static string Edit => ResourceManager.GetString("Edit", resourceCulture);
         internal static string EditExistingView => ResourceManager.GetString("EditExistingView", resourceCulture);
@@ -186,6 +198,7 @@ namespace Halos.Properties
         internal static string ErrorGettingValuesFromDiscoveredDevice => ResourceManager.GetString("ErrorGettingValuesFromDiscoveredDevice", resourceCulture);
         internal static string ErrorRetrievingLanguages => ResourceManager.GetString("ErrorRetrievingLanguages", resourceCulture);
         internal static string Event => ResourceManager.GetString("Event", resourceCulture);
+        internal static string EveryPlateNeedsAResult => ResourceManager.GetString("EveryPlateNeedsAResult", resourceCulture);
         internal static string Excel => ResourceManager.GetString("Excel", resourceCulture);
         internal static string Excel8 => ResourceManager.GetString("Excel8", resourceCulture);
         internal static string ExceptionCaught => ResourceManager.GetString("ExceptionCaught", resourceCulture);
@@ -215,6 +228,8 @@ namespace Halos.Properties
         internal static string FitWidth => ResourceManager.GetString("FitWidth", resourceCulture);
         internal static string FlashCommandGetNoAnswer => ResourceManager.GetString("FlashCommandGetNoAnswer", resourceCulture);
         internal static string FlowControl => ResourceManager.GetString("FlowControl", resourceCulture);
+        internal static string ForceANewCalibration => ResourceManager.GetString("ForceANewCalibration", resourceCulture);
+        internal static string ForceTheChangeOfALapsedPassword => ResourceManager.GetString("ForceTheChangeOfALapsedPassword", resourceCulture);
         internal static string Format => ResourceManager.GetString("Format", resourceCulture);
         internal static string Front => ResourceManager.GetString("Front", resourceCulture);
         internal static string FstHaloOrientation => ResourceManager.GetString("FstHaloOrientation", resourceCulture);
@@ -282,6 +297,7 @@ namespace Halos.Properties
         internal static string Import => ResourceManager.GetString("Import", resourceCulture);
         internal static string ImportRecipes => ResourceManager.GetString("ImportRecipes", resourceCulture);
         internal static string ImpossibleToImportWorksheet => ResourceManager.GetString("ImpossibleToImportWorksheet", resourceCulture);
+        internal static string InitialChecklistSteps => ResourceManager.GetString("InitialChecklistSteps", resourceCulture);
         internal static string InputFolder => ResourceManager.GetString("InputFolder", resourceCulture);
         internal static string InputValues => ResourceManager.GetString("InputValues", resourceCulture);
         internal static string InteractiveChangesHaveBeenDone => ResourceManager.GetString("InteractiveChangesHaveBeenDone", resourceCulture);
@@ -291,6 +307,7 @@ namespace Halos.Properties
         internal static string IsEquals => ResourceManager.GetString("IsEquals", resourceCulture);
         internal static string IsNot => ResourceManager.GetString("IsNot", resourceCulture);
         internal static string LackOfValues => ResourceManager.GetString("LackOfValues", resourceCulture);
+        internal static string Language => ResourceManager.GetString("Language", resourceCulture);
         internal static string LargeTableWarning => ResourceManager.GetString("LargeTableWarning", resourceCulture);
         internal static string LastRowIdNotFound => ResourceManager.GetString("LastRowIdNotFound", resourceCulture);
         internal static string LayoutDiameter => ResourceManager.GetString("LayoutDiameter", resourceCulture);
@@ -300,6 +317,7 @@ namespace Halos.Properties
         internal static string Lighting => ResourceManager.GetString("Lighting", resourceCulture);
         internal static string Like => ResourceManager.GetString("Like", resourceCulture);
         internal static string ListenerWorkerException => ResourceManager.GetString("ListenerWorkerException", resourceCulture);
+        internal static string ListSeparator => ResourceManager.GetString("ListSeparator", resourceCulture);
         internal static string LoadAWorksheet => ResourceManager.GetString("LoadAWorksheet", resourceCulture);
         internal static string Logout => ResourceManager.GetString("Logout", resourceCulture);
         internal static string ManageResultGroups => ResourceManager.GetString("ManageResultGroups", resourceCulture);
@@ -310,8 +328,13 @@ namespace Halos.Properties
         internal static string MicrosoftExcelIsNeeded => ResourceManager.GetString("MicrosoftExcelIsNeeded", resourceCulture);
         internal static string MinHaloDiameter => ResourceManager.GetString("MinHaloDiameter", resourceCulture);
         internal static string MinPeakDistance => ResourceManager.GetString("MinPeakDistance", resourceCulture);
+        internal static string MinutesForAutomaticLogout => ResourceManager.GetString("MinutesForAutomaticLogout", resourceCulture);
         internal static string MoreThanOneCameraDetected => ResourceManager.GetString("MoreThanOneCameraDetected", resourceCulture);
         internal static string Name => ResourceManager.GetString("Name", resourceCulture);
+        internal static string NewPassword => ResourceManager.GetString("NewPassword", resourceCulture);
+        internal static string NewPasswordMustDiffer => ResourceManager.GetString("NewPasswordMustDiffer", resourceCulture);
+        internal static string NewPasswordNotStrongEnough => ResourceManager.GetString("NewPasswordNotStrongEnough", resourceCulture);
+        internal static string NewPasswordsDoNotMatch => ResourceManager.GetString("NewPasswordsDoNotMatch", resourceCulture);
         internal static string NewValue => ResourceManager.GetString("NewValue", resourceCulture);
         internal static string Next => ResourceManager.GetString("Next", resourceCulture);
         internal static string NoRowsInserted => ResourceManager.GetString("NoRowsInserted", resourceCulture);
@@ -331,7 +354,9 @@ namespace Halos.Properties
         internal static string Operator => ResourceManager.GetString("Operator", resourceCulture);
         internal static string Or => ResourceManager.GetString("Or", resourceCulture);
         internal static string Parity => ResourceManager.GetString("Parity", resourceCulture);
+        internal static string Password => ResourceManager.GetString("Password", resourceCulture);
         internal static string PasswordExpired => ResourceManager.GetString("PasswordExpired", resourceCulture);
+        internal static string PasswordNotStrongEnough => ResourceManager.GetString("PasswordNotStrongEnough", resourceCulture);
         internal static string Performer => ResourceManager.GetString("Performer", resourceCulture);
         internal static string PlateComments => ResourceManager.GetString("PlateComments", resourceCulture);
         internal static string PlateDiameter => ResourceManager.GetString("PlateDiameter", resourceCulture);
@@ -368,6 +393,8 @@ namespace Halos.Properties
         internal static string RemoteInputMode => ResourceManager.GetString("RemoteInputMode", resourceCulture);
         internal static string RemoveHalos => ResourceManager.GetString("RemoveHalos", resourceCulture);
         internal static string RemoveUser => ResourceManager.GetString("RemoveUser", resourceCulture);
+        internal static string RepeatNewPassword => ResourceManager.GetString("RepeatNewPassword", resourceCulture);
+        internal static string RepeatPassword => ResourceManager.GetString("RepeatPassword", resourceCulture);
         internal static string Report => ResourceManager.GetString("Report", resourceCulture);
         internal static string ReportFields => ResourceManager.GetString("ReportFields", resourceCulture);
         internal static string ReportTitle => ResourceManager.GetString("ReportTitle", resourceCulture);
@@ -418,6 +445,7 @@ namespace Halos.Properties
         internal static string Threshold => ResourceManager.GetString("Threshold", resourceCulture);
         internal static string ThresholdRange => ResourceManager.GetString("ThresholdRange", resourceCulture);
         internal static string TimeFrom => ResourceManager.GetString("TimeFrom", resourceCulture);
+        internal static string TimeSeparator => ResourceManager.GetString("TimeSeparator", resourceCulture);
         internal static string Timestamp => ResourceManager.GetString("Timestamp", resourceCulture);
         internal static string TimeTo => ResourceManager.GetString("TimeTo", resourceCulture);
         internal static string ToExcludeAValueFromCalculation => ResourceManager.GetString("ToExcludeAValueFromCalculation", resourceCulture);
@@ -436,6 +464,8 @@ namespace Halos.Properties
         internal static string User => ResourceManager.GetString("User", resourceCulture);
         internal static string UserManagement => ResourceManager.GetString("UserManagement", resourceCulture);
         internal static string UserName => ResourceManager.GetString("UserName", resourceCulture);
+        internal static string UserNameAlreadyInUse => ResourceManager.GetString("UserNameAlreadyInUse", resourceCulture);
+        internal static string UseTheSystemsListSeparator => ResourceManager.GetString("UseTheSystemsListSeparator", resourceCulture);
         internal static string UTCTimestamp => ResourceManager.GetString("UTCTimestamp", resourceCulture);
         internal static string Verification => ResourceManager.GetString("Verification", resourceCulture);
         internal static string VerificationIsNeeded => ResourceManager.GetString("VerificationIsNeeded", resourceCulture);
@@ -452,5 +482,6 @@ namespace Halos.Properties
         internal static string Warning => ResourceManager.GetString("Warning", resourceCulture);
         internal static string Worksheet => ResourceManager.GetString("Worksheet", resourceCulture);
         internal static string WorksheetManagement => ResourceManager.GetString("WorksheetManagement", resourceCulture);
+        internal static string WrongUserNameOrPassword => ResourceManager.GetString("WrongUserNameOrPassword", resourceCulture);
     }
 }
