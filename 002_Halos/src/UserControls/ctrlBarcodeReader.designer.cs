@@ -114,7 +114,8 @@ namespace Halos.UserControls
             Context.State = global::Halos.HalosContext.ProcessState.Other;
             
             // SelectedItem raises no change event of its own: each value is taken when its combo is validated.
-            cmbPortName.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderPortName", true, DataSourceUpdateMode.OnValidation);
+            // No port chosen is taken as no port name, so the empty selection passes the validation.
+            cmbPortName.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderPortName", true, DataSourceUpdateMode.OnValidation).DataSourceNullValue = string.Empty;
             cmbBaudRate.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderBaudRate", true, DataSourceUpdateMode.OnValidation);
             cmbParity.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderParity", true, DataSourceUpdateMode.OnValidation);
             cmbDataBits.DataBindings.Add("SelectedItem", ModelView, "BarcodeReaderDataBits", true, DataSourceUpdateMode.OnValidation);
