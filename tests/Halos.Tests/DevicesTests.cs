@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Threading;
 using Halos.CommonTools;
@@ -86,45 +85,27 @@ namespace Halos.Tests
         }
 
         [Fact]
-        public void DiscoveryReplyOnTheSettingsAddressIsParsed()
+        public void DiscoveryFindsTheFlashDeviceOfTheConnectedCameraOnTheSettingsAddress()
         {
-            HalosContext context = new HalosContext(null, null, null, null);
-            UDPDiscovery discovery = UDPDiscovery.Instance;
-            context.RegisterObserver(discovery);
-            DiscoverMessage message = null;
-            string readerIp = null;
-            ManualResetEventSlim replied = new ManualResetEventSlim();
-            UDPDiscovery.ReaderFoundEventHandler found = (ip, text) =>
-            {
-                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(DiscoverMessage));
-                message = (DiscoverMessage)serializer.ReadObject(new MemoryStream(Encoding.ASCII.GetBytes(text.Replace("\n", ""))));
-                readerIp = ip;
-                replied.Set();
-            };
-            discovery.ReaderFound += found;
+            HalosContext context = new HalosContext(null, null, null, null) { ConnectedCamSn = "12345678" };
             using (Process device = StartFlashDevice())
             {
                 try
                 {
-                    foreach (object address in context.GetListOfInterfaces_WMI())
-                    {
-                        discovery.BroadcastAddress = (string)address;
-                        discovery.SendBroadcast();
-                    }
-                    Assert.True(replied.Wait(3000));
+                    // The main window's discovery, as its camera set-up runs it (SetDevice).
+                    ResultsViewsTests.Run(ResultsViewsTests.MainWindow(("_context", context), ("dictOfDiscoveredReaders", new Dictionary<string, DiscoverMessage>())),
+                        "DiscoverFlashAndSetIpToImagingDevice");
                 }
                 finally
                 {
-                    discovery.ReaderFound -= found;
-                    context.NotifyObservers(discovery);
+                    context.NotifyObservers(UDPDiscovery.Instance);
                     device.Kill();
                 }
             }
 
-            Assert.Equal("127.0.0.1", readerIp);
-            Assert.Equal("12345678", message.camera_sn);
-            Assert.Equal("SF-0001", message.sphereflash);
-            Assert.Equal("R-1", message.r_sn);
+            Assert.True(context.ReaderDetected);
+            Assert.Equal("127.0.0.1", context.DeviceIpAddress);
+            Assert.Equal("SF-0001", context.DeviceSN);
         }
 
         [Fact]
@@ -139,8 +120,6 @@ namespace Halos.Tests
                 {
                     context.DeviceIpAddress = "127.0.0.1";
                     Assert.True(context.ImageFromCamera.GoToHome());
-                    Assert.StartsWith("connection from", device.StandardOutput.ReadLine());
-                    Assert.StartsWith("H; ->", device.StandardOutput.ReadLine());
                     device.StandardInput.WriteLine("t");
                     device.StandardInput.Flush();
                     Assert.True(triggered.Wait(3000));

@@ -7,6 +7,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ExcelDataReader;
 using FenriLor;
@@ -194,10 +195,32 @@ namespace Halos.Tests
         }
 
         /// <summary>
-        /// A left click on the drop-down button of the column's header, as the grid raises it; the
-        /// filter dialog it opens gets the user's choice, then OK.
+        /// The main window's own code without its constructor, which opens and upgrades the data
+        /// folder's databases: a Halos left unconstructed (and so never finalized), with the
+        /// fields that code uses set by name.
         /// </summary>
-        private static void FilterFromHeader(DataGridView grid, string column, Action<Form> choose)
+        internal static global::Halos.Halos MainWindow(params (string Field, object Value)[] fields)
+        {
+            global::Halos.Halos window = (global::Halos.Halos)FormatterServices.GetUninitializedObject(typeof(global::Halos.Halos));
+            GC.SuppressFinalize(window);
+            foreach ((string field, object value) in fields)
+                typeof(global::Halos.Halos).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, value);
+            return window;
+        }
+
+        /// <summary>
+        /// Runs one of the main window's private methods.
+        /// </summary>
+        internal static void Run(global::Halos.Halos window, string method)
+        {
+            typeof(global::Halos.Halos).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+        }
+
+        /// <summary>
+        /// While open runs, the first modal dialog that shows on this thread (not another test's)
+        /// gets the user's choice, then OK.
+        /// </summary>
+        internal static void AnswerDialog(Action open, Action<Form> choose)
         {
             using (Timer user = new Timer { Interval = 20 })
             {
@@ -206,7 +229,7 @@ namespace Halos.Tests
                     Form dialog;
                     try
                     {
-                        dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                        dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired);
                     }
                     catch (InvalidOperationException)
                     {
@@ -220,10 +243,19 @@ namespace Halos.Tests
                     ((IButtonControl)dialog.AcceptButton).PerformClick();
                 };
                 user.Start();
-                DataGridViewColumn header = grid.Columns[column];
-                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
-                    new object[] { new DataGridViewCellMouseEventArgs(header.Index, -1, header.Width - 8, 4, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+                open();
             }
+        }
+
+        /// <summary>
+        /// A left click on the drop-down button of the column's header, as the grid raises it; the
+        /// filter dialog it opens gets the user's choice, then OK.
+        /// </summary>
+        private static void FilterFromHeader(DataGridView grid, string column, Action<Form> choose)
+        {
+            DataGridViewColumn header = grid.Columns[column];
+            AnswerDialog(() => typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                new object[] { new DataGridViewCellMouseEventArgs(header.Index, -1, header.Width - 8, 4, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) }), choose);
         }
 
         private static ComboBox Box(Form dialog, string name)
@@ -241,7 +273,6 @@ namespace Halos.Tests
             AddResult("e", "P-005", new DateTime(2024, 3, 1, 18, 0, 0), false, 20);
             _context.RefreshDataToShow();
             DataTable table = _context.ElementsToShow;
-            List<string> changed = new List<string>();
             Func<IEnumerable<string>> shown = () => table.DefaultView.Cast<DataRowView>().Select(r => (string)r["PlateId"]).OrderBy(p => p);
             string reopenedOperator = null, reopenedValue = null;
 
@@ -250,20 +281,9 @@ namespace Halos.Tests
             {
                 window.Controls.Add(grid);
                 window.Show();
-                // As the main window sets up its grid and applies the filters (SetVisualStyleToResultsViews,
-                // DataGridFilterHasChanged): every column's filter, joined with AND.
-                grid.DataSource = table;
-                foreach (DataGridViewColumn column in grid.Columns)
-                {
-                    DataGridViewFilterColumnHeaderCell cell = new DataGridViewFilterColumnHeaderCell(column.HeaderCell) { FilteringEnabled = true };
-                    column.HeaderCell = cell;
-                    cell.FilterChanged += name =>
-                    {
-                        changed.Add(name);
-                        table.DefaultView.RowFilter = string.Join(" AND ", table.Columns.Cast<DataColumn>()
-                            .Select(c => c.ExtendedProperties["filter"].ToString()).Where(f => !string.IsNullOrWhiteSpace(f)));
-                    };
-                }
+                // The main window sets up its grid with a filter header on every column, whose
+                // changes it joins into the shown rows' filter (DataGridFilterHasChanged).
+                Run(MainWindow(("_context", _context), ("dgvDataView", grid)), "SetVisualStyleToResultsViews");
                 // Headers take clicks once painted.
                 using (Bitmap screen = new Bitmap(grid.Width, grid.Height))
                     grid.DrawToBitmap(screen, new Rectangle(Point.Empty, screen.Size));
@@ -301,7 +321,6 @@ namespace Halos.Tests
                 Assert.Equal(new[] { "P-002", "Q-004" }, shown());
             }
 
-            Assert.Equal(new[] { "PlateId", "CreationTime", "D01", "PlateId" }, changed);
             Assert.Equal(Properties.Resources.Begins, reopenedOperator);
             Assert.Equal("P-", reopenedValue);
         }
