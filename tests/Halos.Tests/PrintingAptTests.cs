@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Halos.Data;
 using Halos.Pharmacopoeia;
 using Halos.PrintingForms;
@@ -52,31 +55,63 @@ namespace Halos.Tests
                 new SQLiteParameter("@d4", diameters[3]), new SQLiteParameter("@d5", diameters[4]), new SQLiteParameter("@d6", diameters[5]));
         }
 
-        // What ReportPrinter does with one form on one page.
-        private static void DrawPage(DrawableForm form, HalosContext context)
+        /// <summary>
+        /// Prints on bitmaps of a hundredth of an inch a pixel, keeping a picture of each page. As
+        /// Mono's printer does, one Graphics draws the whole document, so what a page leaves set on
+        /// it (page unit, clip) is still set on the next.
+        /// </summary>
+        private class PagesPrintController : PrintController
         {
-            using (Bitmap page = new Bitmap(827, 1169))
-            using (Graphics graphics = Graphics.FromImage(page))
+            private Bitmap _sheet;
+            private Graphics _graphics;
+            public readonly List<Bitmap> Pages = new List<Bitmap>();
+
+            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
             {
-                graphics.PageUnit = GraphicsUnit.Millimeter;
-                Assert.True(form.Header.Draw(graphics));
-                double last = form.Header.LastDrawnY;
-                foreach (IDrawable drawable in ((DrawableComposite)form.Contents).contents)
+                if (_graphics == null)
                 {
-                    DrawableBitmap picture = drawable as DrawableBitmap;
-                    if (picture != null)
-                    {
-                        picture.Bitmap = picture.ImageMode == "SQLITE_RESULTS_APT_TESTLAYOUT"
-                            ? new ImageHandler(context).ReadTestResults(picture.FileName)
-                            : new ImageHandler(context).ReadImage(picture.FileName);
-                        Assert.NotNull(picture.Bitmap);
-                    }
-                    drawable.LastDrawnY = last;
-                    Assert.True(drawable.Draw(graphics));
-                    last = drawable.LastDrawnY;
+                    _sheet = new Bitmap(e.PageBounds.Width, e.PageBounds.Height);
+                    _sheet.SetResolution(100, 100);
+                    _graphics = Graphics.FromImage(_sheet);
                 }
-                Assert.True(form.Footer.Draw(graphics));
+                return _graphics;
             }
+
+            public override void OnEndPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                Pages.Add(new Bitmap(_sheet));
+                GraphicsState state = _graphics.Save();
+                _graphics.ResetClip();
+                _graphics.Clear(Color.Transparent);
+                _graphics.Restore(state);
+            }
+        }
+
+        /// <summary>
+        /// Prints the forms as the program does, ReportPrinter's print dialog answered with OK, on
+        /// bitmaps; gives the pages.
+        /// </summary>
+        private List<Bitmap> Print(params DrawableForm[] forms)
+        {
+            ReportPrinter printer = new ReportPrinter(new HalosContext(null, _results, _images, null));
+            PagesPrintController pages = new PagesPrintController();
+            ResultsViewsTests.AnswerDialog(() => printer.PrintReport(null, "Report", forms.ToList()), dialog =>
+            {
+                ((PrintDocument)typeof(ReportPrinter).GetField("_printDocument", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(printer)).PrintController = pages;
+            });
+            return pages.Pages;
+        }
+
+        /// <summary>
+        /// Whether anything is drawn in the area of the page.
+        /// </summary>
+        private static bool Ink(Bitmap page, Rectangle area)
+        {
+            for (int x = area.Left; x < area.Right; x++)
+                for (int y = area.Top; y < area.Bottom; y++)
+                    if (page.GetPixel(x, y).A != 0)
+                        return true;
+            return false;
         }
 
         [Fact]
@@ -103,7 +138,6 @@ namespace Halos.Tests
                 { "{InputValuesText}", "'Threshold: ' || Threshold AS 'Input values'" }, { "{CommentText}", "Comment AS 'Comment'" },
                 { "{DiametersText}", "D01 AS 'D1', D02 AS 'D2'" }, { "{ht_D01}", "D1" }, { "{ht_D02}", "D2" }, { "{ProcessedImageLabel}", "Processed image" }
             };
-            HalosContext context = new HalosContext(null, _results, _images, null);
 
             DrawableForm form = DrawableFormReader.GetDrawableForm(Template("PrintRevReportForm.xml"), _results, replacements);
 
@@ -115,7 +149,8 @@ namespace Halos.Tests
             Assert.Equal(new[] { "21.23", "22.50" }, diameters.Rows.Single());
             Assert.Equal("result-7", contents.OfType<DrawableBitmap>().Single().FileName);
             Assert.Equal("Operator: Signature / date", contents.OfType<DrawableTable>().Last().Headers[1]);
-            DrawPage(form, context);
+            Assert.Single(Print(form));
+            Assert.NotNull(contents.OfType<DrawableBitmap>().Single().Bitmap);
         }
 
         [Fact]
@@ -143,6 +178,23 @@ namespace Halos.Tests
                 Assert.True(form.Draw(graphics));
                 Assert.Equal(22 + 6 + 8 * 5, table.LastDrawnY, 3);
             }
+        }
+
+        [Fact]
+        public void MultiPageReport_PrintsEveryPageFromItsMarginsLikeTheFirst()
+        {
+            DataTable data = new DataTable("Data");
+            data.Columns.Add("Plate ID");
+            for (int i = 0; i < 40; i++)
+                data.Rows.Add("P" + i);
+
+            List<Bitmap> pages = Print(DrawableFormReader.GetDrawableForm(Template("PrintTableForm.xml"), data, new Dictionary<string, string>()));
+
+            // Each page has the table's head row 22 mm down, between the margins (39 hundredths of
+            // an inch) and 39 mm.
+            Assert.Equal(2, pages.Count);
+            Rectangle corner = new Rectangle(39, 39, 154 - 39, 154 - 39);
+            Assert.All(pages, page => Assert.True(Ink(page, corner)));
         }
 
         private static Plate NewPlate(int id, double reference, double sample)
@@ -222,7 +274,8 @@ namespace Halos.Tests
             Assert.Contains(new KeyValuePair<string, string>("Pharmacopoeia", "USP-81"), contents.OfType<DrawableProperties>().First().Properties);
             Assert.Equal(3, contents.OfType<DrawableTable>().First().Rows.Count);
             Assert.Equal("114.1", contents.OfType<DrawableTable>().Last().Rows.Single().Last());
-            DrawPage(report, new HalosContext(null, _results, _images, null));
+            Assert.Single(Print(report));
+            Assert.NotNull(contents.OfType<DrawableBitmap>().Single().Bitmap);
         }
     }
 }

@@ -110,8 +110,10 @@ namespace Halos.PrintingForms
             {
                 if (_reportForms.Count > 0)
                 {
-                    // Clipping is applied before PageUnit switches to millimetres, so MarginBounds
-                    // is read in the default hundredths-of-an-inch unit.
+                    // MarginBounds is in hundredths of an inch, the printer's default unit, and the
+                    // Graphics may still carry the previous page's millimetres (Mono keeps one for
+                    // the whole document): the unit is set back before the clip is taken.
+                    e.Graphics.PageUnit = GraphicsUnit.Display;
                     e.Graphics.SetClip(Rectangle.Inflate(e.MarginBounds, 0, 0));
                     e.Graphics.PageUnit = GraphicsUnit.Millimeter;
 
