@@ -47,10 +47,18 @@ namespace Halos.UserControls.ModelViews
 
         #region Bound values
 
+        /// <summary>
+        /// Only a new plate id is passed on: the plate id boxes write back the shown id when the
+        /// screen binds them again, before its recipe combo has its data.
+        /// </summary>
         public string PlateId
         {
             get { return Context.PlateId ?? string.Empty; }
-            set { Context.PlateId = value; }
+            set
+            {
+                if (value != PlateId)
+                    Context.PlateId = value;
+            }
         }
 
         public bool PlateIdIsNotNull
