@@ -154,6 +154,24 @@ namespace Halos.Tests
         }
 
         [Fact]
+        public void ResultReport_WithDiametersAndInputValuesUnticked_LeavesThemOut()
+        {
+            AddResult(3, "PLATE-3", 1, 2, 3, 4, 5, 6);
+            Dictionary<string, string> replacements = new Dictionary<string, string>
+            {
+                { "{Id}", "3" }, { "{PropertiesData}", "ProcessResults.PlateId AS 'Plate ID:'" }, { "{CommentText}", "Comment AS 'Comment'" },
+                { "{InputValuesText}", "" }, { "{DiametersText}", "" }
+            };
+
+            DrawableForm form = DrawableFormReader.GetDrawableForm(Template("PrintReportForm.xml"), _results, replacements);
+
+            List<IDrawable> contents = ((DrawableComposite)form.Contents).contents.ToList();
+            Assert.Equal(2, contents.OfType<DrawableProperties>().First().Properties.Count);
+            Assert.Empty(contents.OfType<DrawableProperties>().ElementAt(1).Properties);
+            Assert.Empty(contents.OfType<DrawableTable>().Single().Headers);
+        }
+
+        [Fact]
         public void TableReport_FillsEveryRowAndContinuesPastMaxHeightOnTheNextPage()
         {
             DataTable data = new DataTable("Data");

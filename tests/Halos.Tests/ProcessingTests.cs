@@ -106,6 +106,23 @@ namespace Halos.Tests
         }
 
         [Fact]
+        public void HalosOutsideTheDiameterLimitsLeaveTheirSlotEmpty()
+        {
+            Recipe recipe = Recipe(6);
+            recipe.ValidContoursSettings.MinHaloDiam = 17;
+            recipe.ValidContoursSettings.MaxHaloDiam = 23;
+            HalosContext context = Context(recipe, Plate(new float[] { 20, 18, 24, 16, 22, 0 }));
+
+            context.RunProcess();
+
+            float[] diameters = context.Results.Diameters;
+            Assert.Equal(0, diameters[2]);
+            Assert.Equal(0, diameters[3]);
+            Assert.InRange(diameters[0], 19.85F, 20.15F);
+            Assert.InRange(diameters[4], 21.85F, 22.15F);
+        }
+
+        [Fact]
         public void AZoneWithTooMuchOfItsEdgeHiddenIsRejectedUnlessInterpolationAllowsIt()
         {
             Bitmap plate = Plate(new float[] { 20, 20, 20, 20 }, hideFirst: true);

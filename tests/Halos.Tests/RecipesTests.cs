@@ -93,6 +93,22 @@ namespace Halos.Tests
         }
 
         [Fact]
+        public void SaveUnderANewName_AddsARecipe_AndKeepsTheOriginal()
+        {
+            Recipe original = _context.CurrentRecipe;
+            _context.EditedRecipe = original.GetSon();
+            RecipeSettings_MV modelView = new RecipeSettings_MV(_context);
+            modelView.RecipeName = "Copy of " + original.Name;
+
+            modelView.ButtonSave();
+
+            Assert.Equal(4, _context.ExistingRecipes.Count);
+            Assert.Contains(_context.ExistingRecipes, r => r.Id == original.Id);
+            Assert.Equal("Copy of " + original.Name, _context.CurrentRecipe.Name);
+            Assert.Single(_context.CurrentRecipe.RecipeSignatures);
+        }
+
+        [Fact]
         public void DeleteRecipe_DiscardsItThroughALastVersionSignedByTheUser()
         {
             Recipe recipe = _context.ExistingRecipes[1];
