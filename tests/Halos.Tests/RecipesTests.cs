@@ -310,6 +310,43 @@ namespace Halos.Tests
             }
         }
 
+        [Fact]
+        public void ProcessScreenReopenedInWorksheetMode_TakesTheShownPlatesRecipeAndThresholdFromTheWorksheet()
+        {
+            Recipe other = _context.ExistingRecipes.First(r => r.Name != _context.CurrentRecipe.Name);
+            DataTable plates = new DataTable("worksheet");
+            plates.Columns.Add("Plate_Id");
+            plates.Columns.Add("Recipe_Name");
+            plates.Columns.Add("Threshold", typeof(double));
+            plates.Rows.Add("W-3", other.Name, 45.0);
+            _context.WorksheetContext.WorksheetData = new DataSet();
+            _context.WorksheetContext.WorksheetData.Tables.Add(plates);
+            // The remote listener takes a free port: the device tests' listener keeps the settings' one.
+            object settingsPort = Settings.Default["RemoteCommandPort"];
+            Settings.Default["RemoteCommandPort"] = 0;
+            try
+            {
+                // As the closed screen left it: worksheet mode, remote input on and W-3 shown.
+                _context.RemoteInputMode = HalosContext.eRemoteInputMode.eWorksheet;
+                _context.RemoteInputEnabled = true;
+                _context.PlateId = "W-3";
+                using (Form window = new Form { Size = new Size(1000, 800) })
+                {
+                    ctrlHalosProcess screen = ShowProcessScreen(window);
+
+                    Assert.Equal(other.Name, ((Recipe)Find<ComboBox>(screen, "cmbRecipe").SelectedItem).Name);
+                    Assert.Equal(45, Find<TrackBar>(screen, "tbThreshold").Value);
+                    Assert.Equal(45, _context.CurrentRecipe.SegmentationSettings.Threshold);
+                    Assert.True(Find<Button>(screen, "btnPlay").Enabled);
+                    _context.RemoteInputEnabled = false;
+                }
+            }
+            finally
+            {
+                Settings.Default["RemoteCommandPort"] = settingsPort;
+            }
+        }
+
         private static string DefaultRecipesFile()
         {
             for (DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)

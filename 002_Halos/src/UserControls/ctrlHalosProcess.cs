@@ -321,6 +321,11 @@ namespace Halos.UserControls
             cmbRecipe.DataBindings.Add("Enabled", Context, "NotRemoteInputEnabled", true, DataSourceUpdateMode.OnPropertyChanged);
             rbInputFolder.CheckedChanged += new System.EventHandler(rbInputFolder_CheckedChanged);
             rbWorksheet.CheckedChanged += new System.EventHandler(rbWorksheet_CheckedChanged);
+            // The recipes were read again above: the shown plate id is looked up once more.
+            if (Context.RemoteInputEnabled)
+            {
+                _modelView.TryToSelectCurrentPlateId();
+            }
         }
 
         /// <summary>
