@@ -93,7 +93,7 @@ namespace HalosProcessTools
                 grad0 = GradProfile(pData, centDisp, 1, gradCount, smoothing, gradDen);
                 peaks0 = CollectPeaks(grad0, minGrad);
                 lines0 = GetLines(true, peaks0);
-                grad1 = GradProfile(pData, centDisp, width + 1, gradCount, smoothing, gradDen);
+                grad1 = GradProfile(pData, centDisp, width + 1, Math.Min(gradCount, gradCount2), smoothing, gradDen);
                 peaks1 = CollectPeaks(grad1, minGrad);
                 lines1 = GetLines(true, peaks1);
                 grad2 = GradProfile(pData, centDisp, width, gradCount2, smoothing, gradDen);
@@ -105,7 +105,7 @@ namespace HalosProcessTools
                 grad4 = GradProfile(pData, centDisp, -1, gradCount, smoothing, gradDen);
                 peaks4 = CollectPeaks(grad4, minGrad);
                 lines4 = GetLines(true, peaks4);
-                grad5 = GradProfile(pData, centDisp, -width - 1, gradCount, smoothing, gradDen);
+                grad5 = GradProfile(pData, centDisp, -width - 1, Math.Min(gradCount, gradCount2), smoothing, gradDen);
                 peaks5 = CollectPeaks(grad5, minGrad);
                 lines5 = GetLines(true, peaks5);
                 grad6 = GradProfile(pData, centDisp, -width, gradCount2, smoothing, gradDen);
@@ -164,7 +164,7 @@ namespace HalosProcessTools
             foreach (CalCircle circl in candidates)
             {
                 if (Math.Abs(circl.offs[dir0] - pair0.off) < circRat * circl.rad &&
-                    Math.Abs(circl.offs[dir1] - pair1.off) < circRat)
+                    Math.Abs(circl.offs[dir1] - pair1.off) < circRat * circl.rad)
                 {
                     return true;
                 }
