@@ -197,6 +197,7 @@ namespace HalosProcessTools
       if (yIn < margin) yIn = margin;
       int yOut = (int)(offset.Y + (diameter / 2) + 0.5F);
       if (yOut > mapSize.Height - margin) yOut = mapSize.Height - margin;
+      if (yOut < yIn) yOut = yIn;
       int xLeft = margin;
       int xRight = mapSize.Width - margin;
       float x;
@@ -274,11 +275,11 @@ namespace HalosProcessTools
             b = false;
           }
         }
-        // A run still open at the end of a row is closed at the row's last pixel. That last pixel
-        // is taken as the exclusive end, so it is left out of the run.
+        // A run still open at the end of a row is closed just past the row's last pixel, so that
+        // last pixel is included in the run.
         if (b)
         {
-          pxlRunX.Add(i);
+          pxlRunX.Add(i + 1);
           b = false;
         }
       }
