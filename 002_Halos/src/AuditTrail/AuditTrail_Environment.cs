@@ -107,12 +107,13 @@ namespace Halos.AuditTrail
         }
 
         /// <summary>
-        /// The timestamp shown is the creation time, while the UTC column shows the discard time.
+        /// The timestamp shown is the discard time, as is the UTC column.
         /// </summary>
         private void FillDiscardedEnvironmentEvent(ref DataRow newEvent, DataRow row)
         {
-            newEvent["Event"] = "Discarded User";
-            newEvent["TimeStamp"] = ((DateTime)row.Field<DateTime>("UTCCreationTime")).ToLocalTime();
+            newEvent["Event"] = "Discarded Environment";
+            // The discard time is bound as DateTime.UtcNow, which the driver reads back in local time.
+            newEvent["TimeStamp"] = row["UTCDiscardedTime"];
             newEvent["UTCTimeStamp"] = row["UTCDiscardedTime"];
             newEvent["ModifiedBy"] = row["DiscardedByName"];
             newEvent["ChangedProperty"] = "Discarded Record";
@@ -125,9 +126,9 @@ namespace Halos.AuditTrail
         {
             foreach (DataRow row in this.environmentsHistory.Rows)
             {
-                // The range is checked against the UTC creation time, while dtFrom and dtTo come
-                // from the local dates chosen by the user.
-                DateTime rowCreationTime = row.Field<DateTime>("UTCCreationTime");
+                // The range is checked against the creation time in local time, since dtFrom and
+                // dtTo come from the local dates chosen by the user.
+                DateTime rowCreationTime = row.Field<DateTime>("UTCCreationTime").ToLocalTime();
                 if (this.dtFrom <= rowCreationTime && this.dtTo.Add(new TimeSpan(0, 23, 59, 59, 999)) >= rowCreationTime)
                 {
                     DataRow newEvent = environmentsEvents.NewRow();
@@ -151,6 +152,7 @@ namespace Halos.AuditTrail
                         candidates.Add("BarcodeReaderPortName", "ParentBarcodeReaderPortName");
                         candidates.Add("BarcodeReaderBaudRate", "ParentBarcodeReaderBaudRate");
                         candidates.Add("BarcodeReaderParity", "ParentBarcodeReaderParity");
+                        candidates.Add("BarcodeReaderDataBits", "ParentBarcodeReaderDataBits");
                         candidates.Add("BarcodeReaderStopBits", "ParentBarcodeReaderStopBits");
                         candidates.Add("BarcodeReaderFlowControl", "ParentBarcodeReaderFlowControl");
                         candidates.Add("DaysBetweenVerifications", "ParentDaysBetweenVerifications");
@@ -175,11 +177,11 @@ namespace Halos.AuditTrail
                     }
                 }
                 // A discard is shown only for the last version, since older versions were replaced
-                // rather than discarded. This check has no end-of-day extension, so a discard
-                // after midnight of dtTo falls outside the range.
+                // rather than discarded. The end date is extended to the end of that day, as
+                // for creation times.
                 if (row["UTCDiscardedTime"] != DBNull.Value
                     && ((DateTime)row["UTCDiscardedTime"]) >= this.dtFrom
-                    && ((DateTime)row["UTCDiscardedTime"]) <= this.dtTo
+                    && ((DateTime)row["UTCDiscardedTime"]) <= this.dtTo.Add(new TimeSpan(0, 23, 59, 59, 999))
                     && row["IdSon"] == DBNull.Value
                     )
                 {
