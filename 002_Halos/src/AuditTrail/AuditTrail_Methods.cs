@@ -97,7 +97,7 @@ namespace Halos.AuditTrail
         {
             newEvent["Event"] = "Discarded Recipe";
             newEvent["RecipeName"] = row["Name"];
-            newEvent["TimeStamp"] = row["CreationTime"];
+            newEvent["TimeStamp"] = DateTime.SpecifyKind((DateTime)row["UTCDiscardedTime"], DateTimeKind.Utc).ToLocalTime();
             newEvent["UTCTimeStamp"] = row["UTCDiscardedTime"];
             newEvent["ModifiedBy"] = row["CreatedByName"];
             newEvent["ChangedProperty"] = "Discarded record";
