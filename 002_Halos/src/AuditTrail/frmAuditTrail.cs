@@ -251,11 +251,11 @@ namespace Halos.AuditTrail
                     switch (saveFileDialog.FilterIndex)
                     {
                         // FilterIndex is 1-based and follows the order of FileTypes. For CSV,
-                        // every tab, including one inside a cell value, becomes the culture's list
-                        // separator, for example ";" in cultures that use a decimal comma.
+                        // fields are separated by the culture's list separator, for example ";"
+                        // in cultures that use a decimal comma, and quoted where needed.
                         case 1:
                             //CSV file
-                            System.IO.File.WriteAllText(fileName, dataObject.GetText(TextDataFormat.Text).Replace("\t", Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator), System.Text.Encoding.UTF8);
+                            System.IO.File.WriteAllText(fileName, GetCsvFromSelection(ActiveDataGridView(), Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator), System.Text.Encoding.UTF8);
                             break;
                         case 2:
                             //Text file
@@ -379,6 +379,24 @@ namespace Halos.AuditTrail
         }
 
 
+
+        private static string GetCsvFromSelection(DataGridView dataGridView, string separator)
+        {
+            var cells = dataGridView.SelectedCells.Cast<DataGridViewCell>().Where(c => c.OwningColumn.Visible).ToList();
+            var columns = cells.Select(c => c.OwningColumn).Distinct().OrderBy(c => c.DisplayIndex).ToList();
+            var rowIndexes = cells.Select(c => c.RowIndex).Distinct().OrderBy(i => i).ToList();
+            var lines = new List<string> { string.Join(separator, columns.Select(c => CsvField(c.HeaderText ?? string.Empty, separator))) };
+            foreach (var rowIndex in rowIndexes)
+            {
+                lines.Add(string.Join(separator, columns.Select(c => dataGridView[c.Index, rowIndex].Selected ? CsvField(Convert.ToString(dataGridView[c.Index, rowIndex].FormattedValue), separator) : string.Empty)));
+            }
+            return string.Join("\r\n", lines) + "\r\n";
+        }
+
+        private static string CsvField(string value, string separator)
+        {
+            return value.Contains(separator) || value.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0 ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
 
         //Comparer for Datarows
         private static int CompareRows(KeyValuePair<int, DataRow> x, KeyValuePair<int, DataRow> y)
@@ -586,7 +604,11 @@ namespace Halos.AuditTrail
             DataGridView dataGridView = ActiveDataGridView();
             dataGridView.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableAlwaysIncludeHeaderText;
             // Passing true keeps the copied data on the clipboard after the application exits.
-            Clipboard.SetDataObject(dataGridView.GetClipboardContent(), true);
+            DataObject content = dataGridView.GetClipboardContent();
+            if (content != null)
+            {
+                Clipboard.SetDataObject(content, true);
+            }
         }
 
         #region PrintingPages
