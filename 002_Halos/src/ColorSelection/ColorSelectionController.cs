@@ -220,8 +220,8 @@ namespace Halos.ColorSelection
             tableLayout.RowCount = 1;
 
             // Picks the smallest listed grid that holds the count. For example, 7 colours get 3 x
-            // 3 with two empty cells. The largest grid is 10 x 6, so colours past the 60th are not
-            // shown and cannot be clicked.
+            // 3 with two empty cells. Past 54 colours the grid is 10 columns wide with as many
+            // rows as needed.
             if (colorList.Count == 0)
             {
                 tableLayout.ColumnCount = 1;
@@ -295,7 +295,7 @@ namespace Halos.ColorSelection
             else
             {
                 tableLayout.ColumnCount = 10;
-                tableLayout.RowCount = 6;
+                tableLayout.RowCount = Math.Max(6, (colorList.Count + 9) / 10);
             }
             tableLayout.ColumnStyles.Clear();
             tableLayout.RowStyles.Clear();
