@@ -2,13 +2,14 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Security;
 using System.Text;
 
 namespace Halos.Data
 {
     /// <summary>
-    /// Builds the recipe-set XML by string concatenation; text values are written without escaping,
-    /// so a name or comment containing '&lt;' or '&amp;' yields a file that will not load back.
+    /// Builds the recipe-set XML by string concatenation; text values other than the recipe name, comment and result group
+    /// are written without escaping, so such a value containing '&lt;' or '&amp;' yields a file that will not load back.
     /// </summary>
     internal class RecipeExport
     {
@@ -60,9 +61,8 @@ namespace Halos.Data
                 sb.Append("\r\n");
             }
             sb.Append("</recipeSet>");
-            // Path.GetDirectoryName must return a non-empty directory for this check; a bare file
-            // name gives an empty string and Directory.Exists is then false.
-            if (!Directory.Exists(Path.GetDirectoryName(path2XML)))
+            // A bare file name has no directory part, so there is no directory to create.
+            if (!string.IsNullOrEmpty(Path.GetDirectoryName(path2XML)) && !Directory.Exists(Path.GetDirectoryName(path2XML)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(path2XML));
             }
@@ -81,8 +81,12 @@ namespace Halos.Data
             Trace.Assert(storage != null);
             // Id is an int, so concatenating it into the query cannot inject text.
             DataTable recipeEntry = storage.ReadTable("Recipes", "SELECT * FROM Recipes WHERE Id=" + Id + ";");
-            // Reads Rows[0] of the recipe before the row count is checked below, so an unknown Id
-            // throws here rather than returning null.
+            // Reads Rows[0] of the recipe, so the row count is checked first and an unknown Id
+            // returns null.
+            if (recipeEntry.Rows.Count != 1)
+            {
+                return null;
+            }
             DataTable resultGroupQuery = resultsStorage.ReadTable("ResultGroup", "Select * from ResultsGroup" +
                                                                                 " Where Id = " + int.Parse(recipeEntry.Rows[0]["ResultGroup"].ToString()));
             DataTable candidateContoursSettings = storage.ReadTable("CandidateContoursSettings",
@@ -118,9 +122,9 @@ namespace Halos.Data
                 return null;
             }
             sb.Append("<guid>" + recipeEntry.Rows[0].Field<string>("GUID") + "</guid>\r\n");
-            sb.Append("<name>" + recipeEntry.Rows[0].Field<string>("Name") + "</name>\r\n");
+            sb.Append("<name>" + SecurityElement.Escape(recipeEntry.Rows[0].Field<string>("Name")) + "</name>\r\n");
             sb.Append("<workflow>" + recipeEntry.Rows[0].Field<long>("Workflow") + "</workflow>\r\n");
-            sb.Append("<comment>" + recipeEntry.Rows[0].Field<string>("Comment") + "</comment>\r\n");
+            sb.Append("<comment>" + SecurityElement.Escape(recipeEntry.Rows[0].Field<string>("Comment")) + "</comment>\r\n");
             // bool appends as "True"/"False", which bool.Parse reads back on import.
             sb.Append("<auto_inc>" + recipeEntry.Rows[0].Field<bool>("AutoInc") + "</auto_inc>\r\n");
             string colors = string.Empty;
@@ -209,7 +213,7 @@ namespace Halos.Data
             sb.Append("    <min_halo_diam>").Append(validContourSettings.Rows[0].Field<double>("MinHaloDiam")).Append("</min_halo_diam>").Append("\r\n");
             sb.Append("</valid_contours_settings>\r\n");
             // Trimmed here, and the importer trims again before looking the name up.
-            sb.Append("<result_group>" + resultGroupName.Trim() + "</result_group>\r\n");
+            sb.Append("<result_group>" + SecurityElement.Escape(resultGroupName.Trim()) + "</result_group>\r\n");
             sb.Append("</recipe>");
             return sb.ToString();
         }
