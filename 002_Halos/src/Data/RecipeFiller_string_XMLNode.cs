@@ -57,9 +57,8 @@ namespace Halos.Data
                     userID = 0;
                 }
                
-                // Inserted untrimmed, while both lookups compare the trimmed name, so a name with
-                // surrounding spaces is not found again after insert and Rows[0] throws.
-                string Name = resultgroupName;
+                // Inserted trimmed, matching the trimmed name that both lookups compare.
+                string Name = resultgroupName.Trim();
                 string Text = string.Empty;
                 string CreatedTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 string UTCCreatedTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
@@ -348,6 +347,7 @@ namespace Halos.Data
                 f.currentRecipeName = recipe.Name;
                 f.nameChanged += new EventHandler(f_nameChanged);
                 f.ShowDialog();
+                f.Dispose();
 
                 // The write happens from inside the dialog's nameChanged handler, not here; the
                 // retry uses the two-argument overload, so overwriteProtectedRecipe reverts to
