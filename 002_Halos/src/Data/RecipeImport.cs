@@ -23,13 +23,12 @@ namespace Halos.Data
             StringReader sr = new StringReader(File.ReadAllText(path, Encoding.UTF8));
             xdoc.Load(sr);
 
-            // Assumes the declaration is ChildNodes[0] and the root element is ChildNodes[1]; a
-            // file without a declaration, or with a comment before the root, picks the wrong node.
-            XmlNode node = xdoc.ChildNodes[1];
+            // The root element is taken directly, whatever declaration, comment or doctype precedes it.
+            XmlNode node = xdoc.DocumentElement;
 
             foreach (XmlNode subnode in node.ChildNodes)
             {
-                if (subnode.Name.ToUpper() == "RECIPE")
+                if (subnode.Name.ToUpperInvariant() == "RECIPE")
                 {
                     using (RecipeFiller_string_XMLNode filler = new RecipeFiller_string_XMLNode())
                     {
