@@ -93,18 +93,35 @@ namespace Halos.Data
                     {
                         //Get a Bitmap image
                         Bitmap[] images = Context.GetStoredImagesByResultGUID(view.Rows[0].Field<string>("GUID"));
-
-                        //And draw the contours over the captured image
-                        Bitmap drawnOverCapturedImage = (Bitmap)images[0].Clone();
-                        using (Graphics g = Graphics.FromImage(drawnOverCapturedImage))
+                        try
                         {
-                            // The overlay is stretched to the capture size, so differing sizes
-                            // still line up.
-                            g.DrawImage(images[1], 0, 0, drawnOverCapturedImage.Width, drawnOverCapturedImage.Height);
-                        }
+                            //And draw the contours over the captured image
+                            using (Bitmap drawnOverCapturedImage = (Bitmap)images[0].Clone())
+                            {
+                                using (Graphics g = Graphics.FromImage(drawnOverCapturedImage))
+                                {
+                                    // The overlay is stretched to the capture size, so differing sizes
+                                    // still line up.
+                                    g.DrawImage(images[1], 0, 0, drawnOverCapturedImage.Width, drawnOverCapturedImage.Height);
+                                }
 
-                        AppendImageElementToXmlDocument(images[0], "CapturedImage", viewXmlDocument);
-                        AppendImageElementToXmlDocument(drawnOverCapturedImage, "ProcessedImage", viewXmlDocument);
+                                AppendImageElementToXmlDocument(images[0], "CapturedImage", viewXmlDocument);
+                                AppendImageElementToXmlDocument(drawnOverCapturedImage, "ProcessedImage", viewXmlDocument);
+                            }
+                        }
+                        finally
+                        {
+                            if (images != null)
+                            {
+                                foreach (Bitmap image in images)
+                                {
+                                    if (image != null)
+                                    {
+                                        image.Dispose();
+                                    }
+                                }
+                            }
+                        }
                     }
 
                     //Save the file using the Count Run Id as the filename.
