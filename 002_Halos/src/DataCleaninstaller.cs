@@ -77,8 +77,9 @@ namespace Halos
             {
                 try
                 {
-                    // File.Move fails if the .old file already exists; the empty catch leaves the
-                    // file in place.
+                    // File.Move fails if the .old file already exists, so an earlier backup is
+                    // deleted first.
+                    if (File.Exists(backupFile)) { File.Delete(backupFile); }
                     File.Move(file, backupFile);
                 }
                 catch { }
