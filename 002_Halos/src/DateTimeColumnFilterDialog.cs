@@ -120,12 +120,13 @@ namespace Halos
 
         void comboBoxOperator1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Text of five characters or fewer, including empty, is left alone. Longer text is
-            // passed to DateTime.Parse and reformatted. Dropping the time here means that moving
+            // Text of five characters or fewer, including empty, is left alone. Longer text that
+            // parses as a date is reformatted. Dropping the time here means that moving
             // away from ">" returns the value to midnight.
-            if (Value1.Trim().Length > 5)
+            DateTime date;
+            if (Value1.Trim().Length > 5 && DateTime.TryParse(Value1, out date))
             { 
-                DateTime date = DateTime.Parse(Value1).Date;
+                date = date.Date;
                 if ((string)comboBoxOperator1.SelectedItem == ">")
                 {
 // "12/9/2013 0:00:00" 　⇒　"12/9/2013 23:59:59.999"
@@ -137,9 +138,10 @@ namespace Halos
 
         void comboBoxOperator2_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (Value2.Trim().Length > 5)
+            DateTime date;
+            if (Value2.Trim().Length > 5 && DateTime.TryParse(Value2, out date))
             {
-                DateTime date = DateTime.Parse(Value2).Date;
+                date = date.Date;
                 if ((string)comboBoxOperator2.SelectedItem == ">")
                 {
 // "12/9/2013 0:00:00" 　⇒　"12/9/2013 23:59:59.999"
@@ -189,7 +191,7 @@ namespace Halos
                     int startIndex, length;
 
                     startIndex = 0;
-                    length = (value.IndexOf(' ', startIndex) - startIndex);
+                    length = EncloseName(this.propertyName).Length;
 
                     startIndex += (length + 1);
                     length = (value.IndexOf(' ', startIndex) - startIndex);
@@ -293,7 +295,7 @@ namespace Halos
                     int startIndex, length;
 
                     startIndex = 0;
-                    length = (value.IndexOf(' ', startIndex) - startIndex);
+                    length = EncloseName(this.propertyName).Length;
 
                     startIndex += (length + 1);
                     length = (value.IndexOf(' ', startIndex) - startIndex);
@@ -328,35 +330,37 @@ namespace Halos
             set
             {
                 string condition;
-                int startIndex, length;
+                int startIndex, length, conditionIndex;
 
                 condition = "AND";
-                startIndex = value.IndexOf(condition);
+                startIndex = value.IndexOf("' " + condition + " " + EncloseName(this.propertyName));
                 if (startIndex != -1)
                 {
                     // 条件式を AND でつないでいる
+                    conditionIndex = startIndex + 2;
                     startIndex = 0;
                     // The minus 1 drops the space before the joining word. "A AND B" gives "A",
                     // and the plus 1 below skips the space after it, giving "B".
-                    length = value.IndexOf(condition) - 1 - startIndex;	// 式 1 を取り出す
+                    length = conditionIndex - 1 - startIndex;	// 式 1 を取り出す
                     this.ColumnFilter1 = value.Substring(startIndex, length);
                     this.Condition = condition;
-                    startIndex = value.IndexOf(condition) + condition.Length + 1;
+                    startIndex = conditionIndex + condition.Length + 1;
                     length = value.Length - startIndex;					// 式 2 を取り出す
                     this.ColumnFilter2 = value.Substring(startIndex, length);
                 }
                 else
                 {
                     condition = "OR";
-                    startIndex = value.IndexOf(condition);
+                    startIndex = value.IndexOf("' " + condition + " " + EncloseName(this.propertyName));
                     if (startIndex != -1)
                     {
                         // 条件式を OR でつないでいる
+                        conditionIndex = startIndex + 2;
                         startIndex = 0;
-                        length = value.IndexOf(condition) - 1 - startIndex;	// 式 1 を取り出す
+                        length = conditionIndex - 1 - startIndex;	// 式 1 を取り出す
                         this.ColumnFilter1 = value.Substring(startIndex, length);
                         this.Condition = condition;
-                        startIndex = value.IndexOf(condition) + condition.Length + 1;
+                        startIndex = conditionIndex + condition.Length + 1;
                         length = value.Length - startIndex;					// 式 2 を取り出す
                         this.ColumnFilter2 = value.Substring(startIndex, length);
                     }
