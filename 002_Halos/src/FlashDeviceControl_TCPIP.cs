@@ -75,11 +75,11 @@ namespace Halos
 
         public void Dispose()
         {
-            if (tcpClient != null) tcpClient.Close();
             if ( thrReadingFromTCP != null && thrReadingFromTCP.IsAlive )
             {
                 thrReadingFromTCP.Abort();
             }
+            if (tcpClient != null) tcpClient.Close();
         }
 
         public void DevicePortInit()
@@ -88,15 +88,19 @@ namespace Halos
             {
                 //Init TCP connection
 
+                TcpClient previousClient = this.tcpClient;
+
                 this.tcpClient = new TcpClient(this.IpAddress, this.PortNumber);
 
                 this.stream = this.tcpClient.GetStream();
+
+                if (previousClient != null) previousClient.Close();
 
 
      
 
 			    // The reader thread is started only once per instance; a later call reuses it
-			    // unless it is no longer marked as a background thread, in which case it is
+			    // unless it is no longer running, in which case it is
 			    // replaced.
 			    if (this.thrReadingFromTCP == null)
 			    {
@@ -104,7 +108,7 @@ namespace Halos
 				    this.thrReadingFromTCP.IsBackground = true;
 				    this.thrReadingFromTCP.Start();
 			    }
-			    else if (!this.thrReadingFromTCP.ThreadState.HasFlag(ThreadState.Background))
+			    else if (!this.thrReadingFromTCP.IsAlive)
 			    {
 				    try
 				    {
@@ -177,8 +181,8 @@ namespace Halos
 
                     lock (et)
                     {
-                        // This value is shared with FlashCommand, which writes it without taking
-                        // this lock, so the lock only orders writers that also take it.
+                        // FlashCommand measures its own wait separately and does not use
+                        // this value.
                         this.elapsedTime = new TimeSpan(DateTime.Now.Ticks) - prevAnswerTime;
                     }
 
@@ -244,12 +248,12 @@ namespace Halos
                 {
                     Thread.Sleep(10);
 
-                    this.elapsedTime = new TimeSpan(DateTime.Now.Ticks) - startTime;
+                    TimeSpan waited = new TimeSpan(DateTime.Now.Ticks) - startTime;
 
                     // The tout value in milliseconds bounds both the send and the wait for a
                     // reply; ReceiveTimeout is 0 because replies are read by the background
                     // thread, not here.
-                    if (this.elapsedTime.TotalMilliseconds >= tout)
+                    if (waited.TotalMilliseconds >= tout)
                     {
                         throw new ApplicationException(Resources.FlashCommandGetNoAnswer);
                     }
@@ -273,13 +277,16 @@ namespace Halos
                 lock (this.lock_token)
                 {
 
-                    if (this.token.Length < 2)
+                    string answer = this.token;
+                    this.token = string.Empty;
+
+                    if (answer.Length < 2)
                     {
                         throw new ApplicationException(Resources.InvalidAnswer);
                     }
-                    else if ((this.token.Contains("\u0006" + CORRECT_EXECUTION) == false))
+                    else if ((answer.Contains("\u0006" + CORRECT_EXECUTION) == false))
                     {
-                        throw new ApplicationException(Resources.CommandExecutionError + ": " + this.token);
+                        throw new ApplicationException(Resources.CommandExecutionError + ": " + answer);
                     } else
                     {
                         this.token = string.Empty;
