@@ -332,6 +332,8 @@ namespace Halos {
         /// </summary>
         private void ReprocessImage()
         {
+            if (dgvDataView.SelectedRows.Count == 0)
+                return;
             string guid = dgvDataView.SelectedRows[0].Cells["GUID"].Value.ToString();
             // A blank GUID gives nothing to look up, so the method returns without processing.
             if (string.IsNullOrWhiteSpace(guid))
@@ -360,7 +362,7 @@ namespace Halos {
                 // bound column has one.
                 if ((dgvDataView.DataSource as DataTable).Columns[cColumn.Name].ExtendedProperties.ContainsKey("SourceTableColumn"))
                 {
-                    cNewCol.ExtendedProperties.Add("SourceTableColumn", ((DataView)(dgvDataView.DataSource as BindingSource).List).Table.Columns[cColumn.Name].ExtendedProperties["SourceTableColumn"]);
+                    cNewCol.ExtendedProperties.Add("SourceTableColumn", (dgvDataView.DataSource as DataTable).Columns[cColumn.Name].ExtendedProperties["SourceTableColumn"]);
                 }
                
                         // Hidden columns are dropped here and in the row loop below, and both use
