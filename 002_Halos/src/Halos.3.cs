@@ -262,14 +262,19 @@ namespace Halos
             // The storage supplies the connection and takes it back through Disconnect once the
             // command has been disposed.
             SQLiteConnection sqlc = (SQLiteConnection)_context.ImagesStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                // A single ExecuteNonQuery on a SQLiteCommand runs every statement in the text in
-                // order, so one call carries out the whole step.
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    // A single ExecuteNonQuery on a SQLiteCommand runs every statement in the text in
+                    // order, so one call carries out the whole step.
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ImagesStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ImagesStorage.Disconnect(sqlc);
+            }
         }
 
         /// <summary>
@@ -350,12 +355,17 @@ namespace Halos
             // Same connection pattern as every other step: connect, run the whole script,
             // disconnect.
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_1_to_2()
@@ -368,12 +378,17 @@ namespace Halos
             .Append("--Add table for Db verification history.\n")
             .Append("CREATE TABLE LastVerification (ResultId Integer Default Null, CameraSN TEXT DEFAULT NULL);\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_2_to_3()
@@ -387,12 +402,17 @@ namespace Halos
             .Append("Exported Integer Default Null\n")
             .Append(");\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_3_to_4()
@@ -407,12 +427,17 @@ namespace Halos
             .Append(" kVerification \n")
             .Append(" REAL NOT NULL DEFAULT 1;\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_4_to_5()
@@ -500,12 +525,17 @@ namespace Halos
             .Append("    EqPotency REAL") // Equivalent potency.
             .Append(");\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_5_to_6()
@@ -527,12 +557,17 @@ namespace Halos
             .Append("    Pharma String Not Null Default 'USP-81'\n")
             .Append(";\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_6_to_7()
@@ -546,12 +581,17 @@ namespace Halos
             .Append("    GraphicsResults BLOBL Default null\n")
             .Append(";\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_7_to_8()
@@ -574,12 +614,17 @@ namespace Halos
             .Append("    DiameterPosition INTEGER Not Null\n")
             .Append(");\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateResultsFrom_8_to_9()
@@ -603,12 +648,17 @@ namespace Halos
             .Append("select id from apt_testLayout where id in (select testLayoutId from apt_unknownSet where id in (SELECT unknownId from APT_UnknownAssignation where ProcessResults = old.Id)));\n")
             .Append("END\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.ResultsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.ResultsStorage.Disconnect(sqlc);
+            }
         }
 
         /// <summary>
@@ -741,12 +791,17 @@ namespace Halos
                 .Append("Create table if not exists DbVersion")
                 .Append(" (Version integer not null, RegisterUTCTimestamp timestamp not null default CURRENT_TIMESTAMP);");
             SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.SettingsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.SettingsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateSettingsFrom_1_to_2()
@@ -758,12 +813,17 @@ namespace Halos
             .Append("--Add ResultGroupToRecipe.\n")
             .Append("Alter table Recipes Add ResultGroup INTEGER NOT NULL DEFAULT 0;\n");
             SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.SettingsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.SettingsStorage.Disconnect(sqlc);
+            }
         }
 
         private void UpdateSettingsFrom_2_to_3()
@@ -782,12 +842,17 @@ namespace Halos
             // The four statements run in order in one call, and the UPDATE depends on the
             // CreatedTime column added two statements before it.
             SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+            try
             {
-                cmd.ExecuteNonQuery();
+                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
-
-            _context.SettingsStorage.Disconnect(sqlc);
+            finally
+            {
+                _context.SettingsStorage.Disconnect(sqlc);
+            }
         }
     }
 }
