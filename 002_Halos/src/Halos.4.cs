@@ -81,17 +81,23 @@ namespace Halos
       // The cast assumes SettingsStorage hands out an SQLiteConnection; any other runtime type
       // throws InvalidCastException here.
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        // System.Data.SQLite runs every semicolon-separated statement of the command text in turn,
-        // so this one call applies the whole script. If a statement throws, the statements before
-        // it have already run, and the exception leaves the method before Disconnect.
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          // System.Data.SQLite runs every semicolon-separated statement of the command text in turn,
+          // so this one call applies the whole script. If a statement throws, the statements before
+          // it have already run, and the connection is still handed back through Disconnect.
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      // The connection handed back is the same one Connect returned, and the command using it is
-      // already disposed.
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        // The connection handed back is the same one Connect returned, and the command using it is
+        // already disposed.
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -118,12 +124,18 @@ namespace Halos
                    "Insert into AccessList (Resource,Role,Permissions) VALUES('createResultgroup',0,3);\n" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -135,12 +147,18 @@ namespace Halos
       var sqlQuery = "\n--Add AdmitOnlyStrongPasswords field to environment table.\n" +
                    "Alter table Environment add column AdmitOnlyStrongPasswords BOOLEAN DEFAULT 0;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -155,12 +173,18 @@ namespace Halos
                    "Alter table Environment add column ExportResults BOOLEAN DEFAULT 0;\n" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -173,12 +197,18 @@ namespace Halos
                    "Alter table Environment add column RemoteInputFolder TEXT;\n" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -193,12 +223,18 @@ namespace Halos
                    "CREATE TABLE DateAndTimeFormat (DateSorting TEXT NOT NULL, DateSeparator TEXT NOT NULL, TimeSeparator TEXT NOT NULL, TimeFormat TEXT NOT NULL, UpdatedTime  DATETIME DEFAULT current_timestamp, UTCUpdatedTime  DATETIME DEFAULT NULL);\n" + 
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -213,12 +249,18 @@ namespace Halos
                    "Alter table Environment add column UseSystemListSeparator BOOLEAN;\n" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -235,12 +277,18 @@ namespace Halos
                    "INSERT INTO Language (Id, Name) VALUES(0, 'Invariant Language (Invariant Country)');\n" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -274,12 +322,18 @@ namespace Halos
                    "Insert into AccessList (Resource,Role,Permissions) values('ctrl_btnImportWorkSheet',0,3);" +
                    "COMMIT;\n";
       var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -295,12 +349,18 @@ namespace Halos
                    "Insert into AccessList (Resource,Role,Permissions) values('CustomViews',0,3);\n" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -315,12 +375,18 @@ namespace Halos
                    "    DrawingColors TEXT DEFAULT null" + ";\n" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -386,12 +452,18 @@ namespace Halos
                    "on ParentValidContoursSettings.Recipe = Recipes.Parent;\n" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -409,12 +481,18 @@ namespace Halos
                    "INSERT INTO AccessList(Resource, Role, Permissions) VALUES('ctrl_btnDeleteWorkSheet',1,3);" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -430,12 +508,18 @@ namespace Halos
                    "UPDATE RECIPES SET UTCDiscardedTime = CURRENT_TIMESTAMP where Name like ('Template%') or Name = 'Verification';" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -449,12 +533,18 @@ namespace Halos
                    "Alter Table Recipes Add Column AutoInc Boolean Default 1 Not Null;" +
                    "COMMIT;\n";
       var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect( connection );
+      finally
+      {
+        _context.SettingsStorage.Disconnect( connection );
+      }
     }
 
     /// <summary>
@@ -467,12 +557,18 @@ namespace Halos
                    "Alter Table CalibrationSettings Add Column Comments TEXT Default '';" +
                    "COMMIT;\n";
       var connection = (SQLiteConnection)_context.SettingsStorage.Connect();
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -487,12 +583,18 @@ namespace Halos
                    "UPDATE RECIPES SET UTCDiscardedTime = CURRENT_TIMESTAMP where Name like ('Template%') or Name = 'Verification';" +
                    "COMMIT;\n";
       var connection = (SQLiteConnection)_context.SettingsStorage.Connect();
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -506,12 +608,18 @@ namespace Halos
                      "Insert into AccessList (Resource,Role,Permissions) values('CustomViews',1,3);\n" +
                      "COMMIT;\n";
       var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -525,12 +633,18 @@ namespace Halos
                      "Delete from ApplicationSettings where name = 'PrintReportForm.xml';\n" +
                      "COMMIT;\n";
       var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -544,12 +658,18 @@ namespace Halos
                      "INSERT INTO AccessList (Resource, Role, Permissions) VALUES ('ctrl_btnImportWorkSheet', 2, 3);\n" +
                      "COMMIT;\n";
       var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -565,12 +685,18 @@ namespace Halos
                      "DELETE FROM ApplicationSettings WHERE name LIKE '%.xml';\n" +
                      "COMMIT;\n";
       var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -583,12 +709,18 @@ namespace Halos
                      "ALTER TABLE Environment ADD COLUMN IncludeImages BOOLEAN DEFAULT TRUE;\n" +
                      "COMMIT;\n";
       var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.SettingsStorage.Disconnect(connection);
+      finally
+      {
+        _context.SettingsStorage.Disconnect(connection);
+      }
     }
 
     /// <summary>
@@ -648,12 +780,18 @@ namespace Halos
       // Uses ViewsStorage rather than SettingsStorage, so this script runs against the views
       // database.
       var connection = ( SQLiteConnection ) _context.ViewsStorage.Connect();
-      using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+      try
       {
-        sqlCommand.ExecuteNonQuery();
-        sqlCommand.Dispose();
+        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
+        {
+          sqlCommand.ExecuteNonQuery();
+          sqlCommand.Dispose();
+        }
       }
-      _context.ViewsStorage.Disconnect( connection );
+      finally
+      {
+        _context.ViewsStorage.Disconnect( connection );
+      }
     }
   }
 }
