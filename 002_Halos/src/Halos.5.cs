@@ -380,9 +380,8 @@ namespace Halos
             }
         }
         /// <summary>
-        /// Saves a width the user has set. A one-row table carrying FieldOnSource and the new width
-        /// is handed to UpdateRow with FieldOnSource as the key column, and only when the bound
-        /// table's name yields a view number.
+        /// Saves a width the user has set, keyed by both the view number and FieldOnSource, and only
+        /// when the bound table's name yields a view number.
         /// </summary>
         private void dgvDataView_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
         {
@@ -391,18 +390,8 @@ namespace Halos
             Int32? view = GetViewIndex();
             if (view != null)
             {
-                DataTable table = new DataTable("Columns");
-                table.Columns.Add(new DataColumn("FieldOnSource", typeof(String)));
-                // 3.GetType() is typeof(Int32), so the Width column is typed int to match
-                // newWidth.
-                table.Columns.Add(new DataColumn("Width", 3.GetType()));
-                DataRow row = table.NewRow();
-                row["FieldOnSource"] = changedField;
-                row["Width"] = newWidth;
-                table.Rows.Add(row);
-                table.AcceptChanges();
-                _context.ViewsStorage.UpdateRow("Columns", "FieldOnSource", row);
-                table.Dispose();
+                HalosContext.Execute(_context.ViewsStorage, "UPDATE Columns SET Width = @width WHERE View = @view AND FieldOnSource = @field;",
+                    new SQLiteParameter("@width", newWidth), new SQLiteParameter("@view", view.Value), new SQLiteParameter("@field", changedField));
             }
         }
         /// <summary>
