@@ -411,12 +411,12 @@ namespace Halos
                 }
                 f = GetExposureFactor(bitmap, region);
                 // A factor of 0 means overexposed: the exposure is divided by 4, but if it has
-                // fallen below 1 ms it resets to expIni, which is in ms and not seconds.
+                // fallen below 1 ms it resets to expIni, converted from ms to seconds.
                 if (f == 0)
                 {
                     if (currentExp < 0.001)
                     {
-                        currentExp = expIni;
+                        currentExp = expIni / 1000;
                     }
                     else
                     {
@@ -502,7 +502,6 @@ namespace Halos
             {
                 if (sum < thrLow)
                 {
-                    sum += histogram[l];
                     lumLowThr = l;
                 }
                 if (sum >= thrHigh)
