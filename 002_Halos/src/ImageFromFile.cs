@@ -68,6 +68,7 @@ namespace Halos
                     bitmap = new Bitmap(thePath);
                 }
             }
+            openFileDialog.Dispose();
             return bitmap;
         }
 
