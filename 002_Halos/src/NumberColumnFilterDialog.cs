@@ -41,7 +41,7 @@ namespace Halos
                     {
                         // Doubles are listed with two decimals, and duplicates are checked after
                         // formatting, so 1.001 and 1.004 both become "1.00".
-                        string text = ((double)value).ToString("0.00");
+                        string text = ((double)value).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                         if (!string.IsNullOrWhiteSpace(text) && !columnValues.Contains(text))
                             columnValues.Add(text);
                     }
@@ -328,7 +328,7 @@ namespace Halos
                 string splitter = "AND";
                 // The search is case-sensitive, so "and" is not split. AND is searched before OR,
                 // so a filter containing both is split at its first AND.
-                int index = value.IndexOf(splitter);
+                int index = value.IndexOf(splitter + ' ' + EncloseName(this.propertyName));
 
                 if (index != -1)
                 {
@@ -352,7 +352,7 @@ namespace Halos
                 // search or split columnFilter using "OR" statement
 
                 splitter = "OR";
-                index = value.IndexOf(splitter);
+                index = value.IndexOf(splitter + ' ' + EncloseName(this.propertyName));
 
                 if (index != -1)
                 {
@@ -434,6 +434,7 @@ namespace Halos
             {
                 e.Cancel = true;
             }
+            base.OnFormClosing(e);
         }
 
         #endregion
