@@ -277,7 +277,7 @@ namespace Halos.Pharmacopoeia
                     }
                     // Ticks every 0.2 in ln(C), stepping i by 2 in tenths. The lower ln(C) axis
                     // labels the same positions with exp, for example i = 10 is labelled 2.72.
-                    for (int i = (int)(10 * Math.Ceiling(axis_minX)); i <= 10 * axis_maxX; i = i + 2)
+                    for (int i = (int)(2 * Math.Ceiling(5 * axis_minX)); i <= 10 * axis_maxX; i = i + 2)
                     {
                         ticks[0] = TransformPoint(new PointF((float)(i / 10.0 - axis_minX), (float)(axis_maxY - axis_minY)), g, area, offset, xpixelPerUnit, ypixelPerUnit);
                         ticks[1] = TransformPoint(new PointF((float)(i / 10.0 - axis_minX), (float)(axis_maxY - axis_minY - 3 / ypixelPerUnit)), g, area, offset, xpixelPerUnit, ypixelPerUnit);
@@ -292,7 +292,7 @@ namespace Halos.Pharmacopoeia
                     ticks[0] = TransformPoint(new PointF((float)(axis_maxX - axis_minX), (float)(axis_maxY - axis_minY)), g, area, offset, xpixelPerUnit, ypixelPerUnit);
                     g.DrawString("ln(C)", axisFont, Brushes.Black, new PointF(ticks[0].X, ticks[0].Y + 0));
 
-                    for (int i = (int)(10 * Math.Ceiling(axis_minX)); i <= 10 * axis_maxX; i = i + 2)
+                    for (int i = (int)(2 * Math.Ceiling(5 * axis_minX)); i <= 10 * axis_maxX; i = i + 2)
                     {
                         ticks[0] = TransformPoint(new PointF((float)(i / 10.0 - axis_minX), 0), g, area, offset, xpixelPerUnit, ypixelPerUnit);
                         ticks[1] = TransformPoint(new PointF((float)(i / 10.0 - axis_minX), (float)(-3 / ypixelPerUnit)), g, area, offset, xpixelPerUnit, ypixelPerUnit);
@@ -338,6 +338,10 @@ namespace Halos.Pharmacopoeia
             {
                 return null;
             }
+            finally
+            {
+                axisFont.Dispose();
+            }
 
         }
         /// <summary>
@@ -363,9 +367,14 @@ namespace Halos.Pharmacopoeia
 				new Point(p.X + size,p.Y),
 				new Point(p.X,p.Y - size)
 			};
-            System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
-            path.AddPolygon(pts);
-            g.FillRegion(b, new Region(path));
+            using (System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath())
+            {
+                path.AddPolygon(pts);
+                using (Region region = new Region(path))
+                {
+                    g.FillRegion(b, region);
+                }
+            }
             // This changes the caller's pen DashStyle permanently.
             pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
             g.DrawLine(pen, px, p);
