@@ -410,8 +410,8 @@ namespace Halos.PrintingForms
         }
 
         /// <summary>
-        /// The header and content rows share one StringFormat instance, so both alignments end up
-        /// as the last values written. A later "contentRow" alignment also changes the header's.
+        /// The header and content rows each get their own StringFormat instance, so one row's
+        /// alignment does not change the other's.
         /// </summary>
         private static DrawableTable GetDrawableTable(XmlNode node)
         {
@@ -435,6 +435,7 @@ namespace Halos.PrintingForms
                             }
                         case "headrow":
                             {
+                                strFormat = new StringFormat();
                                 // headRow requires horizontal, vertical, height, font/family,
                                 // font/size, font/color and fillColor. Any of them missing throws
                                 // a NullReferenceException.
@@ -486,7 +487,7 @@ namespace Halos.PrintingForms
                                             tmpTable.HeaderRowAlignments = strFormat;
                                             break;
                                         }
-                                    // An unrecognised vertical code still assigns the shared
+                                    // An unrecognised vertical code still assigns the row's
                                     // format, keeping whatever line alignment it already had.
                                     default:
                                         {
@@ -498,6 +499,7 @@ namespace Halos.PrintingForms
                             }
                         case "contentrow":
                             {
+                                strFormat = new StringFormat();
                                 innerText = childNode.SelectSingleNode("horizontal").InnerText;
                                 string str1 = childNode.SelectSingleNode("vertical").InnerText;
                                 tmpTable.ContentHeight = double.Parse(childNode.SelectSingleNode("height").InnerText);
@@ -921,20 +923,20 @@ namespace Halos.PrintingForms
 
 		/// <summary>
 		/// The file is read as UTF-8 and passed through a string, so an encoding declared inside
-		/// the XML does not change how the bytes are decoded. For XmlDocument, ChildNodes[0] is the
-		/// XML declaration when one is present, not the root element.
+		/// the XML does not change how the bytes are decoded. The root element is the form root,
+		/// so a leading XML declaration or comment is skipped.
 		/// </summary>
 		public static DrawableForm GetDrawableForm(string path, DataTable dataTable, Dictionary<string, string> replacements)
 {
 	XmlDocument xmlDocument = new XmlDocument();
 	StringReader stringReader = new StringReader(File.ReadAllText(path, Encoding.UTF8));
 	xmlDocument.Load(stringReader);
-	return GetDrawableForm(xmlDocument.ChildNodes[0],
+	return GetDrawableForm(xmlDocument.DocumentElement,
 		dataTable, replacements);
 }
 
 /// <summary>
-/// The configuration value must hold the whole XML template. The first child node is used as the
+/// The configuration value must hold the whole XML template. The root element is used as the
 /// form root.
 /// </summary>
 public static DrawableForm GetDrawableForm(SimpleConfiguration configuration, string key, DataTable dataTable, Dictionary<string, string> replacements)
@@ -943,7 +945,7 @@ public static DrawableForm GetDrawableForm(SimpleConfiguration configuration, st
 	StringReader stringReader =
 		new StringReader(configuration.GetValue(key));
 	xmlDocument.Load(stringReader);
-	return GetDrawableForm(xmlDocument.ChildNodes[0],
+	return GetDrawableForm(xmlDocument.DocumentElement,
 		dataTable, replacements);
 }
 
@@ -1041,7 +1043,7 @@ public static DrawableForm GetDrawableForm(string path, IStorage storage, Dictio
 	XmlDocument xmlDocument = new XmlDocument();
 	StringReader stringReader = new StringReader(File.ReadAllText(path, Encoding.UTF8));
 	xmlDocument.Load(stringReader);
-	return GetDrawableForm(xmlDocument.ChildNodes[0],
+	return GetDrawableForm(xmlDocument.DocumentElement,
 		storage, replacements);
 }
 
@@ -1051,9 +1053,9 @@ public static DrawableForm GetDrawableForm(SimpleConfiguration configuration, st
 	StringReader stringReader =
 		new StringReader(configuration.GetValue(key));
 	xmlDocument.Load(stringReader);
-	// As with the file overload, a leading XML declaration becomes the node handed on as the form
+	// As with the file overload, the root element is the node handed on as the form
 	// root.
-	return GetDrawableForm(xmlDocument.ChildNodes[0],
+	return GetDrawableForm(xmlDocument.DocumentElement,
 		storage, replacements);
 }
 #endregion
