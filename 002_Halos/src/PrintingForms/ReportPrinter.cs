@@ -92,6 +92,7 @@ namespace Halos.PrintingForms
                 _printDocument.DefaultPageSettings.Landscape = _reportForms[0].Orientation.ToLower() == ("landscape");
                 _printDocument.Print();
             }
+            printDlg1.Dispose();
         }
         private void printDocument_QueryPageSettings(Object sender, QueryPageSettingsEventArgs e)
         {
@@ -127,6 +128,7 @@ namespace Halos.PrintingForms
                     this._lastHeight = this._reportForm.Header.LastDrawnY;
 
                     bool drawSuccessfull = false;
+                    bool anyContentDrawn = false;
 
                     DrawableComposite contents = (DrawableComposite)this._reportForm.Contents;
 
@@ -165,8 +167,9 @@ namespace Halos.PrintingForms
                         bool successfullDraw = drawable.Draw(e.Graphics);
                         // A false result means the item did not fit. Despite its name,
                         // drawSuccessfull set to true here means "page full, continue this form on
-                        // another page".
-                        if (!successfullDraw)
+                        // another page". An item that fits on no page, first on its page and with
+                        // nothing of it drawn, is passed over so that printing ends.
+                        if (!successfullDraw && (anyContentDrawn || drawable.LastDrawnY != this._lastHeight))
                         {
                             drawSuccessfull = true;
                             this._lastHeight = 0;
@@ -174,6 +177,7 @@ namespace Halos.PrintingForms
                         }
                         else
                         {
+                            anyContentDrawn = true;
                             this._lastHeight = drawable.LastDrawnY;
                             contents.contents.RemoveFirst();
                         }
