@@ -73,6 +73,9 @@ namespace Halos
                     }
                 }
 
+                stringFormat.Dispose();
+                brushNum.Dispose();
+                font.Dispose();
             }
         }
 
