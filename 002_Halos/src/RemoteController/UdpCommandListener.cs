@@ -11,6 +11,7 @@ namespace Halos.RemoteController
     {
         private int _udpPort;
         private UdpClient _udpClient;
+        private volatile bool _disposed;
         private string _lastReceivedMessage = string.Empty;
 
         private List<IObserver<UdpCommandListener>> _observers = new List<IObserver<UdpCommandListener>>();
@@ -55,7 +56,7 @@ namespace Halos.RemoteController
             }
             catch (Exception ex)
             {
-                this.NotifyError(ex);
+                if (!this._disposed) this.NotifyError(ex);
             }
         }
 
@@ -65,7 +66,9 @@ namespace Halos.RemoteController
         
         public void NotifyObservers()
         {
-            foreach (IObserver<UdpCommandListener> observer in this._observers)
+            IObserver<UdpCommandListener>[] observers;
+            lock (this._observers) { observers = this._observers.ToArray(); }
+            foreach (IObserver<UdpCommandListener> observer in observers)
             {
                 observer.OnNext(this);
             }
@@ -73,7 +76,9 @@ namespace Halos.RemoteController
 
         public void NotifyError(Exception e)
         {
-            foreach (IObserver<UdpCommandListener> observer in this._observers)
+            IObserver<UdpCommandListener>[] observers;
+            lock (this._observers) { observers = this._observers.ToArray(); }
+            foreach (IObserver<UdpCommandListener> observer in observers)
             {
                 ((IObserver<ICommandListener>)observer).OnError(e);
             }
@@ -83,12 +88,12 @@ namespace Halos.RemoteController
         {
             // The cast fails for any observer that does not also implement
             // IObserver<UdpCommandListener>.
-            this._observers.Add((IObserver<UdpCommandListener>)observer);
+            lock (this._observers) { this._observers.Add((IObserver<UdpCommandListener>)observer); }
         }
 
         public void RemoveObserver(IObserver<ICommandListener> observer)
         {
-            this._observers.Remove((IObserver<UdpCommandListener>)observer);
+            lock (this._observers) { this._observers.Remove((IObserver<UdpCommandListener>)observer); }
         }
 
         public void ConfirmExecution(string executedCommand)
@@ -115,6 +120,12 @@ namespace Halos.RemoteController
 
         public void Dispose()
         {
+            this._disposed = true;
+            UdpClient udpClient = this._udpClient;
+            if (udpClient != null)
+            {
+                udpClient.Close();
+            }
         }
 
         #endregion
