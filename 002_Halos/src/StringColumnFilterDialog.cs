@@ -229,7 +229,7 @@ namespace Halos
 
             string _value = myValue.Trim();
 
-            if (_value.StartsWith("*") & _value.EndsWith("*"))
+            if (_value.Length > 1 & _value.StartsWith("*") & _value.EndsWith("*"))
             {
                 myValue = _value.Substring(1, _value.Length - 2);
                 myOperator = Properties.Resources.Like;
@@ -241,7 +241,7 @@ namespace Halos
                 myOperator = Properties.Resources.Ends;
                 return;
             }
-            if (!_value.StartsWith("*") & _value.EndsWith("*"))
+            if ((!_value.StartsWith("*") | _value.Length == 1) & _value.EndsWith("*"))
             {
                 myValue = _value.Substring(0, _value.Length - 1);
                 myOperator = Properties.Resources.Begins;
@@ -367,7 +367,7 @@ namespace Halos
                 // +1 skip the single spaces the getter puts around the combiner. For [N] LIKE 'a*'
                 // AND [N] LIKE '*z', AND is at 14, so the first part is 13 characters and the
                 // second starts at 18.
-                int indexOfCondition = value.IndexOf(condition);
+                int indexOfCondition = IndexOfCondition(value, condition, propertyName);
                 if (indexOfCondition != -1)
                 {
                     // First operand and value
@@ -389,7 +389,7 @@ namespace Halos
                 }
 
                 condition = "OR";
-                indexOfCondition = value.IndexOf(condition);
+                indexOfCondition = IndexOfCondition(value, condition, propertyName);
                 if (indexOfCondition != -1)
                 {
                     // First operand and value
@@ -418,6 +418,12 @@ namespace Halos
                 Condition = "";
                 ColumnFilter2 = "";
             }
+        }
+
+        private static int IndexOfCondition(string value, string condition, string name)
+        {
+            int index = value.IndexOf("' " + condition + " " + EncloseName(name), StringComparison.Ordinal);
+            return index == -1 ? -1 : index + 2;
         }
 
         private static bool IsColumnFilterValid(string columnFilter)
