@@ -188,11 +188,11 @@ namespace Halos
 
             String methodName = GetType().Name + "." + MethodBase.GetCurrentMethod().Name + "()";
 
-            GetDictionaryEntries(savedState);
+            Log(methodName + " savedState: " + GetDictionaryEntries(savedState));
 
             try
                {
-                  GetStringDictionaryEntries(Context.Parameters);
+                  Log(methodName + " parameters: " + GetStringDictionaryEntries(Context.Parameters));
 
                   // The path is rebuilt from ProgramFiles, company and appName. In a 32-bit
                   // process on 64-bit Windows, ProgramFiles resolves to the x86 folder.
