@@ -157,10 +157,11 @@ public sealed class UDPDiscovery : IDisposable, Halos.CommonTools.SubjectObserve
                 if (_listener == null) // once only
                 {
                     // bind to listen on any address/interface, but a specific port
-                    _listener = new UdpClient(listenPort);
+                    UdpClient listener = new UdpClient(listenPort);
                     ep = new IPEndPoint(IPAddress.Any, listenPort);
-                    _listener.EnableBroadcast = true;
-                    _listener.MulticastLoopback = false; // we don't want any packets we send  
+                    listener.EnableBroadcast = true;
+                    listener.MulticastLoopback = false; // we don't want any packets we send  
+                    _listener = listener;
                 }
 
                 // Polls with 1 ms sleeps so Receive is only called once data is waiting.
