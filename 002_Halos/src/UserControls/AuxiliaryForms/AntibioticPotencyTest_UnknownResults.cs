@@ -684,10 +684,6 @@ namespace Halos.UserControls.AuxiliaryForms
             {
                 Activity();
             }
-            if (Activity != null)
-            {
-                Activity();
-            }
             // Button.OnClick has already set the designer's Cancel before raising Click, so this
             // value replaces it and the caller sees Retry.
             this.DialogResult = DialogResult.Retry;
