@@ -308,8 +308,10 @@ namespace Halos.UserControls.ModelViews
 
         public void ButtonDateTimeFormat()
         {
-            DateTimeFormatSelector selector = new DateTimeFormatSelector(Context);
-            selector.ShowDialog();
+            using (DateTimeFormatSelector selector = new DateTimeFormatSelector(Context))
+            {
+                selector.ShowDialog();
+            }
         }
     }
 }
