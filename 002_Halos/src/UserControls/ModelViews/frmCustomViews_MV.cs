@@ -112,7 +112,8 @@ namespace Halos.UserControls.ModelViews
         {
             get
             {
-                if (SelectedItem.Format.Length == 1)
+                if (SelectedItem is null) { return string.Empty; }
+                if (SelectedItem.Format.Length <= 1)
                 {
                     return SelectedItem.Format;
                 }
@@ -131,7 +132,7 @@ namespace Halos.UserControls.ModelViews
             {
                 // A format of a single character has no precision digits, so it reports 0.
                 if (SelectedItem is null) { return default; }
-                else if (SelectedItem.Format.Length == 1) { return 0; }
+                else if (SelectedItem.Format.Length <= 1) { return 0; }
                 else
                     return int.Parse(SelectedItem.Format.Substring(1));
             }
