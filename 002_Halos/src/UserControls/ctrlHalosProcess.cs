@@ -450,6 +450,8 @@ namespace Halos.UserControls
             chkRemoteInputEnabled.DataBindings.Clear();
             cmbResultGroups.SelectedValueChanged -= new System.EventHandler(cmbResultsGroup_SelectedValueChanged);
             cmbRecipe.SelectedIndexChanged -= new System.EventHandler(cmbRecipe_SelectedIndexChanged);
+            rbInputFolder.CheckedChanged -= new System.EventHandler(rbInputFolder_CheckedChanged);
+            rbWorksheet.CheckedChanged -= new System.EventHandler(rbWorksheet_CheckedChanged);
 
         }
 
@@ -700,7 +702,7 @@ namespace Halos.UserControls
             {
                 if (Context.Results != null)
                 {
-                    btnAcceptResults_Click(null, null);
+                    _modelView.ButtonAccept();
                 }
                 this.Cursor = Cursors.WaitCursor;
                 _modelView.ButtonPlay();
@@ -872,6 +874,7 @@ namespace Halos.UserControls
                 selector.ShowDialog();
                 Context.WorksheetContext.WorksheetData = null;
                 LoadWorksheet(selector.SelectedWorksheet);
+                selector.Dispose();
             }
             catch (Exception ex)
             {
@@ -1072,9 +1075,9 @@ namespace Halos.UserControls
                 this.Cursor = Cursors.WaitCursor;
                 context.WorksheetContext.WriteToFile(this.Context.WorksheetContext.WorksheetName + ".xlsx");
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK);
             }
             finally
             {
