@@ -66,8 +66,8 @@ namespace Halos.UserControls
 
         private void lblComments_DragEnter(object sender, DragEventArgs e)
         {
-            // Every drag is offered as a copy, whatever data it carries.
-            e.Effect = DragDropEffects.Copy;
+            // Only drags carrying the plate dictionary are offered as a copy.
+            e.Effect = e.Data.GetDataPresent(typeof(Dictionary<string, object>)) ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
         private void lblComments_DragDrop(object sender, DragEventArgs e)
@@ -115,6 +115,8 @@ namespace Halos.UserControls
                         // The processed image is stretched to the captured image's size, so the
                         // overlay lines up even if the two sizes differ.
                         gpd.DrawImage(newProcessedImage, new Rectangle(0, 0, newImage.Width, newImage.Height));
+                        gpd.Dispose();
+                        newProcessedImage.Dispose();
 
                         // Paints a black circular mask to hide the scale ruler around the plate.
                         Halos.PaintRoudMask(
@@ -131,7 +133,9 @@ namespace Halos.UserControls
                             Color.FromKnownColor(KnownColor.FloralWhite));
 
                         // Show the image on the user control
+                        Image previousImage = panel1.BackgroundImage;
                         panel1.BackgroundImage = newImage;
+                        if (previousImage != null) previousImage.Dispose();
 
                         //Grava valores dos diamentros
                         Sample.Plates[Repetition - 1] = new Pharmacopoeia.Plate(); //Criando uma nova placa
