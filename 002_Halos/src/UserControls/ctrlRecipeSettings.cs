@@ -178,16 +178,36 @@ namespace Halos.UserControls
             txtTangentTolerance.DataBindings.Clear();
             txtTangentBase.DataBindings.Clear();
             txtDiameterOversize.DataBindings.Clear();
+            txtPlateDiameter.DataBindings.Clear();
+            txtImageDiameter.DataBindings.Clear();
+            txtImageOffsetX.DataBindings.Clear();
+            txtImageOffsetY.DataBindings.Clear();
+            txtDefaultThreshold.DataBindings.Clear();
+            tbSmoothing.DataBindings.Clear();
+            pbAutomaticallyProcessedHalo.DataBindings.Clear();
+            pbManuallyDrawnHalo.DataBindings.Clear();
+            pbHaloTag.DataBindings.Clear();
+            pbImageDiameterColor.DataBindings.Clear();
+            pbPlateDiameterColor.DataBindings.Clear();
+            pbExpectedCenterAreaColor.DataBindings.Clear();
+            chkAutoIncrement.DataBindings.Clear();
 
             tbThresholdRange.MouseEnter -= tbColorThreshold_MouseEnter;
             tbThresholdRange.MouseLeave -= tbColorThreshold_MouseLeave;
+            lblThresholdRange.MouseEnter -= tbColorThreshold_MouseEnter;
+            lblThresholdRange.MouseLeave -= tbColorThreshold_MouseLeave;
 
             cmbResultGroups.DataBindings.Clear();
+            cbAutoExposure.CheckedChanged -= cbAutoExposure_CheckedChanged;
+            txtExposureTime.TextChanged -= txtExposureTime_TextChanged;
+            cmbContourMode.SelectedIndexChanged -= cmbContourMode_SelectedIndexChanged;
+            cmbResultGroups.SelectedValueChanged -= cmbResultGroups_SelectedValueChanged;
 
             // The image interaction receiver is cleared before the listeners are removed, so
             // clicks on the image stop reaching this model view once the panel is closing.
             _modelView.ImageInteractionReceiver = null;
             Context.PropertyChanged -= Context_PropertyChanged;
+            cmbFirstHaloOrientation.SelectedIndexChanged -= this.cmbFirstHaloOrientation_SelectedIndexChanged;
             _modelView.PropertyChanged -= _modelView_PropertyChanged;
             _modelView.ClosingAction();
         }
@@ -758,12 +778,17 @@ namespace Halos.UserControls
                     lblThresholdRange.Text = Resources.ThresholdRange + " (" + _modelView.ThresholdRange.ToString() + "):";
                     break;
                 case "ExposureTime":
-                    // Two decimals are shown here. Auto exposure writes three, so the displayed
-                    // precision depends on which path set the text last.
+                    // Two decimals are shown here when the box does not already hold the value.
+                    // Auto exposure writes three, so the displayed precision depends on which path
+                    // set the text last.
                     if (_modelView.ExposureTime == null)
                         txtExposureTime.Text = string.Empty;
                     else
-                        txtExposureTime.Text = _modelView.ExposureTime.Value.ToString("0.00");
+                    {
+                        double shown;
+                        if (!double.TryParse(txtExposureTime.Text, out shown) || shown != _modelView.ExposureTime.Value)
+                            txtExposureTime.Text = _modelView.ExposureTime.Value.ToString("0.00");
+                    }
                     break;
                 case "AutomaticExposure":
                     cbAutoExposure.Checked = _modelView.AutomaticExposure;
@@ -1032,13 +1057,13 @@ namespace Halos.UserControls
         }
 
         /// <summary>
-        /// Fires for both the button being unchecked and the one being checked, so LightingMode may
-        /// be written twice per click. The last write comes from whichever button raised the event
-        /// last. The codes match those read in RefreshLightingMode.
+        /// Fires for both the button being unchecked and the one being checked, but only the checked
+        /// button writes LightingMode. The codes match those read in RefreshLightingMode.
         /// </summary>
         private void cbLighting_CheckedChanged(object sender, EventArgs e)
         {
             var cb = (RadioButton)sender;
+            if (!cb.Checked) return;
             if (cb == rbLighting_Both)
                 _modelView.LightingMode = 3;
             else if (cb == rbLighting_Transmitted)
