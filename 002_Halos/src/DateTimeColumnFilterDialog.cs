@@ -414,6 +414,7 @@ namespace Halos
             {
                 e.Cancel = true;
             }
+            base.OnFormClosing(e);
         }
 
         void buttonDate1_Click(object sender, EventArgs e)

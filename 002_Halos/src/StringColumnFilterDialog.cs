@@ -455,6 +455,7 @@ namespace Halos
             // dialog stays open for correction. Cancel always closes.
             if (DialogResult == DialogResult.OK && !IsColumnFilterValid(ColumnFilter))
                 e.Cancel = true;
+            base.OnFormClosing(e);
         }
 
         protected override void Dispose(bool disposing)
