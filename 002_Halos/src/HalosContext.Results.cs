@@ -125,6 +125,8 @@ namespace Halos
             {
                 return;
             }
+            using Bitmap captured = images[0];
+            using Bitmap overlay = images[1];
             // The caller ends the folder with a backslash, which is no separator off Windows.
             folder = folder.TrimEnd('\\', '/');
             Directory.CreateDirectory(folder);
