@@ -611,9 +611,9 @@ public partial class Halos : Form
 		PaintImageDiameter(graphics, _context.PenForImageDiameter, dpiX, dpiY);
 		PaintPlateDiameter(graphics, _context.PenForPaintPlateDiameter, dpiX, dpiY);
 		Color colorForAutomaticHalo = _context.ColorForAutomaticHalo;
-		Brush automaticBrush = new SolidBrush(Color.FromArgb(colorForAutomaticHalo.ToArgb() & 0x3FFFFFFF));
+		using Brush automaticBrush = new SolidBrush(Color.FromArgb(colorForAutomaticHalo.ToArgb() & 0x3FFFFFFF));
 		Color colorForManualHalo = _context.ColorForManualHalo;
-		Brush manualColor = new SolidBrush(Color.FromArgb(colorForManualHalo.ToArgb() & 0x3FFFFFFF));
+		using Brush manualColor = new SolidBrush(Color.FromArgb(colorForManualHalo.ToArgb() & 0x3FFFFFFF));
 		// The overlay is kept in _context.OverlayImage as well as drawn, so it stays available
 		// after this call.
 		_context.OverlayImage = (Bitmap)ProcessResultsPainter.GetResultsOverlay(_context, _context.PenForAutomaticHalo, automaticBrush, manualColor, _context.ColorForHaloNumber);

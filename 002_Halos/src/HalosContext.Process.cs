@@ -331,8 +331,8 @@ namespace Halos
         /// </summary>
         internal Bitmap GetResultsOverlay()
         {
-            Brush automaticBrush = new SolidBrush(Color.FromArgb(ColorForAutomaticHalo.ToArgb() & 0x3FFFFFFF));
-            Brush manualBrush = new SolidBrush(Color.FromArgb(ColorForManualHalo.ToArgb() & 0x3FFFFFFF));
+            using Brush automaticBrush = new SolidBrush(Color.FromArgb(ColorForAutomaticHalo.ToArgb() & 0x3FFFFFFF));
+            using Brush manualBrush = new SolidBrush(Color.FromArgb(ColorForManualHalo.ToArgb() & 0x3FFFFFFF));
             return (Bitmap)ProcessResultsPainter.GetResultsOverlay(this, PenForAutomaticHalo, automaticBrush, manualBrush, ColorForHaloNumber);
         }
 
