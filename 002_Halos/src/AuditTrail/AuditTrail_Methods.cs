@@ -111,10 +111,10 @@ namespace Halos.AuditTrail
         {
             foreach (DataRow row in this.recipesHistory.Rows)
             {
-                DateTime rowCreationTime = row.Field<DateTime>("UTCCreationTime");
-                // There is no end-of-day extension here: events on the dtTo day itself are
-                // excluded unless they fall exactly at midnight.
-                if (this.dtFrom <= rowCreationTime && this.dtTo >= rowCreationTime)
+                // The creation time is compared in local time, as dtFrom and dtTo are, up to the
+                // end of the dtTo day.
+                DateTime rowCreationTime = row.Field<DateTime>("UTCCreationTime").ToLocalTime();
+                if (this.dtFrom <= rowCreationTime && this.dtTo.Add(new TimeSpan(0, 23, 59, 59, 999)) >= rowCreationTime)
                 {
 
                     DataRow newEvent = recipesEvents.NewRow();
@@ -174,8 +174,8 @@ namespace Halos.AuditTrail
                 // Only the newest version of a recipe, the one with no recipeSonId, can produce a
                 // discard event.
                 if (row["UTCDiscardedTime"] != DBNull.Value
-                    && ((DateTime)row["UTCDiscardedTime"]) >= this.dtFrom
-                    && ((DateTime)row["UTCDiscardedTime"]) <= this.dtTo
+                    && ((DateTime)row["UTCDiscardedTime"]).ToLocalTime() >= this.dtFrom
+                    && ((DateTime)row["UTCDiscardedTime"]).ToLocalTime() <= this.dtTo.Add(new TimeSpan(0, 23, 59, 59, 999))
                     && row["recipeSonId"] == DBNull.Value
                     )
                 {

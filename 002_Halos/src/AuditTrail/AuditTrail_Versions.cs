@@ -77,14 +77,13 @@ namespace Halos.AuditTrail
         }
 
         /// <summary>
-        /// The range is compared with the UTC timestamp, unlike the other views, which compare
-        /// local times.
+        /// The range is compared with the timestamp in local time, as in the other views.
         /// </summary>
         private void FillVersionsEvents(ref DataTable versionsEvents)
         {
             foreach (DataRow row in versionsHistory.Rows)
             {
-                var registerUTCTimestamp = row.Field<DateTime>("RegisterUTCTimestamp");
+                var registerUTCTimestamp = row.Field<DateTime>("RegisterUTCTimestamp").ToLocalTime();
                 if (dtFrom <= registerUTCTimestamp)
                 {
                     if ((dtTo + new TimeSpan(0, 23, 59, 59, 999)) >= registerUTCTimestamp)
