@@ -303,7 +303,11 @@ namespace Halos {
         /// </summary>
         private void CopyToClipboardMenuItem_Click(object sender, EventArgs e)
         {
-            Clipboard.SetDataObject(dgvDataView.GetClipboardContent(), true);
+            DataObject content = dgvDataView.GetClipboardContent();
+            if (content != null)
+            {
+                Clipboard.SetDataObject(content, true);
+            }
         }
 
         /// <summary>
