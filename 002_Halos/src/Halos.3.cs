@@ -194,14 +194,14 @@ namespace Halos
                             // stay open in the Excel process.
                             workbook.Close(Type.Missing, Type.Missing, Type.Missing);
                             break;
-                        // List-separated text: every tab in the object's text becomes the current
-                        // culture's list separator, for example a comma on en-US or a semicolon on
-                        // many European cultures. Tabs inside cell values are replaced as well.
+                        // List-separated text: fields are separated by the current culture's list
+                        // separator, for example a comma on en-US or a semicolon on many European
+                        // cultures, and quoted where needed.
                         case 2:
                             // File.WriteAllText with Encoding.UTF8 writes a byte order mark first,
                             // which lets spreadsheet programs detect UTF-8 when they open the
                             // file.
-                            File.WriteAllText(path, dataObject.GetText(TextDataFormat.Text).Replace("\t", CultureInfo.CurrentCulture.TextInfo.ListSeparator),
+                            File.WriteAllText(path, AuditTrail.frmAuditTrail.GetCsvFromSelection(dgvDataView, CultureInfo.CurrentCulture.TextInfo.ListSeparator),
                                 Encoding.UTF8);
                             break;
                         // Plain text: the object's text is written unchanged, tabs included, as

@@ -380,7 +380,7 @@ namespace Halos.AuditTrail
 
 
 
-        private static string GetCsvFromSelection(DataGridView dataGridView, string separator)
+        internal static string GetCsvFromSelection(DataGridView dataGridView, string separator)
         {
             var cells = dataGridView.SelectedCells.Cast<DataGridViewCell>().Where(c => c.OwningColumn.Visible).ToList();
             var columns = cells.Select(c => c.OwningColumn).Distinct().OrderBy(c => c.DisplayIndex).ToList();
