@@ -158,12 +158,12 @@ namespace FenriLor
         }
 
         /// <summary>
-        /// Swaps only the leading letter and keeps the precision, e.g. "F3" becomes "E3". Format
-        /// must hold at least one character, or Substring throws.
+        /// Swaps only the leading letter and keeps the precision, e.g. "F3" becomes "E3". An empty
+        /// Format gives the letter alone.
         /// </summary>
         private void rbScientificNotation_Click(object sender, EventArgs e)
         {
-            _modelView.SelectedItem.Format = "E" + _modelView.SelectedItem.Format.Substring(1);
+            _modelView.SelectedItem.Format = "E" + _modelView.SelectedItem.Format.Substring(Math.Min(1, _modelView.SelectedItem.Format.Length));
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace FenriLor
         /// </summary>
         private void rbDecimal_Click(object sender, EventArgs e)
         {
-            _modelView.SelectedItem.Format = "F" + _modelView.SelectedItem.Format.Substring(1);
+            _modelView.SelectedItem.Format = "F" + _modelView.SelectedItem.Format.Substring(Math.Min(1, _modelView.SelectedItem.Format.Length));
         }
 
         private void _modelView_PropertyChanged(object sender, PropertyChangedEventArgs e)
