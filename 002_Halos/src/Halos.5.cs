@@ -45,11 +45,17 @@ namespace Halos
             string updateBloq = "\n--Makes ProcessResultsLite view datasource different than ProcessResults in order to diferentiate from other customs views.\n";
             string updateViewsFrom_1_to_2 = updateBloq + "UPDATE Views set DATASOURCE = '-- Lite Version' || x'0A' || (SELECT DATASOURCE from Views where Id=0) Where Id = 1;";
             SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            using (SQLiteCommand comando = new SQLiteCommand(updateViewsFrom_1_to_2, resultsConnection))
+            try
             {
-                comando.ExecuteNonQuery();
+                using (SQLiteCommand comando = new SQLiteCommand(updateViewsFrom_1_to_2, resultsConnection))
+                {
+                    comando.ExecuteNonQuery();
+                }
             }
-            _context.ViewsStorage.Disconnect(resultsConnection);
+            finally
+            {
+                _context.ViewsStorage.Disconnect(resultsConnection);
+            }
         }
         /// <summary>
         /// Adds one Columns row that shows the Comments field in view 3 at position 7, 160 pixels
@@ -60,11 +66,17 @@ namespace Halos
             string updateBloq = "\n-- Add Comments column to Calibration view.\n";
             string updateViewFrom_2_to_3 = updateBloq + "insert into Columns (View,Width,HeaderText,FieldOnSource,Type,Format,Visible,Position,IdResources) VALUES (3,160,'Comments','Comments','STRING','G','YES',7,null);";
             SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_2_to_3, resultsConnection))
+            try
             {
-                comando.ExecuteNonQuery();
+                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_2_to_3, resultsConnection))
+                {
+                    comando.ExecuteNonQuery();
+                }
             }
-            _context.ViewsStorage.Disconnect(resultsConnection);
+            finally
+            {
+                _context.ViewsStorage.Disconnect(resultsConnection);
+            }
         }
         private void UpdateViewsFrom_3_to_4()
         {
@@ -89,15 +101,21 @@ namespace Halos
                 "insert into Columns (View,Width,HeaderText,FieldOnSource,Type,Format,Visible,Position,IdResources) VALUES (4,160,'User Name','UserName','STRING','G','YES',9,null);\n";
 
             SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_3_to_4, resultsConnection))
+            try
             {
-                // System.Data.SQLite runs every statement in the command text in order within this
-                // single ExecuteNonQuery, and the parameter binds to the INSERT into Views that
-                // names it.
-                comando.Parameters.Add(new SQLiteParameter("@dataSource", dataSource));
-                comando.ExecuteNonQuery();
+                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_3_to_4, resultsConnection))
+                {
+                    // System.Data.SQLite runs every statement in the command text in order within this
+                    // single ExecuteNonQuery, and the parameter binds to the INSERT into Views that
+                    // names it.
+                    comando.Parameters.Add(new SQLiteParameter("@dataSource", dataSource));
+                    comando.ExecuteNonQuery();
+                }
             }
-            _context.ViewsStorage.Disconnect(resultsConnection);
+            finally
+            {
+                _context.ViewsStorage.Disconnect(resultsConnection);
+            }
         }
         private void UpdateViewsFrom_4_to_5()
         {
@@ -119,11 +137,17 @@ namespace Halos
                 "UPDATE Columns SET IdResources = 'ht_UserName' WHERE View = 4 AND FieldOnSource = 'UserName';\n";
 
             SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_4_to_5, resultsConnection))
+            try
             {
-                comando.ExecuteNonQuery();
+                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_4_to_5, resultsConnection))
+                {
+                    comando.ExecuteNonQuery();
+                }
             }
-            _context.ViewsStorage.Disconnect(resultsConnection);
+            finally
+            {
+                _context.ViewsStorage.Disconnect(resultsConnection);
+            }
         }
         /// <summary>
         /// Adds the file sizes of the settings, images and results databases under the data path
