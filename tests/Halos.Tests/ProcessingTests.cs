@@ -184,20 +184,22 @@ namespace Halos.Tests
             }
         }
 
-        [Fact]
-        public void CalibrationRingGivesHoleOffsetsAndDistance()
+        [Theory]
+        [InlineData(920, 920)]
+        [InlineData(2400, 600)]
+        public void CalibrationRingGivesHoleOffsetsAndDistance(int width, int height)
         {
             // A 70 mm dark ring, 2 mm right of and 1 mm above the centre, seen 1 % smaller than
-            // nominal: the image spans 92.92 mm, so the plate is 2 mm further than nominal.
-            const int height = 920;
+            // nominal: the image spans 92.92 mm, so the plate is 2 mm further than nominal. The
+            // diagonal profiles stay inside an image wider than it is tall.
             float pxlPerMm = height / 92.92F;
-            Bitmap pattern = new Bitmap(height, height);
+            Bitmap pattern = new Bitmap(width, height);
             using (Graphics g = Graphics.FromImage(pattern))
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.Clear(Color.FromArgb(180, 180, 180));
                 float d = 70 * pxlPerMm;
-                g.DrawEllipse(new Pen(Color.Black, 4), height / 2F + 2 * pxlPerMm - d / 2, height / 2F - 1 * pxlPerMm - d / 2, d, d);
+                g.DrawEllipse(new Pen(Color.Black, 4), width / 2F + 2 * pxlPerMm - d / 2, height / 2F - 1 * pxlPerMm - d / 2, d, d);
             }
             ColorStatistics stats = new ColorStatistics(pattern, ImageRoi.Ring(pattern.Size, 0, 0, height * 30 / 92, height * 10 / 92));
 
