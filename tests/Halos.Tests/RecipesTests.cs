@@ -145,6 +145,20 @@ namespace Halos.Tests
         }
 
         [Fact]
+        public void Export_WritesANameWithAnAmpersandSoThatItImportsBack()
+        {
+            HalosContext.Execute(_storage, "UPDATE Recipes SET Name = 'Flora & Co <1>' WHERE Id = 1;");
+            DataTable selection = new DataTable();
+            selection.Columns.Add("Id", typeof(int));
+            selection.Rows.Add(1);
+            string file = Path.Combine(_folder, "Export.xml");
+
+            new RecipeExport(selection, _storage, _storage, file).createXML();
+
+            Assert.Equal("Flora & Co <1>", RecipeImport.getRecipe(file, _context).Single().Name);
+        }
+
+        [Fact]
         public void AcceptOnProcessScreen_StoresTheResultAndItsImages_AndAdvancesThePlateId()
         {
             HalosProcess_MV modelView = new HalosProcess_MV();
