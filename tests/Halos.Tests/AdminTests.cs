@@ -101,6 +101,7 @@ namespace Halos.Tests
             Data.Environment proposed = (Data.Environment)_context.Environment.Clone();
             proposed.MinutesForAutomaticLogout = 2;
             proposed.AdmitOnlyStrongPasswords = true;
+            proposed.BarcodeReaderDataBits = 7;
             proposed.PreviousVersion = _context.Environment.Id;
             Assert.False(proposed.Equals(_context.Environment));
 
@@ -116,6 +117,8 @@ namespace Halos.Tests
             DataTable versions = writer.ReadTableFromStorage(_context.SettingsStorage);
             Assert.Equal(2, versions.Rows.Count);
             Assert.Equal(1L, versions.Select("Id = 1").Single()["DiscardedBy"]);
+            DataTable events = new AuditTrail_Environment(_context.SettingsStorage, DateTime.Today, DateTime.Today).RefreshDataGrid();
+            Assert.Contains("BarcodeReaderDataBits", events.Select("Event = 'Changed Property'").Select(e => e["ChangedProperty"]));
         }
 
         [Fact]
