@@ -274,7 +274,7 @@ namespace Halos.Tests
             _context.RefreshDataToShow();
             DataTable table = _context.ElementsToShow;
             Func<IEnumerable<string>> shown = () => table.DefaultView.Cast<DataRowView>().Select(r => (string)r["PlateId"]).OrderBy(p => p);
-            string reopenedOperator = null, reopenedValue = null;
+            string reopenedOperator = null, reopenedValue = null, emptyBeginsOperator = null;
 
             using (Form window = new Form { Size = new Size(900, 300) })
             using (DataGridView grid = new DataGridView { Dock = DockStyle.Fill })
@@ -319,10 +319,15 @@ namespace Halos.Tests
                     Box(dialog, "comboBoxOperator1").SelectedItem = string.Empty;
                 });
                 Assert.Equal(new[] { "P-002", "Q-004" }, shown());
+
+                // Begins with no text opens again as it was chosen.
+                FilterFromHeader(grid, "PlateId", dialog => Box(dialog, "comboBoxOperator1").SelectedItem = Properties.Resources.Begins);
+                FilterFromHeader(grid, "PlateId", dialog => emptyBeginsOperator = (string)Box(dialog, "comboBoxOperator1").SelectedItem);
             }
 
             Assert.Equal(Properties.Resources.Begins, reopenedOperator);
             Assert.Equal("P-", reopenedValue);
+            Assert.Equal(Properties.Resources.Begins, emptyBeginsOperator);
         }
 
         [Fact]
