@@ -620,9 +620,9 @@ namespace Halos
             float mmSampleSize = NOMINAL_HEIGHT * (ORIGINAL_DISTANCE - zCenter) / ORIGINAL_DISTANCE;
             float pxlmmRatio = pxlSize.Height / mmSampleSize;
             PointF xyCenterPxl = new System.Drawing.PointF(xCenter * pxlmmRatio, yCenter * pxlmmRatio);
-            // The diameter value is used as the radius in pixels.
-            float pxlRadius = mmHoleDiameter * pxlmmRatio;
-            ImageRoi region = ImageRoi.Circle(pxlSize, xyCenterPxl, pxlRadius);
+            // The hole diameter in pixels; Circle takes a diameter.
+            float pxlDiameter = mmHoleDiameter * pxlmmRatio;
+            ImageRoi region = ImageRoi.Circle(pxlSize, xyCenterPxl, pxlDiameter);
             return region;
         }
 
