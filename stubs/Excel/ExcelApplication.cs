@@ -2,7 +2,7 @@
 // CLSID 00024500-0000-0000-C000-000000000046) as the program reaches it through
 // Microsoft.Office.Interop.Excel: Application, Workbooks, Workbook, Worksheet and
 // XlSaveAsAccessMode, plus managed implementations of the project's own Range and Sheets
-// declarations (002_Halos/src/Microsoft/Office/Interop/Excel/InteropExcelnterfaces.cs).
+// declarations (Halos/src/Microsoft/Office/Interop/Excel/InteropExcelnterfaces.cs).
 // Cells live in memory; Workbook.SaveAs writes them as an Office Open XML workbook (.xlsx).
 using System;
 using System.Collections;

@@ -365,7 +365,7 @@ namespace Halos.Tests
         {
             for (DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
             {
-                string candidate = Path.Combine(folder.FullName, "002_Halos", "DefaultRecipes", "exported_main_recipes (v1).xml");
+                string candidate = Path.Combine(folder.FullName, "Halos", "DefaultRecipes", "exported_main_recipes (v1).xml");
                 if (File.Exists(candidate))
                     return candidate;
             }

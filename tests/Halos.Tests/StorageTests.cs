@@ -112,7 +112,7 @@ namespace Halos.Tests
         {
             for (DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
             {
-                foreach (string candidate in new[] { Path.Combine(folder.FullName, "DefaultDatabases", name), Path.Combine(folder.FullName, "002_Halos", "DefaultDatabases", name) })
+                foreach (string candidate in new[] { Path.Combine(folder.FullName, "DefaultDatabases", name), Path.Combine(folder.FullName, "Halos", "DefaultDatabases", name) })
                 {
                     if (File.Exists(candidate))
                         return candidate;
