@@ -11,8 +11,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 25 (users management and the password strength rule), 26 (environment options saved
-    // as a new version with a reason) and 27 (language). The language test changes the static
+    // Users management and the password strength rule, environment options saved as a new
+    // version with a reason, and the language. The language test changes the static
     // resource culture, so this class runs apart from the others.
     [Collection(nameof(AdminTests))]
     public class AdminTests : IDisposable

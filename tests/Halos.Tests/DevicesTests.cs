@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 12, 13, 21 and 22: licence, remote commands, barcode reader and flash device, each on
+    // Licence, remote commands, barcode reader and flash device, each on
     // 127.0.0.1 with the ports of the settings' defaults.
     public class DevicesTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 29: DataCleanInstaller as an install host runs it (Context with the parameters, Install,
+    // DataCleanInstaller as an install host runs it (Context with the parameters, Install,
     // Commit). Its data folder is fixed in the code (CommonApplicationData\JALMENO\HALOS, which is
     // /usr/share/JALMENO/HALOS under Mono); files already there are put aside and restored.
     public class InstallersTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 30: the classes nothing calls yet.
+    // The classes nothing calls yet.
     public class LibraryClassesTests
     {
         [Fact]

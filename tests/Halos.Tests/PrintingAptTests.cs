@@ -17,8 +17,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 18 (result, reviewed and table reports from the shipped templates) and job 28 (the
-    // antibiotic potency test from its steps to the APT tables and the APT report).
+    // Result, reviewed and table reports from the shipped templates, and the antibiotic potency
+    // test from its steps to the APT tables and the APT report.
     public class PrintingAptTests : IDisposable
     {
         private readonly string _folder = TestDatabases.NewFolder(nameof(PrintingAptTests));

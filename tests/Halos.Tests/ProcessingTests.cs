@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 4 (measure a plate): a plate image becomes halo diameters in millimetres.
+    // Measuring a plate: a plate image becomes halo diameters in millimetres.
     public class ProcessingTests
     {
         private const int Size = 1536;

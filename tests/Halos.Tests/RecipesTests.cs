@@ -19,8 +19,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 4 (measure and accept a plate), 8 (recipe settings: save, delete), 9 (recipe import),
-    // 10 (results groups) and 12 (a remote plate id on the process screen), on the shipped default
+    // Measuring and accepting a plate, recipe settings (save, delete), recipe import and export,
+    // results groups and a remote plate id on the process screen, on the shipped default
     // recipes file and a settings database at its upgraded schema.
     // The remote plate id test moves the remote command port, so the class runs apart from the others.
     [Collection(nameof(RecipesTests))]

@@ -18,8 +18,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Jobs 11 (worksheets), 14 (views), 15 (custom views), 16 (column filters), 17 (Excel export, export
-    // with images), 19 (purge) and 20 (audit trail dates).
+    // Worksheets, views, custom views, column filters, Excel export, export with images, purge
+    // and audit trail dates.
     public class ResultsViewsTests : IDisposable
     {
         private readonly string _folder = TestDatabases.NewFolder(nameof(ResultsViewsTests));

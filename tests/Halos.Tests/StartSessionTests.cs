@@ -14,8 +14,8 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 2 (log in and out, automatic logout, failed logins, password change), job 5 (manual halo
-    // editing through the image mouse events) and the date and time format of job 26.
+    // Log in and out, automatic logout, failed logins, password change, manual halo editing
+    // through the image mouse events, and the date and time format.
     public class StartSessionTests : IDisposable
     {
         private readonly string _folder = TestDatabases.NewFolder(nameof(StartSessionTests));

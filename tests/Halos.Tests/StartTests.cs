@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Halos.Tests
 {
-    // Job 1: Halos.exe copies the default databases to the data folder, upgrades them step by step, loads
+    // Halos.exe copies the default databases to the data folder, upgrades them step by step, loads
     // the default recipes and the report templates, then fills the languages on load; a second start
     // upgrades nothing again.
     public class StartTests : IDisposable
