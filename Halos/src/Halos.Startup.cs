@@ -44,18 +44,7 @@ namespace Halos
         {
             string updateBloq = "\n--Makes ProcessResultsLite view datasource different than ProcessResults in order to diferentiate from other customs views.\n";
             string updateViewsFrom_1_to_2 = updateBloq + "UPDATE Views set DATASOURCE = '-- Lite Version' || x'0A' || (SELECT DATASOURCE from Views where Id=0) Where Id = 1;";
-            SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand comando = new SQLiteCommand(updateViewsFrom_1_to_2, resultsConnection))
-                {
-                    comando.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ViewsStorage.Disconnect(resultsConnection);
-            }
+            HalosContext.Execute(_context.ViewsStorage, updateViewsFrom_1_to_2);
         }
         /// <summary>
         /// Adds one Columns row that shows the Comments field in view 3 at position 7, 160 pixels
@@ -65,18 +54,7 @@ namespace Halos
         {
             string updateBloq = "\n-- Add Comments column to Calibration view.\n";
             string updateViewFrom_2_to_3 = updateBloq + "insert into Columns (View,Width,HeaderText,FieldOnSource,Type,Format,Visible,Position,IdResources) VALUES (3,160,'Comments','Comments','STRING','G','YES',7,null);";
-            SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_2_to_3, resultsConnection))
-                {
-                    comando.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ViewsStorage.Disconnect(resultsConnection);
-            }
+            HalosContext.Execute(_context.ViewsStorage, updateViewFrom_2_to_3);
         }
         private void UpdateViewsFrom_3_to_4()
         {
@@ -100,22 +78,10 @@ namespace Halos
                 "insert into Columns (View,Width,HeaderText,FieldOnSource,Type,Format,Visible,Position,IdResources) VALUES (4,160,'N Unknowns','NUnknown','STRING','G','YES',8,null);\n" +
                 "insert into Columns (View,Width,HeaderText,FieldOnSource,Type,Format,Visible,Position,IdResources) VALUES (4,160,'User Name','UserName','STRING','G','YES',9,null);\n";
 
-            SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_3_to_4, resultsConnection))
-                {
-                    // System.Data.SQLite runs every statement in the command text in order within this
-                    // single ExecuteNonQuery, and the parameter binds to the INSERT into Views that
-                    // names it.
-                    comando.Parameters.Add(new SQLiteParameter("@dataSource", dataSource));
-                    comando.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ViewsStorage.Disconnect(resultsConnection);
-            }
+            // System.Data.SQLite runs every statement in the command text in order within this
+            // single ExecuteNonQuery, and the parameter binds to the INSERT into Views that
+            // names it.
+            HalosContext.Execute(_context.ViewsStorage, updateViewFrom_3_to_4, new SQLiteParameter("@dataSource", dataSource));
         }
         private void UpdateViewsFrom_4_to_5()
         {
@@ -136,18 +102,7 @@ namespace Halos
                 "UPDATE Columns SET IdResources = 'NUnknowns' WHERE View = 4 AND FieldOnSource = 'NUnknown';\n" +
                 "UPDATE Columns SET IdResources = 'ht_UserName' WHERE View = 4 AND FieldOnSource = 'UserName';\n";
 
-            SQLiteConnection resultsConnection = (SQLiteConnection)_context.ViewsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand comando = new SQLiteCommand(updateViewFrom_4_to_5, resultsConnection))
-                {
-                    comando.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ViewsStorage.Disconnect(resultsConnection);
-            }
+            HalosContext.Execute(_context.ViewsStorage, updateViewFrom_4_to_5);
         }
         /// <summary>
         /// Adds the file sizes of the settings, images and results databases under the data path
