@@ -2,6 +2,11 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using Halos.Data;
+using Xunit;
+
+// Under Mono the windows of all threads share one message pump, so a test's timer can tick in
+// another class's dialog: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Halos.Tests
 {
