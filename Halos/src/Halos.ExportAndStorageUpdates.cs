@@ -261,20 +261,9 @@ namespace Halos
             .Append(" (Version integer not null, RegisterUTCTimestamp timestamp not null default CURRENT_TIMESTAMP);");
             // The storage supplies the connection and takes it back through Disconnect once the
             // command has been disposed.
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ImagesStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    // A single ExecuteNonQuery on a SQLiteCommand runs every statement in the text in
-                    // order, so one call carries out the whole step.
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ImagesStorage.Disconnect(sqlc);
-            }
+            // A single ExecuteNonQuery on a SQLiteCommand runs every statement in the text in
+            // order, so one call carries out the whole step.
+            HalosContext.Execute(_context.ImagesStorage, sb.ToString());
         }
 
         /// <summary>
@@ -354,18 +343,7 @@ namespace Halos
             .Append("Alter table ProcessResults add Column ProcessedImage TEXT Default NULL;\n");
             // Same connection pattern as every other step: connect, run the whole script,
             // disconnect.
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_1_to_2()
@@ -377,18 +355,7 @@ namespace Halos
             sb
             .Append("--Add table for Db verification history.\n")
             .Append("CREATE TABLE LastVerification (ResultId Integer Default Null, CameraSN TEXT DEFAULT NULL);\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_2_to_3()
@@ -401,18 +368,7 @@ namespace Halos
             .Append(" CountRunId Integer primary key references ProcessResults ON Delete Cascade,")
             .Append("Exported Integer Default Null\n")
             .Append(");\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_3_to_4()
@@ -426,18 +382,7 @@ namespace Halos
             .Append("ALTER TABLE ProcessResults ADD COLUMN\n")
             .Append(" kVerification \n")
             .Append(" REAL NOT NULL DEFAULT 1;\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_4_to_5()
@@ -524,18 +469,7 @@ namespace Halos
             .Append("    CU REAL,\n") // Unknown concentration.
             .Append("    EqPotency REAL") // Equivalent potency.
             .Append(");\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_5_to_6()
@@ -556,18 +490,7 @@ namespace Halos
             .Append("Alter table APT_TestLayout Add Column\n")
             .Append("    Pharma String Not Null Default 'USP-81'\n")
             .Append(";\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_6_to_7()
@@ -580,18 +503,7 @@ namespace Halos
             .Append("\nAlter table APT_TestLayout Add Column\n")
             .Append("    GraphicsResults BLOBL Default null\n")
             .Append(";\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_7_to_8()
@@ -613,18 +525,7 @@ namespace Halos
             .Append("    UnknownAssignationId INTEGER REFERENCES APT_UnknownAssignation(Id) ON DELETE CASCADE,\n")
             .Append("    DiameterPosition INTEGER Not Null\n")
             .Append(");\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         private void UpdateResultsFrom_8_to_9()
@@ -647,18 +548,7 @@ namespace Halos
             .Append("union\n")
             .Append("select id from apt_testLayout where id in (select testLayoutId from apt_unknownSet where id in (SELECT unknownId from APT_UnknownAssignation where ProcessResults = old.Id)));\n")
             .Append("END\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.ResultsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.ResultsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.ResultsStorage, sb.ToString());
         }
 
         /// <summary>
@@ -790,18 +680,7 @@ namespace Halos
                 .Append("--Add table for Db versioning.\n")
                 .Append("Create table if not exists DbVersion")
                 .Append(" (Version integer not null, RegisterUTCTimestamp timestamp not null default CURRENT_TIMESTAMP);");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.SettingsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.SettingsStorage, sb.ToString());
         }
 
         private void UpdateSettingsFrom_1_to_2()
@@ -812,18 +691,7 @@ namespace Halos
             sb
             .Append("--Add ResultGroupToRecipe.\n")
             .Append("Alter table Recipes Add ResultGroup INTEGER NOT NULL DEFAULT 0;\n");
-            SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.SettingsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.SettingsStorage, sb.ToString());
         }
 
         private void UpdateSettingsFrom_2_to_3()
@@ -841,18 +709,7 @@ namespace Halos
             .Append("Update Users set CreatedTime=UTCCreationTime where CreatedTime = '2000-01-01';\n");
             // The four statements run in order in one call, and the UPDATE depends on the
             // CreatedTime column added two statements before it.
-            SQLiteConnection sqlc = (SQLiteConnection)_context.SettingsStorage.Connect();
-            try
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(sb.ToString(), sqlc))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                _context.SettingsStorage.Disconnect(sqlc);
-            }
+            HalosContext.Execute(_context.SettingsStorage, sb.ToString());
         }
     }
 }

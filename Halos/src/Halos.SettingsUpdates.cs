@@ -79,25 +79,11 @@ namespace Halos
                     "Alter table Recipes add column ReasonForChange TEXT DEFAULT NULL;\n" +
                     "COMMIT;\n";
       // The cast assumes SettingsStorage hands out an SQLiteConnection; any other runtime type
-      // throws InvalidCastException here.
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          // System.Data.SQLite runs every semicolon-separated statement of the command text in turn,
-          // so this one call applies the whole script. If a statement throws, the statements before
-          // it have already run, and the connection is still handed back through Disconnect.
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        // The connection handed back is the same one Connect returned, and the command using it is
-        // already disposed.
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      // throws InvalidCastException in Execute.
+      // System.Data.SQLite runs every semicolon-separated statement of the command text in turn,
+      // so this one call applies the whole script. If a statement throws, the statements before
+      // it have already run, and the connection is still handed back through Disconnect.
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -123,19 +109,7 @@ namespace Halos
                    "Insert into AccessList (Resource,Role,Permissions) VALUES('btn_AuditTrail',0,3);\n" +
                    "Insert into AccessList (Resource,Role,Permissions) VALUES('createResultgroup',0,3);\n" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -146,19 +120,7 @@ namespace Halos
     {
       var sqlQuery = "\n--Add AdmitOnlyStrongPasswords field to environment table.\n" +
                    "Alter table Environment add column AdmitOnlyStrongPasswords BOOLEAN DEFAULT 0;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -172,19 +134,7 @@ namespace Halos
                    "Alter table Environment add column ResultsExportFolder TEXT;\n" +
                    "Alter table Environment add column ExportResults BOOLEAN DEFAULT 0;\n" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -196,19 +146,7 @@ namespace Halos
                    "Begin Transaction;\n" +
                    "Alter table Environment add column RemoteInputFolder TEXT;\n" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -222,19 +160,7 @@ namespace Halos
                    "Begin Transaction;\n" + 
                    "CREATE TABLE DateAndTimeFormat (DateSorting TEXT NOT NULL, DateSeparator TEXT NOT NULL, TimeSeparator TEXT NOT NULL, TimeFormat TEXT NOT NULL, UpdatedTime  DATETIME DEFAULT current_timestamp, UTCUpdatedTime  DATETIME DEFAULT NULL);\n" + 
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -248,19 +174,7 @@ namespace Halos
                    "Alter table Environment add column ListSeparator TEXT;\n" + 
                    "Alter table Environment add column UseSystemListSeparator BOOLEAN;\n" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -276,19 +190,7 @@ namespace Halos
                    "CREATE TABLE Language(Id INTEGER PRIMARY KEY ,Name TEXT, Code TEXT Default '');\n" +
                    "INSERT INTO Language (Id, Name) VALUES(0, 'Invariant Language (Invariant Country)');\n" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -321,19 +223,7 @@ namespace Halos
                    "Insert into AccessList (Resource,Role,Permissions) values('ctrl_btnEditWorkSheet',0,3);\n" +
                    "Insert into AccessList (Resource,Role,Permissions) values('ctrl_btnImportWorkSheet',0,3);" +
                    "COMMIT;\n";
-      var connection  = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -348,19 +238,7 @@ namespace Halos
                    "    ContourMode INTEGER DEFAULT 3;\n" +
                    "Insert into AccessList (Resource,Role,Permissions) values('CustomViews',0,3);\n" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -374,19 +252,7 @@ namespace Halos
                    "Alter table Recipes add \n" +
                    "    DrawingColors TEXT DEFAULT null" + ";\n" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -451,19 +317,7 @@ namespace Halos
                    "LEFT JOIN ValidContoursSettings as ParentValidContoursSettings " +
                    "on ParentValidContoursSettings.Recipe = Recipes.Parent;\n" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -480,19 +334,7 @@ namespace Halos
                    "INSERT INTO AccessList(Resource, Role, Permissions) VALUES('ctrl_btnEditWorkSheet',1,3);" +
                    "INSERT INTO AccessList(Resource, Role, Permissions) VALUES('ctrl_btnDeleteWorkSheet',1,3);" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -507,19 +349,7 @@ namespace Halos
                    "Begin Transaction;\n" +
                    "UPDATE RECIPES SET UTCDiscardedTime = CURRENT_TIMESTAMP where Name like ('Template%') or Name = 'Verification';" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -532,19 +362,7 @@ namespace Halos
                    "Begin Transaction;\n" +
                    "Alter Table Recipes Add Column AutoInc Boolean Default 1 Not Null;" +
                    "COMMIT;\n";
-      var connection = ( SQLiteConnection ) _context.SettingsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.SettingsStorage , sqlQuery );
     }
 
     /// <summary>
@@ -556,19 +374,7 @@ namespace Halos
                    "Begin Transaction;\n" +
                    "Alter Table CalibrationSettings Add Column Comments TEXT Default '';" +
                    "COMMIT;\n";
-      var connection = (SQLiteConnection)_context.SettingsStorage.Connect();
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -582,19 +388,7 @@ namespace Halos
                    "Begin Transaction;\n" +
                    "UPDATE RECIPES SET UTCDiscardedTime = CURRENT_TIMESTAMP where Name like ('Template%') or Name = 'Verification';" +
                    "COMMIT;\n";
-      var connection = (SQLiteConnection)_context.SettingsStorage.Connect();
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -607,19 +401,7 @@ namespace Halos
                      "Begin Transaction;\n" +
                      "Insert into AccessList (Resource,Role,Permissions) values('CustomViews',1,3);\n" +
                      "COMMIT;\n";
-      var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -632,19 +414,7 @@ namespace Halos
                      "Begin Transaction;\n" +
                      "Delete from ApplicationSettings where name = 'PrintReportForm.xml';\n" +
                      "COMMIT;\n";
-      var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -657,19 +427,7 @@ namespace Halos
                      "Begin Transaction;\n" +
                      "INSERT INTO AccessList (Resource, Role, Permissions) VALUES ('ctrl_btnImportWorkSheet', 2, 3);\n" +
                      "COMMIT;\n";
-      var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -684,19 +442,7 @@ namespace Halos
                      "BEGIN TRANSACTION;\n" +
                      "DELETE FROM ApplicationSettings WHERE name LIKE '%.xml';\n" +
                      "COMMIT;\n";
-      var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -708,19 +454,7 @@ namespace Halos
                      "BEGIN TRANSACTION;\n" +
                      "ALTER TABLE Environment ADD COLUMN IncludeImages BOOLEAN DEFAULT TRUE;\n" +
                      "COMMIT;\n";
-      var connection = (SQLiteConnection)(_context.SettingsStorage.Connect());
-      try
-      {
-        using (var sqlCommand = new SQLiteCommand(sqlQuery, connection))
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.SettingsStorage.Disconnect(connection);
-      }
+      HalosContext.Execute(_context.SettingsStorage, sqlQuery);
     }
 
     /// <summary>
@@ -779,19 +513,7 @@ namespace Halos
                    "Insert into Columns (View,\tWidth,\tHeaderText,\tFieldOnSource,\tType,\tFormat,\tVisible,\tPosition,\tIdResources) VALUES(0,\t117,\t'ResultGroupName',\t'ResultGroupName',\t'String',\t'G',\t'YES',\t26,\t'ht_ResultGroupName');\n";
       // Uses ViewsStorage rather than SettingsStorage, so this script runs against the views
       // database.
-      var connection = ( SQLiteConnection ) _context.ViewsStorage.Connect();
-      try
-      {
-        using ( var sqlCommand = new SQLiteCommand( sqlQuery , connection ) )
-        {
-          sqlCommand.ExecuteNonQuery();
-          sqlCommand.Dispose();
-        }
-      }
-      finally
-      {
-        _context.ViewsStorage.Disconnect( connection );
-      }
+      HalosContext.Execute( _context.ViewsStorage , sqlQuery );
     }
   }
 }
