@@ -281,7 +281,9 @@ namespace Halos
                             // The mask is painted into a clone, so the context's image carries no
                             // mask between repaints and each mode can draw its own.
                             Bitmap b = (Bitmap)_context.CapturedImage.Clone();
-                            PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
+                            // Without an active recipe there is no plate diameter, so no mask is painted.
+                            if (_context.ActiveRecipe != null)
+                                PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
 
 
                             pbImageView.BackColor = Color.FromArgb(255, 0, 155, 162); // Light blue for Capture mode
@@ -316,7 +318,8 @@ namespace Halos
                             float imageRate = _context.ScaledImage.Height / (float)imageHeight;
 
                             Bitmap b = (Bitmap)_context.ScaledImage.Clone();
-                            PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
+                            if (_context.ActiveRecipe != null)
+                                PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
 
                             Recipe recipe = _context.ActiveRecipe;
                             if (recipe != null)
@@ -367,7 +370,8 @@ namespace Halos
                             float imageRate = _context.ScaledImage.Height / (float)imageHeight;
 
                             Bitmap b = (Bitmap)_context.SmoothedImage.Clone();
-                            PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
+                            if (_context.ActiveRecipe != null)
+                                PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
 
 
                             pbImageView.BackColor = Color.FromArgb(255, 0, 155, 162);// Normal state light blue

@@ -9,6 +9,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Halos.Data;
 using Halos.Pharmacopoeia;
 using Halos.PrintingForms;
@@ -294,6 +295,33 @@ namespace Halos.Tests
             Assert.Equal("114.1", contents.OfType<DrawableTable>().Last().Rows.Single().Last());
             Assert.Single(Print(report));
             Assert.NotNull(contents.OfType<DrawableBitmap>().Single().Bitmap);
+
+            using (AntibioticPotencyTest_Summary summary = new AntibioticPotencyTest_Summary(_images))
+            {
+                summary.SetPharmacopoeia(test);
+                // A repaint of a band of the chart draws that band of the whole chart.
+                Control panel = summary.Controls.Find("panel1", true).Single();
+                MethodInfo paint = typeof(AntibioticPotencyTest_Summary).GetMethod("panel1_Paint", BindingFlags.NonPublic | BindingFlags.Instance);
+                Rectangle band = new Rectangle(0, panel.Height / 2, panel.Width, 20);
+                Bitmap whole = new Bitmap(panel.Width, panel.Height), part = new Bitmap(panel.Width, panel.Height);
+                using (Graphics g = Graphics.FromImage(whole))
+                    paint.Invoke(summary, new object[] { panel, new PaintEventArgs(g, panel.ClientRectangle) });
+                using (Graphics g = Graphics.FromImage(part))
+                {
+                    g.SetClip(band);
+                    paint.Invoke(summary, new object[] { panel, new PaintEventArgs(g, band) });
+                }
+                for (int x = band.Left; x < band.Right; x++)
+                    for (int y = band.Top; y < band.Bottom; y++)
+                        Assert.Equal(whole.GetPixel(x, y), part.GetPixel(x, y));
+
+                // Saving where the APT tables are missing shows the failure and keeps the summary open.
+                string shown = null;
+                ResultsViewsTests.AnswerDialog(() => typeof(AntibioticPotencyTest_Summary).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(summary, new object[] { null, EventArgs.Empty }),
+                    dialog => shown = dialog.Text);
+                Assert.NotNull(shown);
+                Assert.Equal(DialogResult.None, summary.DialogResult);
+            }
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -124,6 +125,24 @@ namespace Halos.Tests
         }
 
         [Fact]
+        public void RecipeWriter_UpdatingOneRecipeTwice_LeavesOneActiveVersion_AndOverrideWithoutAnIdInsertsIt()
+        {
+            RecipeWriter_SQLite writer = new RecipeWriter_SQLite();
+            Recipe recipe = (Recipe)_context.CurrentRecipe.Clone();
+            RecipeSignature signature = new RecipeSignature { User = UserId, WorkFlow = HalosContext.WorkFlowSaved };
+
+            Assert.True(writer.UpdateRecipeIntoStorage(recipe, _storage, signature));
+            Assert.True(writer.UpdateRecipeIntoStorage(recipe, _storage, signature));
+
+            Assert.Equal("1", _storage.ReadString("SELECT COUNT(*) FROM Recipes WHERE UTCDiscardedTime IS NULL AND Name = (SELECT Name FROM Recipes WHERE Id = " + recipe.Id + ");"));
+            recipe.Id = null;
+            recipe.Name = "Overridden";
+            long id = writer.OverrideRecipeIntoStorage(recipe, _storage, signature);
+            Assert.True(id >= 0);
+            Assert.Equal(id, writer.GetActiveRecipeIdFromName("Overridden", _storage));
+        }
+
+        [Fact]
         public void DeleteRecipe_RefusesAProtectedName()
         {
             Recipe recipe = _context.ExistingRecipes[0];
@@ -156,6 +175,28 @@ namespace Halos.Tests
             new RecipeExport(selection, _storage, _storage, file).createXML();
 
             Assert.Equal("Flora & Co <1>", RecipeImport.getRecipe(file, _context).Single().Name);
+        }
+
+        [Fact]
+        public void Export_UnderACommaDecimalCulture_ImportsElsewhereWithTheSameValues_AsTheShippedFileDoes()
+        {
+            DataTable selection = new DataTable();
+            selection.Columns.Add("Id", typeof(int));
+            selection.Rows.Add(1);
+            string file = Path.Combine(_folder, "Export.xml");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                new RecipeExport(selection, _storage, _storage, file).createXML();
+                Assert.Equal(0.5, RecipeImport.getRecipe(DefaultRecipesFile(), _context).First().CandidateContoursSettings.TangentTol);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(0.5, RecipeImport.getRecipe(file, _context).Single().CandidateContoursSettings.TangentTol);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -267,7 +308,7 @@ namespace Halos.Tests
         }
 
         [Fact]
-        public void RemotePlateId_WithRemoteInputTickedOnTheProcessScreen_ShowsInItsPlateIdBoxes()
+        public void RemotePlateId_WithRemoteInputTickedOnTheProcessScreen_ShowsInItsPlateIdBoxes_AndAFailedRemoteSaveIsShown()
         {
             // The device tests' listener keeps the settings' port for the whole run: this one takes a free port.
             object settingsPort = Settings.Default["RemoteCommandPort"];
@@ -302,6 +343,17 @@ namespace Halos.Tests
                     Assert.Equal("P-42", Find<TextBox>(screen, "txtPlateId_01").Text);
                     Assert.Equal("P-42", Find<TextBox>(screen, "txtPlateId_02").Text);
                     Assert.Equal(Color.Black, Find<Label>(screen, "lblPlateId_01").ForeColor);
+
+                    // A remote save whose results cannot be stored is shown to the operator.
+                    _context.CurrentCalibration = new Calibration();
+                    _context.RunProcess(ProcessingTests.Plate(new float[] { 20, 20, 20, 20, 20, 20 }), _context.CurrentRecipe);
+                    HalosContext.Execute(_storage, "DROP TABLE ProcessResults;");
+                    command = Encoding.ASCII.GetBytes("{\"command\":\"save\",\"value\":\"\",\"id\":\"2\"}");
+                    sender.Send(command, command.Length, new IPEndPoint(IPAddress.Loopback, port));
+                    Assert.True(window.Posted.TryTake(out posted, 5000));
+                    string shown = null;
+                    ResultsViewsTests.AnswerDialog(posted, dialog => shown = dialog.Text);
+                    Assert.NotNull(shown);
                     Find<CheckBox>(screen, "chkRemoteInputEnabled").Checked = false;
                 }
             }

@@ -14,8 +14,8 @@ namespace Halos.Data
         #region methods
         /// <summary>
         /// Versions an existing recipe. A clone is written so the caller's object is untouched on
-        /// failure. Because C# passes the reference by value, the final assignment to recipe does
-        /// not reach the caller, so the new Id and Guid stay only on the clone.
+        /// failure; on success the caller's recipe takes the new version's Id, so a second update
+        /// of the same object versions the new row.
         /// </summary>
         public override bool UpdateRecipeIntoStorage(Recipe recipe, IStorage storage, RecipeSignature signature)
         {
@@ -71,8 +71,8 @@ namespace Halos.Data
                 return false;
             }
 
-            // The caller's reference is not changed by this assignment.
-            recipe = cRecipe;
+            // The caller's recipe now names the active version.
+            recipe.Id = cRecipe.Id;
             return true;
         }
 
@@ -109,8 +109,9 @@ namespace Halos.Data
                 if (cRecipe.Id.HasValue)
                     cRecipe.Parent = cRecipe.Id;
 
-                // Insert main table with the corresponding "Parent"
-                cRecipe.Id = UpdateRecipeMainTable(_conn, cRecipe);
+                // Insert main table with the corresponding "Parent"; without an Id there is no old
+                // row to discard, so the recipe is inserted as a new one.
+                cRecipe.Id = cRecipe.Id.HasValue ? UpdateRecipeMainTable(_conn, cRecipe) : InsertRecipeMainTable(_conn, cRecipe);
 
                 // main table entry has been created so it's time to create the daughters
                 InsertDaughtersTables(_conn, cRecipe);
@@ -127,8 +128,8 @@ namespace Halos.Data
                 return -1;
             }
 
-            // This assignment does not reach the caller; only the returned Id does.
-            recipe = cRecipe;
+            // The caller's recipe now names the active version, as the returned Id does.
+            recipe.Id = cRecipe.Id;
             return cRecipe.Id.Value;
         }
 

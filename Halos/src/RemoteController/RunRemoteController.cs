@@ -3,8 +3,10 @@ namespace Halos.RemoteController
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Json;
     using System.Text;
+    using System.Windows.Forms;
     using global::Halos.Data;
     using global::Halos.Properties;
 
@@ -161,8 +163,14 @@ namespace Halos.RemoteController
                     }
                 }
             }
-            catch (Exception)
+            catch (SerializationException)
             {
+            }
+            catch (Exception ex)
+            {
+                // A command that fails while running is shown to the operator; the sender gets no
+                // confirmation.
+                MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

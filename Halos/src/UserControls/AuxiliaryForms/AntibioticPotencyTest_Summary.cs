@@ -93,9 +93,10 @@ namespace Halos.UserControls.AuxiliaryForms
 
             try
             {
-                // The drawing size comes from the clip rectangle. GetGraphicResults sets it to the
-                // whole bitmap, so the saved chart is always 1200 by 600.
-                Rectangle rect = new Rectangle(0, 0, e.ClipRectangle.Width, e.ClipRectangle.Height);
+                // On screen the drawing size is the panel's, whatever part of it is repainted.
+                // GetGraphicResults passes the whole bitmap as the clip rectangle, so the saved
+                // chart is always 1200 by 600.
+                Rectangle rect = sender == panel1 ? panel1.ClientRectangle : new Rectangle(0, 0, e.ClipRectangle.Width, e.ClipRectangle.Height);
 
                 // Below 10 pixels in either direction nothing is drawn, neither the fitted line
                 // nor the unknowns.
@@ -120,7 +121,7 @@ namespace Halos.UserControls.AuxiliaryForms
                             float Corrected_Mean = float.Parse(unknown["Corrected_Mean"].ToString());
                             // Each point is shifted by the shared axis minima, e.g. an LnU of 2.3
                             // with axis_minX 1.8 is plotted at x = 0.5.
-                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(LnU - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(Corrected_Mean - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, e.ClipRectangle, margins, res[0], res[1], p, Brushes.Red, 5);
+                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(LnU - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(Corrected_Mean - global::Halos.Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, rect, margins, res[0], res[1], p, Brushes.Red, 5);
                         }
                     }
 
@@ -149,15 +150,17 @@ namespace Halos.UserControls.AuxiliaryForms
                 MyPharmacopoeia.Definition.Comment_02 = txtComment02.Text.Trim();
                 MyPharmacopoeia.Definition.Comment_03 = txtComment03.Text.Trim();
 
-                saver.Write(MyPharmacopoeia, Results);
+                // Write reports a failed write by returning false.
+                if (!saver.Write(MyPharmacopoeia, Results))
+                    throw new ApplicationException(Properties.Resources.ResultsCouldNotBeSaved);
 
                 this.DialogResult = DialogResult.OK;
             }
-            catch
+            catch (Exception ex)
             {
-                // Any exception from rendering or writing is swallowed, and the dialog closes with
-                // Cancel.
-                this.DialogResult = DialogResult.Cancel;
+                // A failure from rendering or writing is shown, and the dialog stays open so the
+                // user can save again or discard.
+                MessageBox.Show(this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

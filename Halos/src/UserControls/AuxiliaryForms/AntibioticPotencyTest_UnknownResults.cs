@@ -563,7 +563,7 @@ namespace Halos.UserControls.AuxiliaryForms
                             float valY = float.Parse(row["Corrected_Mean"].ToString());
                             // Points are shifted by the same axis minima as the fitted line, so
                             // they land on its coordinate frame.
-                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(valX - Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(valY - Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, e.ClipRectangle, p_origin, beta[0], beta[1], apen, Brushes.Red, 5);
+                            Pharmacopoeia.Pharmacopoeia.DrawPoint(new PointF((float)(valX - Pharmacopoeia.Pharmacopoeia.axis_minX), (float)(valY - Pharmacopoeia.Pharmacopoeia.axis_minY)), e.Graphics, recWorkSpace, p_origin, beta[0], beta[1], apen, Brushes.Red, 5);
                         }
                     }
                 }
