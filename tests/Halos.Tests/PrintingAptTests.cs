@@ -221,6 +221,29 @@ namespace Halos.Tests
             return new Plate { Id = id, GUID = "result-" + id, Diameters = new[] { reference, sample, reference, sample, reference, sample } };
         }
 
+        /// <summary>
+        /// A repaint of a band across the lower part of the step's chart, as when a window over it
+        /// moves away, draws that band of the whole chart.
+        /// </summary>
+        private static void BandRepaintMatchesWholeChart(Form step)
+        {
+            Control panel = step.Controls.Find("panel1", true).Single();
+            MethodInfo paint = step.GetType().GetMethod("panel1_Paint", BindingFlags.NonPublic | BindingFlags.Instance);
+            Rectangle band = new Rectangle(0, panel.Height * 3 / 4, panel.Width, 20);
+            Bitmap whole = new Bitmap(panel.Width, panel.Height), part = new Bitmap(panel.Width, panel.Height);
+            using (Graphics g = Graphics.FromImage(whole))
+                paint.Invoke(step, new object[] { panel, new PaintEventArgs(g, panel.ClientRectangle) });
+            using (Graphics g = Graphics.FromImage(part))
+            {
+                g.SetClip(band);
+                paint.Invoke(step, new object[] { panel, new PaintEventArgs(g, band) });
+            }
+            Assert.True(Ink(whole, band));
+            for (int x = band.Left; x < band.Right; x++)
+                for (int y = band.Top; y < band.Bottom; y++)
+                    Assert.Equal(whole.GetPixel(x, y), part.GetPixel(x, y));
+        }
+
         [Fact]
         public void PotencyTest_ComputesFittingLineAndPotency_SavesThemAndPrintsTheAptReport()
         {
@@ -271,7 +294,10 @@ namespace Halos.Tests
             Assert.Equal(4.039546, test.Beta[1], 5);
             Assert.Equal(0.975229, test.Correlation, 5);
             using (AntibioticPotencyTest_UnknownResults unknowns = new AntibioticPotencyTest_UnknownResults())
+            {
                 unknowns.SetPharmacopoeia(test);
+                BandRepaintMatchesWholeChart(unknowns);
+            }
             // ln C = (20 - 13.8667) / 4.0395 = 1.518; C = 4.565; 100 * C / 4 = 114.1 %.
             DataRow potency = test.UnknownResultsTable.Rows.Cast<DataRow>().Single();
             Assert.Equal(1.518, (double)potency["LnU"], 3);
@@ -299,21 +325,7 @@ namespace Halos.Tests
             using (AntibioticPotencyTest_Summary summary = new AntibioticPotencyTest_Summary(_images))
             {
                 summary.SetPharmacopoeia(test);
-                // A repaint of a band of the chart draws that band of the whole chart.
-                Control panel = summary.Controls.Find("panel1", true).Single();
-                MethodInfo paint = typeof(AntibioticPotencyTest_Summary).GetMethod("panel1_Paint", BindingFlags.NonPublic | BindingFlags.Instance);
-                Rectangle band = new Rectangle(0, panel.Height / 2, panel.Width, 20);
-                Bitmap whole = new Bitmap(panel.Width, panel.Height), part = new Bitmap(panel.Width, panel.Height);
-                using (Graphics g = Graphics.FromImage(whole))
-                    paint.Invoke(summary, new object[] { panel, new PaintEventArgs(g, panel.ClientRectangle) });
-                using (Graphics g = Graphics.FromImage(part))
-                {
-                    g.SetClip(band);
-                    paint.Invoke(summary, new object[] { panel, new PaintEventArgs(g, band) });
-                }
-                for (int x = band.Left; x < band.Right; x++)
-                    for (int y = band.Top; y < band.Bottom; y++)
-                        Assert.Equal(whole.GetPixel(x, y), part.GetPixel(x, y));
+                BandRepaintMatchesWholeChart(summary);
 
                 // Saving where the APT tables are missing shows the failure and keeps the summary open.
                 string shown = null;

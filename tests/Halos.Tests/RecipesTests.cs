@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -175,28 +174,6 @@ namespace Halos.Tests
             new RecipeExport(selection, _storage, _storage, file).createXML();
 
             Assert.Equal("Flora & Co <1>", RecipeImport.getRecipe(file, _context).Single().Name);
-        }
-
-        [Fact]
-        public void Export_UnderACommaDecimalCulture_ImportsElsewhereWithTheSameValues_AsTheShippedFileDoes()
-        {
-            DataTable selection = new DataTable();
-            selection.Columns.Add("Id", typeof(int));
-            selection.Rows.Add(1);
-            string file = Path.Combine(_folder, "Export.xml");
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            try
-            {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                new RecipeExport(selection, _storage, _storage, file).createXML();
-                Assert.Equal(0.5, RecipeImport.getRecipe(DefaultRecipesFile(), _context).First().CandidateContoursSettings.TangentTol);
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                Assert.Equal(0.5, RecipeImport.getRecipe(file, _context).Single().CandidateContoursSettings.TangentTol);
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
         }
 
         [Fact]

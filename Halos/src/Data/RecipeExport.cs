@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
@@ -159,58 +158,59 @@ namespace Halos.Data
             sb.Append("    <recipe>").Append(candidateContoursSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
             // The element name "tangen_tol" must match what the importer reads, so spelling
             // changes need both sides.
-            sb.Append("    <tangen_tol>").Append(candidateContoursSettings.Rows[0].Field<double>("TangentTol").ToString(CultureInfo.InvariantCulture)).Append("</tangen_tol>").Append("\r\n");
+            sb.Append("    <tangen_tol>").Append(candidateContoursSettings.Rows[0].Field<double>("TangentTol")).Append("</tangen_tol>").Append("\r\n");
             sb.Append("</candidate_contour_settings>").Append("\r\n");
 
             sb.Append("<capture_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(captureSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
-            sb.Append("    <image_diameter>").Append(captureSettings.Rows[0].Field<double>("ImageDiameter").ToString(CultureInfo.InvariantCulture)).Append("</image_diameter>").Append("\r\n");
-            sb.Append("    <plate_diameter>").Append(captureSettings.Rows[0].Field<double>("PlateDiameter").ToString(CultureInfo.InvariantCulture)).Append("</plate_diameter>").Append("\r\n");
-            sb.Append("    <plate_offset_x>").Append(captureSettings.Rows[0].Field<double>("PlateOffsetX").ToString(CultureInfo.InvariantCulture)).Append("</plate_offset_x>").Append("\r\n");
-            sb.Append("    <plate_offset_y>").Append(captureSettings.Rows[0].Field<double>("PlateOffsetY").ToString(CultureInfo.InvariantCulture)).Append("</plate_offset_y>").Append("\r\n");
-            sb.Append("    <pxl_scaled_size>").Append(captureSettings.Rows[0].Field<double>("PxlScaledSize").ToString(CultureInfo.InvariantCulture)).Append("</pxl_scaled_size>").Append("\r\n");
+            sb.Append("    <image_diameter>").Append(captureSettings.Rows[0].Field<double>("ImageDiameter")).Append("</image_diameter>").Append("\r\n");
+            sb.Append("    <plate_diameter>").Append(captureSettings.Rows[0].Field<double>("PlateDiameter")).Append("</plate_diameter>").Append("\r\n");
+            sb.Append("    <plate_offset_x>").Append(captureSettings.Rows[0].Field<double>("PlateOffsetX")).Append("</plate_offset_x>").Append("\r\n");
+            sb.Append("    <plate_offset_y>").Append(captureSettings.Rows[0].Field<double>("PlateOffsetY")).Append("</plate_offset_y>").Append("\r\n");
+            sb.Append("    <pxl_scaled_size>").Append(captureSettings.Rows[0].Field<double>("PxlScaledSize")).Append("</pxl_scaled_size>").Append("\r\n");
             sb.Append("    <smoothing>").Append(captureSettings.Rows[0].Field<long>("Smoothing")).Append("</smoothing>").Append("\r\n");
             sb.Append("    <lighting_mode>").Append(captureSettings.Rows[0].Field<long>("LightingMode")).Append("</lighting_mode>").Append("\r\n");
             sb.Append("    <autoexposure>").Append(captureSettings.Rows[0].Field<bool>("AutoExposure")).Append("</autoexposure>").Append("\r\n");
-            // Doubles are written with the invariant culture, as the importer reads them, so files
-            // move between machines whatever their decimal separator.
-            sb.Append("    <exposure_value>").Append(captureSettings.Rows[0].Field<double>("ExposureValue").ToString(CultureInfo.InvariantCulture)).Append("</exposure_value>").Append("\r\n");
+            // Doubles are formatted with the current culture, and double.Parse on import also uses
+            // the current culture, so files only round-trip between machines with the same decimal
+            // separator.
+            sb.Append("    <exposure_value>").Append(captureSettings.Rows[0].Field<double>("ExposureValue")).Append("</exposure_value>").Append("\r\n");
             sb.Append("</capture_settings>").Append("\r\n");
 
             sb.Append("<center_candidate_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(centerCandidatesSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
-            sb.Append("    <layout_diameter>").Append(centerCandidatesSettings.Rows[0].Field<double>("LayoutDiameter").ToString(CultureInfo.InvariantCulture)).Append("</layout_diameter>").Append("\r\n");
-            sb.Append("    <max_peak_ratio>").Append(centerCandidatesSettings.Rows[0].Field<double>("MaxPeakRatio").ToString(CultureInfo.InvariantCulture)).Append("</max_peak_ratio>").Append("\r\n");
-            sb.Append("    <min_peak_distance>").Append(centerCandidatesSettings.Rows[0].Field<double>("MinPeakDistance").ToString(CultureInfo.InvariantCulture)).Append("</min_peak_distance>").Append("\r\n");
-            sb.Append("    <layout_tolerance>").Append(centerCandidatesSettings.Rows[0].Field<double>("LayoutTolerance").ToString(CultureInfo.InvariantCulture)).Append("</layout_tolerance>").Append("\r\n");
+            sb.Append("    <layout_diameter>").Append(centerCandidatesSettings.Rows[0].Field<double>("LayoutDiameter")).Append("</layout_diameter>").Append("\r\n");
+            sb.Append("    <max_peak_ratio>").Append(centerCandidatesSettings.Rows[0].Field<double>("MaxPeakRatio")).Append("</max_peak_ratio>").Append("\r\n");
+            sb.Append("    <min_peak_distance>").Append(centerCandidatesSettings.Rows[0].Field<double>("MinPeakDistance")).Append("</min_peak_distance>").Append("\r\n");
+            sb.Append("    <layout_tolerance>").Append(centerCandidatesSettings.Rows[0].Field<double>("LayoutTolerance")).Append("</layout_tolerance>").Append("\r\n");
             sb.Append("</center_candidate_settings>\r\n");
 
             sb.Append("<houg_transform_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(hougTransformSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
-            sb.Append("    <oversize>").Append(hougTransformSettings.Rows[0].Field<double>("Oversize").ToString(CultureInfo.InvariantCulture)).Append("</oversize>").Append("\r\n");
-            sb.Append("    <tangent_base>").Append(hougTransformSettings.Rows[0].Field<double>("TangentBase").ToString(CultureInfo.InvariantCulture)).Append("</tangent_base>").Append("\r\n");
+            sb.Append("    <oversize>").Append(hougTransformSettings.Rows[0].Field<double>("Oversize")).Append("</oversize>").Append("\r\n");
+            sb.Append("    <tangent_base>").Append(hougTransformSettings.Rows[0].Field<double>("TangentBase")).Append("</tangent_base>").Append("\r\n");
             sb.Append("</houg_transform_settings>\r\n");
 
             sb.Append("<interpolated_contour_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(interpolatedContourSetings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
-            sb.Append("    <max_interpolated>").Append(interpolatedContourSetings.Rows[0].Field<double>("MaxInterpolated").ToString(CultureInfo.InvariantCulture)).Append("</max_interpolated>").Append("\r\n");
-            sb.Append("    <roudness>").Append(interpolatedContourSetings.Rows[0].Field<double>("Roudness").ToString(CultureInfo.InvariantCulture)).Append("</roudness>").Append("\r\n");
+            sb.Append("    <max_interpolated>").Append(interpolatedContourSetings.Rows[0].Field<double>("MaxInterpolated")).Append("</max_interpolated>").Append("\r\n");
+            sb.Append("    <roudness>").Append(interpolatedContourSetings.Rows[0].Field<double>("Roudness")).Append("</roudness>").Append("\r\n");
             sb.Append("</interpolated_contour_settings>\r\n");
 
             sb.Append("<segmentation_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(segmentationSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
             sb.Append("    <filter_string>").Append(segmentationSettings.Rows[0].Field<string>("FilterString").ToString()).Append("</filter_string>").Append("\r\n");
-            sb.Append("    <threshold>").Append(segmentationSettings.Rows[0].Field<double>("Threshold").ToString(CultureInfo.InvariantCulture)).Append("</threshold>").Append("\r\n");
-            sb.Append("    <threshold_range>").Append(segmentationSettings.Rows[0].Field<double>("ThresholdRange").ToString(CultureInfo.InvariantCulture)).Append("</threshold_range>").Append("\r\n");
+            sb.Append("    <threshold>").Append(segmentationSettings.Rows[0].Field<double>("Threshold")).Append("</threshold>").Append("\r\n");
+            sb.Append("    <threshold_range>").Append(segmentationSettings.Rows[0].Field<double>("ThresholdRange")).Append("</threshold_range>").Append("\r\n");
             sb.Append("    <contour_mode>").Append(segmentationSettings.Rows[0].Field<long>("ContourMode")).Append("</contour_mode>").Append("\r\n");
             sb.Append("</segmentation_settings>\r\n");
 
             sb.Append("<valid_contours_settings>").Append("\r\n");
             sb.Append("    <recipe>").Append(validContourSettings.Rows[0].Field<long>("Recipe")).Append("</recipe>").Append("\r\n");
-            sb.Append("    <first_halo_orientation>").Append(validContourSettings.Rows[0].Field<double>("FirstHaloOrientation").ToString(CultureInfo.InvariantCulture)).Append("</first_halo_orientation>").Append("\r\n");
+            sb.Append("    <first_halo_orientation>").Append(validContourSettings.Rows[0].Field<double>("FirstHaloOrientation")).Append("</first_halo_orientation>").Append("\r\n");
             sb.Append("    <halos_count>").Append(validContourSettings.Rows[0].Field<long>("HalosCount")).Append("</halos_count>").Append("\r\n");
-            sb.Append("    <max_halo_diam>").Append(validContourSettings.Rows[0].Field<double>("MaxHaloDiam").ToString(CultureInfo.InvariantCulture)).Append("</max_halo_diam>").Append("\r\n");
-            sb.Append("    <min_halo_diam>").Append(validContourSettings.Rows[0].Field<double>("MinHaloDiam").ToString(CultureInfo.InvariantCulture)).Append("</min_halo_diam>").Append("\r\n");
+            sb.Append("    <max_halo_diam>").Append(validContourSettings.Rows[0].Field<double>("MaxHaloDiam")).Append("</max_halo_diam>").Append("\r\n");
+            sb.Append("    <min_halo_diam>").Append(validContourSettings.Rows[0].Field<double>("MinHaloDiam")).Append("</min_halo_diam>").Append("\r\n");
             sb.Append("</valid_contours_settings>\r\n");
             // Trimmed here, and the importer trims again before looking the name up.
             sb.Append("<result_group>" + SecurityElement.Escape(resultGroupName.Trim()) + "</result_group>\r\n");

@@ -2,7 +2,6 @@ using Halos.Data;
 using HalosProcessTools.HalosMap;
 using System;
 using System.Data;
-using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -204,7 +203,7 @@ namespace Halos.Data
         {
             return new CandidateContoursSettings()
             {
-                TangentTol = double.Parse(node.SelectSingleNode("tangen_tol").InnerText, CultureInfo.InvariantCulture)
+                TangentTol = double.Parse(node.SelectSingleNode("tangen_tol").InnerText)
             };
         }
 
@@ -217,15 +216,15 @@ namespace Halos.Data
         {
             return new CaptureSettings()
             {
-                ImageDiameter = double.Parse(node.SelectSingleNode("image_diameter").InnerText, CultureInfo.InvariantCulture),
-                PlateDiameter = double.Parse(node.SelectSingleNode("plate_diameter").InnerText, CultureInfo.InvariantCulture),
-                PlateOffsetX = double.Parse(node.SelectSingleNode("plate_offset_x").InnerText, CultureInfo.InvariantCulture),
-                PlateOffsetY = double.Parse(node.SelectSingleNode("plate_offset_y").InnerText, CultureInfo.InvariantCulture),
-                PxlScaledSize = double.Parse(node.SelectSingleNode("pxl_scaled_size").InnerText, CultureInfo.InvariantCulture),
+                ImageDiameter = double.Parse(node.SelectSingleNode("image_diameter").InnerText),
+                PlateDiameter = double.Parse(node.SelectSingleNode("plate_diameter").InnerText),
+                PlateOffsetX = double.Parse(node.SelectSingleNode("plate_offset_x").InnerText),
+                PlateOffsetY = double.Parse(node.SelectSingleNode("plate_offset_y").InnerText),
+                PxlScaledSize = double.Parse(node.SelectSingleNode("pxl_scaled_size").InnerText),
                 Smoothing = Int64.Parse(node.SelectSingleNode("smoothing").InnerText),
                 LightingMode = Int64.Parse(node.SelectSingleNode("lighting_mode").InnerText),
                 AutoExposure = bool.Parse(node.SelectSingleNode("autoexposure").InnerText),
-                ExposureValue = double.Parse(node.SelectSingleNode("exposure_value").InnerText, CultureInfo.InvariantCulture)
+                ExposureValue = double.Parse(node.SelectSingleNode("exposure_value").InnerText)
             };
         }
 
@@ -238,10 +237,10 @@ namespace Halos.Data
         {
             return new CenterCandidatesSettings()
             {
-                LayoutDiameter = double.Parse(node.SelectSingleNode("layout_diameter").InnerText, CultureInfo.InvariantCulture),
-                MaxPeakRatio = double.Parse(node.SelectSingleNode("max_peak_ratio").InnerText, CultureInfo.InvariantCulture),
-                MinPeakDistance = double.Parse(node.SelectSingleNode("min_peak_distance").InnerText, CultureInfo.InvariantCulture),
-                LayoutTolerance = double.Parse(node.SelectSingleNode("layout_tolerance").InnerText, CultureInfo.InvariantCulture)
+                LayoutDiameter = double.Parse(node.SelectSingleNode("layout_diameter").InnerText),
+                MaxPeakRatio = double.Parse(node.SelectSingleNode("max_peak_ratio").InnerText),
+                MinPeakDistance = double.Parse(node.SelectSingleNode("min_peak_distance").InnerText),
+                LayoutTolerance = double.Parse(node.SelectSingleNode("layout_tolerance").InnerText)
             };
         }
 
@@ -254,8 +253,8 @@ namespace Halos.Data
         {
             return new HougTransformSettings()
             {
-                Oversize = double.Parse(node.SelectSingleNode("oversize").InnerText, CultureInfo.InvariantCulture),
-                TangentBase = double.Parse(node.SelectSingleNode("tangent_base").InnerText, CultureInfo.InvariantCulture)
+                Oversize = double.Parse(node.SelectSingleNode("oversize").InnerText),
+                TangentBase = double.Parse(node.SelectSingleNode("tangent_base").InnerText)
             };
         }
 
@@ -268,8 +267,8 @@ namespace Halos.Data
         {
             return new InterpolatedContoursSettings()
             {
-                MaxInterpolated = double.Parse(node.SelectSingleNode("max_interpolated").InnerText, CultureInfo.InvariantCulture),
-                Roudness = double.Parse(node.SelectSingleNode("roudness").InnerText, CultureInfo.InvariantCulture)
+                MaxInterpolated = double.Parse(node.SelectSingleNode("max_interpolated").InnerText),
+                Roudness = double.Parse(node.SelectSingleNode("roudness").InnerText)
             };
         }
 
@@ -283,8 +282,8 @@ namespace Halos.Data
             return new SegmentationSettings()
             {
                 FilterString = node.SelectSingleNode("filter_string").InnerText,
-                Threshold = double.Parse(node.SelectSingleNode("threshold").InnerText, CultureInfo.InvariantCulture),
-                ThresholdRange = double.Parse(node.SelectSingleNode("threshold_range").InnerText, CultureInfo.InvariantCulture),
+                Threshold = double.Parse(node.SelectSingleNode("threshold").InnerText),
+                ThresholdRange = double.Parse(node.SelectSingleNode("threshold_range").InnerText),
                 ContourMode = (HalosContourMode)Int64.Parse(node.SelectSingleNode("contour_mode").InnerText)
             };
         }
@@ -298,10 +297,10 @@ namespace Halos.Data
         {
             return new ValidContoursSettings()
             {
-                FirstHaloOrientation = double.Parse(node.SelectSingleNode("first_halo_orientation").InnerText, CultureInfo.InvariantCulture),
+                FirstHaloOrientation = double.Parse(node.SelectSingleNode("first_halo_orientation").InnerText),
                 HalosCount = long.Parse(node.SelectSingleNode("halos_count").InnerText),
-                MaxHaloDiam = double.Parse(node.SelectSingleNode("max_halo_diam").InnerText, CultureInfo.InvariantCulture),
-                MinHaloDiam = double.Parse(node.SelectSingleNode("min_halo_diam").InnerText, CultureInfo.InvariantCulture)
+                MaxHaloDiam = double.Parse(node.SelectSingleNode("max_halo_diam").InnerText),
+                MinHaloDiam = double.Parse(node.SelectSingleNode("min_halo_diam").InnerText)
             };
         }
 
