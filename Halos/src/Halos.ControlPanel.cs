@@ -318,12 +318,12 @@ namespace Halos
                             float imageRate = _context.ScaledImage.Height / (float)imageHeight;
 
                             Bitmap b = (Bitmap)_context.ScaledImage.Clone();
-                            if (_context.ActiveRecipe != null)
-                                PaintRoudMask(b, Point.Empty, imageRate * (float)_context.ActiveRecipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
 
                             Recipe recipe = _context.ActiveRecipe;
                             if (recipe != null)
                             {
+                                PaintRoudMask(b, Point.Empty, imageRate * (float)recipe.CaptureSettings.PlateDiameter, Color.FromArgb(255, 0, 155, 162));
+
                                 // The ring layout comes from the active recipe: halo count, layout
                                 // diameter, first halo orientation and the minimum and maximum
                                 // halo diameters.

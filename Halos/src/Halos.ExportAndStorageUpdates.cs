@@ -13,7 +13,6 @@ namespace Halos
     using System;
     using System.Collections.Concurrent;
     using System.Data;
-    using System.Data.SQLite;
     using System.Drawing.Drawing2D;
     using System.Globalization;
     using System.IO;

@@ -7,7 +7,6 @@
  * and then stores the next number. Steps must run in ascending order and only once: later scripts
  * rely on columns added earlier, and SQLite rejects adding a column or table that already exists.
  */
-using System.Data.SQLite;
 using System.Windows.Forms;
 
 namespace Halos
